@@ -1,0 +1,13 @@
+using Ionic;
+using Ionic.Zip;
+
+namespace MIRETOR
+{
+    class clsBackup
+    {
+        public clsBackup()
+        {
+        }
+    }
+    
+}
