@@ -1,5 +1,4 @@
 using System;
-using Ionic.Zip;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;

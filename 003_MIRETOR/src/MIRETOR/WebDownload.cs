@@ -3,7 +3,6 @@ using System;
 
 namespace MIRETOR
 {
-    public delegate void BytesDownloadedEventHandler(ByteArgs args);
     public class ByteArgs : EventArgs
     {
         private int _downloaded;

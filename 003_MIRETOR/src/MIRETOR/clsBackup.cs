@@ -1,5 +1,3 @@
-using Ionic;
-using Ionic.Zip;
 
 namespace MIRETOR
 {

@@ -1,5 +1,4 @@
 using System;
-using Interop.HostAccess;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
@@ -10,8 +9,6 @@ using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Security.Cryptography;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 using System.Drawing.Printing;
 
 namespace MIRETOR

@@ -1,5 +1,4 @@
 using HostAccess;
-using Ionic.Zip;
 using Microsoft.VisualBasic;
 using System;
 using System.Collections.Generic;

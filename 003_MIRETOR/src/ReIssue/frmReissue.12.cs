@@ -10,7 +10,6 @@ using MIRETOR;
 using System.Xml.Serialization;
 using System.Data.SqlClient;
 using System.IO;
-using Ionic.Zip;
 using System.Net.Mail;
 using System.Net;
 using System.ServiceModel;
@@ -21,86 +20,6 @@ namespace ReIssue
     public partial class frmReissue : Form
     {
 
-        #region "Declarations"
-        ComboBox cmbTicket;
-        #endregion
-        GroupBox grpAddCollect;
-        ComboBox cmbFop1;
-        GroupBox grpRefund;
-        RadioButton rdoRefundNo;
-        RadioButton rdoRefundYes;
-        Label lblRefund;
-        string constmsg;
-        DataGridView grdTaxFare;
-        string mstrReIssueFop;
-        TabPage tbTicketModifiers;
-        TabPage tbReIssue;
-        CheckBox chkAgreeAmount;
-        Button btnTktNext;
-        Button btnRefresh;
-        TextBox txtFop1AppCode;
-        TextBox txtFop1CVV;
-        DateTimePicker dtpFop1Cardexp;
-        TextBox txtFop1CardNo;
-        TextBox txtFop1Cash;
-        TextBox txtFop1CardCode;
-        TextBox txtInvoice1;
-        TextBox txtInvoice2;
-        ComboBox cmbFop1CreditCard;
-        HostAccess.TerminalEmulationClass TE;
-        TabPage tbIssueEMD;
-        TextBox txtEMDChangefee1;
-        TextBox txtEMDSTax1;
-        TextBox txtEMDTicketNo;
-        TextBox txtEMDPax;
-        TextBox txtEMDRFISC1;
-        TextBox txtEMDRFIC1;
-        TextBox txtEMDDescription1;
-        TextBox txtEndorsement1;
-        Label lblEMD1;
-        TextBox txtEMDDescription2;
-        TextBox txtEMDRFIC2;
-        TextBox txtEMDRFISC2;
-        TextBox txtEMDChangefee2;
-        TextBox txtEMDSTax2;
-        Panel pnlFOP;
-        TextBox txtEMDCommission;
-        TextBox txtEMDEndorsements;
-        ComboBox cmbEMDCreditCard;
-        TextBox txtEMDFopAppCode;
-        TextBox txtEMDFopCVV;
-        DateTimePicker dtpEMDFopCardexp;
-        TextBox txtEMDFopCardNo;
-        TextBox txtEMDFopCashAmt;
-        TextBox txtemdFopCardCode;
-        ComboBox cmbEMDFop;
-        TextBox txtRefundEnd3;
-        Label lblRefundEnd3;
-        TextBox txtRefundEnd2;
-        Label lblRefundEnd2;
-        TextBox txtRefundEnd1;
-        Label lblRefunEnd1;
-        Label lblEMD2;
-        TabPage tbRemarks;
-        TextBox txtRemNormalFare;
-        TextBox txtRemLowestFare;
-        TextBox txtRemHighestfare;
-        Label lblUDIDValidation;
-        ComboBox cmbReasonCode;
-        Label lblReasonCode;
-        TextBox txtEMDN71;
-        Label lblN7;
-        ComboBox cmbClass;
-        private List<MIRETOR.UDID> mlstUDIT;
-        private PNRTicket mPNRTicket;
-        string maddNpCmd;
-        private FareFiled mFareFiled;
-        private ChangeFee mChgFee;
-        private List<ChangeFee> mlstChangeFee;
-        private string mGalPNR;
-        private string mLastFareFileNo;
-        private string[] arrAttentionTo;
-        private string[] arrIVMAIL;
 
         /// <summary>
         /// Drives one pass of the reissue. It fills the exchange mask, answers any refund or

@@ -4,30 +4,10 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using System.Diagnostics;
-using HostAccess;
-using Microsoft.Exchange.WebServices.Data;
 namespace ReIssue
 {
     public partial class frmReissue
     {
-        private ComboBox cmbServiceTax;
-        private Label lblChangeFee;
-        private Label lblChgFeeMode;
-        private TabPage tbFare;
-        private DataGridView grdFBFare;
-        private GroupBox grpChangeFee;
-        private TextBox txtAccountCode;
-        private string constmsg;
-        private string mstrReIssueType;
-        private string mstrfrmText;
-        Boolean IsFareBreakOriginisIndia = false;
-        private TerminalEmulationClass TE;
-        private List<MIRETOR.PNRTicket> lstPNRTicket;
-        private MIRETOR.PNRTicket mPNRTicket;
-        private List<MIRETOR.PNRSegment> lstPNRSegment;
-        private List<MIRETOR.FareDspl> mlstFareDspl;
-        private MIRETOR.FareFiled mFareFiled;
-        private string mLastFareFileNo;
 
 
 

@@ -6,13 +6,11 @@ using System.Windows.Forms;
 
 using System.Text.RegularExpressions;
 using MIRETOR;
-using Ionic.Zip;
 
 namespace ReIssue
 {
     public partial class frmReissue : Form
     {
-        FareFiled mFareFiled = new FareFiled();
 
 
 

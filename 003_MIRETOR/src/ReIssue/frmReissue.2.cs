@@ -1,4 +1,3 @@
-using HostAccess;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -115,8 +114,6 @@ namespace ReIssue
             }
         }
 
-        List<PNRTicket> lstPNRTicket = new List<PNRTicket>();
-        List<PNRSegment> lstPNRSegment = new List<PNRSegment>();
 
 
         /// <summary>

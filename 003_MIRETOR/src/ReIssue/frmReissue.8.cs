@@ -7,7 +7,6 @@ using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Ionic.Zip;
 using System.Net.NetworkInformation;
 using MIRETOR;
 

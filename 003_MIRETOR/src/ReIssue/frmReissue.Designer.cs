@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using MIRETOR;
-using BAL;
 using System.Data;
 namespace ReIssue
 {

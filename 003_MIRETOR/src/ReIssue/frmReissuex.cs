@@ -6,17 +6,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.ServiceModel;
-using HostAccess.OnTerminalAutomation;
-using mpWrap;
-using mpWrapRT;
-using iTextSharp;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 
 using MIRETOR;
-using MIRETOR.Classes;
-using MIRETOR.Controls;
-using PCC;
 
 
 

@@ -1,9 +1,5 @@
-using Ionic.Zip;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 using Microsoft.VisualBasic.CompilerServices;
 using Microsoft.Win32;
-using Refund.ServiceReference1;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;

@@ -1,14 +1,9 @@
 using System;
 using System.Xml;
 using MIRETOR.Entity;
-using MIRETOR.Other;
-using MIRETOR.ClassReduction;
-using MIRETOR.BusinessFacade.Reports;
-using MIRETOR.BusinessFacade;
 
 using HostAccess;
 using System.Windows.Forms;
-using Ionic.Zip;
 
 
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using MIRETOR.Entity;
-using MIRETOR.BaseEntity;
 using System.Text.RegularExpressions;
 using HostAccess;
 using MIRETOR.DB;
