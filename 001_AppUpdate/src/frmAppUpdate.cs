@@ -7,6 +7,7 @@ using Ionic.Zip;
 using System.IO;
 using System.Globalization;
 using System.Threading;
+using MIRETOR;
 
 namespace AppUpdate
 {

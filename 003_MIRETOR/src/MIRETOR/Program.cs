@@ -85,11 +85,11 @@ namespace MIRETOR
                 // Any APPTYPE other than REISSUE or REFUND opens no form and the program exits.
                 if (Type == "REISSUE")
                 {
-                    Application.Run(new ReIssue.frmReissue(TicketNo, PNR, pcc, Client, TicketNoToBeIssued, TCityCode, Cabin, BAairlinenumber));
+                    Application.Run(new global::ReIssue.frmReissue(TicketNo, PNR, pcc, Client, TicketNoToBeIssued, TCityCode, Cabin, BAairlinenumber));
                 }
                 else if (Type == "REFUND")
                 {
-                    Application.Run(new Refund.frmRefund(TicketNo, pcc, PTC, Client));
+                    Application.Run(new global::Refund.frmRefund(TicketNo, pcc, PTC, Client));
                 }
 
             }
