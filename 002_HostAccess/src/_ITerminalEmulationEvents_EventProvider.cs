@@ -107,7 +107,10 @@ namespace HostAccess
 								// aCount was the size before removal, so 1 means the list is now
 								// empty; releasing and nulling here makes the next add_ call Init
 								// again.
-								Marshal.ReleaseComObject(m_ConnectionPoint);
+								// Only a COM object has a reference to release; ReleaseComObject throws
+								// ArgumentException for a managed connection point (the stand-in's).
+								if(Marshal.IsComObject(m_ConnectionPoint))
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 								m_ConnectionPoint = null;
 								m_aEventSinkHelpers = null;
 							}
@@ -191,7 +194,10 @@ namespace HostAccess
 							{
 								// Size 1 before removal means the list is now empty; the next add_
 								// reinitializes.
-								Marshal.ReleaseComObject(m_ConnectionPoint);
+								// Only a COM object has a reference to release; ReleaseComObject throws
+								// ArgumentException for a managed connection point (the stand-in's).
+								if(Marshal.IsComObject(m_ConnectionPoint))
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 								m_ConnectionPoint = null;
 								m_aEventSinkHelpers = null;
 							}
@@ -275,7 +281,10 @@ namespace HostAccess
 							{
 								// Size 1 before removal means the list is now empty; the next add_
 								// reinitializes.
-								Marshal.ReleaseComObject(m_ConnectionPoint);
+								// Only a COM object has a reference to release; ReleaseComObject throws
+								// ArgumentException for a managed connection point (the stand-in's).
+								if(Marshal.IsComObject(m_ConnectionPoint))
+									Marshal.ReleaseComObject(m_ConnectionPoint);
 								m_ConnectionPoint = null;
 								m_aEventSinkHelpers = null;
 							}

@@ -98,7 +98,7 @@ namespace MIRETOR
                     // searchIndex is at least 2 here only if the text has leading content,
                     // otherwise Substring throws.
                     searchString = Regex.Replace(cat16FormatString, @"\s+", " ").Replace("@", "");
-                    int searchIndex = searchString.LastIndexOf("  NOTE -  NO SHOW IS WHEN A PAX");
+                    int searchIndex = searchString.LastIndexOf("NOTE - NO SHOW IS WHEN A PAX");
                     if (searchIndex > -1)
                     {
                         fbreak.NoShowAmount = ReadNoShow(searchString.Substring(searchIndex - 30));

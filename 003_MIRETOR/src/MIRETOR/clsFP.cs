@@ -1778,10 +1778,10 @@ namespace MIRETOR
                 else
                 {
                     // A list reply skips two header lines and two trailer parts. Each entry is
-                    // name~number, in the opposite order to the single-ticket case.
+                    // number~name, as in the single-ticket case.
                     for (int i = 2; i < arrpax.Length - 2; i++)
                     {
-                        lstTktDetails.Add((arrpax[i].Substring(24).Trim()) + "~" + (arrpax[i].Substring(8, 17).Trim()));
+                        lstTktDetails.Add((arrpax[i].Substring(8, 17).Trim()) + "~" + (arrpax[i].Substring(24).Trim()));
                     }
                     return lstTktDetails;
                 }
@@ -2891,7 +2891,7 @@ namespace MIRETOR
                     isFaretabExist = true;
                 }
                 // A "FARE" column start marks the end of the segment table.
-                if (strLine.Substring(0, 5) == "FARE")
+                if (strLine.Substring(0, 4) == "FARE")
                 {
                     break;
                 }
@@ -4338,7 +4338,7 @@ namespace MIRETOR
                 if (pstrErrMsg.IndexOf("@LT") > -1) return true;
                 if (pstrErrMsg.IndexOf("PASSWORD?") > -1) return true;
                 // mask the card number of the original form of payment
-                if (pstrErrMsg.Contains("*EX **TICKET FOR**:") && (pstrErrMsg.Contains("ORIG FOP:·AX") || pstrErrMsg.Contains("ORIG FOP:·VI") || pstrErrMsg.Contains("ORIG FOP:·BC") || pstrErrMsg.Contains("ORIG FOP:·DS") || pstrErrMsg.Contains("ORIG FOP:·BC") || pstrErrMsg.Contains("ORIG FOP:·DC")))
+                if (pstrErrMsg.Contains("*EX **TICKET FOR**:") && (pstrErrMsg.Contains("ORIG FOP:·AX") || pstrErrMsg.Contains("ORIG FOP:·VI") || pstrErrMsg.Contains("ORIG FOP:·BC") || pstrErrMsg.Contains("ORIG FOP:·DS") || pstrErrMsg.Contains("ORIG FOP:·CA") || pstrErrMsg.Contains("ORIG FOP:·DC")))
                 {
                     int indexFOP = pstrErrMsg.IndexOf("FOP:");
                     if (indexFOP > 0)

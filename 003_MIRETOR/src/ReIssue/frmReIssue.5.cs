@@ -131,7 +131,7 @@ namespace ReIssue
                                     {
                                         grdAddRemoveTaxes.Rows[i].Cells[Convert.ToInt16(clsCommon.EnmgrdFQTktTax.FQTax)].Value = FqTaxAmt;
                                         grdAddRemoveTaxes.Rows[i].Cells[Convert.ToInt16(clsCommon.EnmgrdFQTktTax.TicketedTax)].Value = tktTax;
-                                        grdAddRemoveTaxes.Rows[i].Cells[Convert.ToInt16(clsCommon.EnmgrdFQTktTax.OrgFQTax)].Value = tktTax;
+                                        grdAddRemoveTaxes.Rows[i].Cells[Convert.ToInt16(clsCommon.EnmgrdFQTktTax.OrgFQTax)].Value = FqTaxAmt;
                                         diff = Convert.ToDouble(FqTaxAmt) - Convert.ToDouble(tktTax);
                                         grdAddRemoveTaxes.Rows[i].Cells[Fqcollectionindex].Value = diff;
                                         grdAddRemoveTaxes.Rows[i].Cells[OrgFqcollectionindex].Value = diff;

@@ -932,7 +932,7 @@ namespace ReIssue
                             str2.Append(Environment.NewLine);
                             str2.Append("Commission               " + Convert.ToString(txtCommission.Text));
                             str2.Append(Environment.NewLine);
-                            str2.Append("Tour code                " + Convert.ToString(txtCommission.Text));
+                            str2.Append("Tour code                " + Convert.ToString(txtTourcode.Text));
                             str2.Append(Environment.NewLine);
                             str2.Append("Car Code                 " + Convert.ToString(txtCarCode.Text) + "          /ValueCode" + Convert.ToString(txtValueCode.Text));
                             str2.Append(Environment.NewLine);
@@ -1099,7 +1099,7 @@ namespace ReIssue
                     str2.Append("****************** Ticket Modifiers******************");
                     str2.Append("Commission            " + Convert.ToString(txtCommission.Text));
                     str2.Append(Environment.NewLine);
-                    str2.Append("Tour code             " + Convert.ToString(txtCommission.Text));
+                    str2.Append("Tour code             " + Convert.ToString(txtTourcode.Text));
                     str2.Append(Environment.NewLine);
                     str2.Append("Car Code              " + Convert.ToString(txtCarCode.Text) + "          /ValueCode" + Convert.ToString(txtValueCode.Text));
                     str2.Append(Environment.NewLine);
@@ -1120,7 +1120,7 @@ namespace ReIssue
                     str2.Append(Environment.NewLine);
                     str2.Append("Commission               " + Convert.ToString(txtCommission.Text));
                     str2.Append(Environment.NewLine);
-                    str2.Append("Tour code                " + Convert.ToString(txtCommission.Text));
+                    str2.Append("Tour code                " + Convert.ToString(txtTourcode.Text));
                     str2.Append(Environment.NewLine);
                     str2.Append("Car Code                 " + Convert.ToString(txtCarCode.Text) + "          /ValueCode" + Convert.ToString(txtValueCode.Text));
                     str2.Append(Environment.NewLine);
@@ -1205,7 +1205,7 @@ namespace ReIssue
                                 // Card numbers are masked and CVV is never written; only the
                                 // masked form reaches the secure log.
                                 str3.Append("Card No =" + MaskCardNoForLog(txtFop1CardNo.Text) + Environment.NewLine);
-                                str3.Append("Expiry =" + dtpEMDFopCardexp.Value + Environment.NewLine);
+                                str3.Append("Expiry =" + dtpFop1Cardexp.Value + Environment.NewLine);
                                 str3.Append("CVV =***" + Environment.NewLine);
                                 str3.Append("App.Code =" + txtFop1AppCode.Text + Environment.NewLine);
 
@@ -1339,7 +1339,7 @@ namespace ReIssue
                             str2.Append("Amount =" + txtFop1Cash.Text + Environment.NewLine);
                             str2.Append("Credit Card Code =" + txtFop1CardCode.Text + Environment.NewLine);
                             str2.Append("Card No =" + MaskCardNoForLog(txtFop1CardNo.Text) + Environment.NewLine);
-                            str2.Append("Expiry =" + dtpEMDFopCardexp.Value + Environment.NewLine);
+                            str2.Append("Expiry =" + dtpFop1Cardexp.Value + Environment.NewLine);
                             str2.Append("CVV =***" + Environment.NewLine);
                             str2.Append("App.Code =" + txtFop1AppCode.Text + Environment.NewLine);
                         }
@@ -1370,26 +1370,26 @@ namespace ReIssue
                     {
                         StringBuilder str2 = new StringBuilder();
                         str2.Append("*****************Issue EMD New******************" + Environment.NewLine);
-                        if (cmbFop1.Text.ToLower() == "card")
+                        if (cmbEMDFop.Text.ToLower() == "card")
                         {
-                            str2.Append("FOP 1                      " + cmbFop1.Text + Environment.NewLine);
+                            str2.Append("FOP 1                      " + cmbEMDFop.Text + Environment.NewLine);
                             str2.Append("Amount                     " + txtEMDFopCashAmt.Text + Environment.NewLine);
-                            str2.Append("Credit Card Code           " + txtFop1CardCode.Text + Environment.NewLine);
-                            str2.Append("Card No                    " + MaskCardNoForLog(txtFop1CardNo.Text) + Environment.NewLine);
+                            str2.Append("Credit Card Code           " + txtemdFopCardCode.Text + Environment.NewLine);
+                            str2.Append("Card No                    " + MaskCardNoForLog(txtEMDFopCardNo.Text) + Environment.NewLine);
                             str2.Append("Expiry                     " + dtpEMDFopCardexp.Value + Environment.NewLine);
                             str2.Append("CVV                        ***" + Environment.NewLine);
-                            str2.Append("App.Code                   " + txtFop1AppCode.Text + Environment.NewLine);
+                            str2.Append("App.Code                   " + txtEMDFopAppCode.Text + Environment.NewLine);
                         }
-                        else if (cmbFop1.Text.ToLower() == "cash")
+                        else if (cmbEMDFop.Text.ToLower() == "cash")
                         {
-                            str2.Append("FOP 1                      " + cmbFop1.Text + Environment.NewLine);
+                            str2.Append("FOP 1                      " + cmbEMDFop.Text + Environment.NewLine);
                             str2.Append("Amount                     " + txtEMDFopCashAmt.Text + Environment.NewLine);
                         }
-                        else if (cmbFop1.Text.ToLower() == "invoice")
+                        else if (cmbEMDFop.Text.ToLower() == "invoice")
                         {
-                            str2.Append("FOP 1                      " + cmbFop1.Text + Environment.NewLine);
-                            str2.Append("Invoice 1                  " + txtInvoice1.Text + Environment.NewLine);
-                            str2.Append("Invoice 2                  " + txtInvoice2.Text + Environment.NewLine);
+                            str2.Append("FOP 1                      " + cmbEMDFop.Text + Environment.NewLine);
+                            str2.Append("Invoice 1                  " + txtEMDInvoice1.Text + Environment.NewLine);
+                            str2.Append("Invoice 2                  " + txtEMDInvoice2.Text + Environment.NewLine);
                         }
                         str2.Append("Endorsements               " + txtEMDEndorsements.Text + Environment.NewLine);
                         str2.Append("Commission                 " + txtEMDCommission.Text + Environment.NewLine);

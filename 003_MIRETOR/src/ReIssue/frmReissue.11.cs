@@ -113,7 +113,7 @@ namespace ReIssue
                         MessageBox.Show("Remark Response: " + Remarkstatus);
                         xmlRs = Remarkstatus;
                     }
-                    else
+                    else if (Status == "1")
                     {
                         xmlRs = "true";
                     }

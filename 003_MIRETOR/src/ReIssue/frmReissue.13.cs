@@ -482,7 +482,7 @@ namespace ReIssue
         {
             try
             {
-                if (cmbServiceTax.SelectedIndex == 0 && cmbServiceTax.SelectedIndex == 1)
+                if (cmbServiceTax.SelectedIndex == 0 || cmbServiceTax.SelectedIndex == 1)
                     return;
                 cmbServiceTax.Tag = cmbServiceTax.SelectedValue;
                 calculateSTax();
@@ -498,7 +498,7 @@ namespace ReIssue
         {
             try
             {
-                if (cmbGSTonNOShow.SelectedIndex == 0 && cmbGSTonNOShow.SelectedIndex == 1)
+                if (cmbGSTonNOShow.SelectedIndex == 0 || cmbGSTonNOShow.SelectedIndex == 1)
                     return;
                 cmbGSTonNOShow.Tag = cmbGSTonNOShow.SelectedValue;
                 CalGSTonNOShow();

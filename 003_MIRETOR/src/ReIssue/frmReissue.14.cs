@@ -387,7 +387,7 @@ namespace ReIssue
                                 firstFareQuoteCommand = ticketDate + ".T" + departureDate + "/" + arrAirline[alcarrier]
                                + "/B" + cmdFBPB + "*" + paxTypeCode;
                                 string strTaxFareQuoteCommand = "FD" + fbreak.fareBreakorigin + fbreak.fareBreakDestination + firstFareQuoteCommand;
-                                fbreak.GDCommand = strFareQuoteCommand + strCarrierCode + fbType;
+                                fbreak.GDCommand = strTaxFareQuoteCommand + strCarrierCode + fbType;
                                 cmdResult = MIRETOR.clsFP.SendCommandAndGetResult(strTaxFareQuoteCommand + strCarrierCode + fbType);
                                 fd7 = GetFDLinenumber(cmdResult, tempFareType, ref fdRecordCountWhenChangeFee, fbreak.amount, "", "");
                             }
@@ -397,7 +397,7 @@ namespace ReIssue
                             // also stays for all later fare breaks.
                             if (fd7 == 0 && !secondFareQuoteCommand)
                             {
-                                strFareQuoteCommand = "FD" + fbreak.fareBreakDestination + fbreak.fareBreakorigin + firstFareQuoteCommand + strCarrierCode;
+                                strFareQuoteCommand = "FD" + fbreak.fareBreakDestination + fbreak.fareBreakorigin + firstFareQuoteCommand;
                                 secondFareQuoteCommand = true;
                                 fareQuoteReversed = true;
                                 goto retFB;

@@ -242,7 +242,7 @@ namespace ReIssue
                         // - 1 is never negative.
                         tempText = arrFDResult[y - 1].Trim();
                         // A block ends at the line after " ENDORSEMENT BOX- ", or else at the line
-                        // after "OR -".
+                        // after "OR -", or else at the end of the display.
                         int endIndex = Array.FindIndex(arrFDResult, y, w => w.Contains(" ENDORSEMENT BOX- ")) + 1;
                         int j = 0;
                         if (endIndex == 0)
@@ -251,7 +251,7 @@ namespace ReIssue
                         }
                         if (endIndex == 0)
                         {
-                            endIndex = arrFDResult.Length - y + 1;
+                            endIndex = arrFDResult.Length;
                         }
                         tempTxt = "";
                         for (j = y; j < endIndex; j++)

@@ -179,7 +179,7 @@ namespace ReIssue
                     this.cmbFop1CreditCard.Visible = true;
                     this.cmbCreditCard2.Visible = true;
                     this.cmbEMDCreditCard.Visible = true;
-                    this.lblCCCode.Text = "Credit Card";
+                    this.lblEmdCCCode.Text = "Credit Card";
                     this.lblEMDCardNo.Visible = false;
                     this.lblEMDCardExp.Visible = false;
                     this.lblEMDCardCVV.Visible = false;
@@ -290,8 +290,8 @@ namespace ReIssue
                             strinput.Append("fare type                                    " + cmbFareType.SelectedText + Environment.NewLine);
                             strinput.Append("Account code                                 " + txtAccountCode.Text + Environment.NewLine);
                             strinput.Append("Preview FQ command                           " + chkCmdPreview.CheckState.ToString() + Environment.NewLine);
-                            strinput.Append("Use PTC Only                                 " + txtAccountCode.Text + Environment.NewLine);
-                            strinput.Append("PCC Age                                      " + chkCmdPreview.CheckState.ToString() + Environment.NewLine);
+                            strinput.Append("Use PTC Only                                 " + chkUsePTCOnly.Checked.ToString() + Environment.NewLine);
+                            strinput.Append("PCC Age                                      " + txtAge.Text.Trim() + Environment.NewLine);
                             strinput.AppendLine("**********************************************************************");
                             clsCommon.Securelog(strinput.ToString());
                         }
@@ -352,9 +352,9 @@ namespace ReIssue
                     lstPNRHistoricalSegment = clsFP.GetItineraryHistory(TE);
                 }
 
-                // If any passenger has PaxType "infant", the ETS inputs are disabled. Otherwise
+                // If any passenger is an infant (any case), the ETS inputs are disabled. Otherwise
                 // only chkETS is re-enabled, and the ETS text boxes keep their current state.
-                PNRPax PNREtsPax = objlstPNRPax.Where(x => x.PaxType == "infant").FirstOrDefault();
+                PNRPax PNREtsPax = objlstPNRPax.Where(x => x.PaxType.ToUpper() == "INFANT").FirstOrDefault();
                 if (PNREtsPax != null)
                 {
                     txtETSCallCharges.Enabled = false;

@@ -65,8 +65,7 @@ namespace ReIssue
                 //Reissue Tax validation
                 foreach (DataGridViewRow dgrow in grdAddRemoveTaxes.Rows)
                 {
-                    // index counts from 1, so Rows[index - 1] is the current row and Rows[index +
-                    // 1] is two rows below it.
+                    // index counts from 1, so Rows[index - 1] is the current row.
                     index++;
                     strPos = (Convert.ToString(dgrow.Cells[(int)clsCommon.EnmgrdFQTktTax.TaxPosition].Value));
                     strTaxcode = (Convert.ToString(dgrow.Cells[TaxCode].Value));
@@ -151,10 +150,8 @@ namespace ReIssue
                                     strfqFOPcall = Convert.ToString(dgrow.Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF].Value);
                                     if (strfqFOPcall.Length == 0)
                                     {
-                                        // This unlocks the ZPXF cell two rows below the current
-                                        // one, not the current row's cell. It throws if fewer than
-                                        // two rows follow.
-                                        grdAddRemoveTaxes.Rows[index + 1].Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF].ReadOnly = false;
+                                        // This unlocks the current row's ZPXF cell.
+                                        grdAddRemoveTaxes.Rows[index - 1].Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF].ReadOnly = false;
                                         grdAddRemoveTaxes.Columns[(int)clsCommon.EnmgrdFQTktTax.ZPXF].Visible = true;
                                         grdAddRemoveTaxes.CurrentCell = dgrow.Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF];
                                         MessageBox.Show("Please Enter XF.", constmsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -166,7 +163,7 @@ namespace ReIssue
                                     strNewTaxAmt = Convert.ToString(dgrow.Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF].Value);
                                     if (strNewTaxAmt.Length == 0)
                                     {
-                                        grdAddRemoveTaxes.Rows[index + 1].Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF].ReadOnly = false;
+                                        grdAddRemoveTaxes.Rows[index - 1].Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF].ReadOnly = false;
                                         grdAddRemoveTaxes.Columns[(int)clsCommon.EnmgrdFQTktTax.ZPXF].Visible = true;
                                         grdAddRemoveTaxes.CurrentCell = dgrow.Cells[(int)clsCommon.EnmgrdFQTktTax.ZPXF];
                                         MessageBox.Show("Please Enter ZP.", constmsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

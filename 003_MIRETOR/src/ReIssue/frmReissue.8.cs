@@ -283,8 +283,8 @@ namespace ReIssue
                     grdTaxFare.Rows[i1].Cells[Convert.ToInt16(clsCommon.TaxFare.Lable)].Value = "GST on Change fee (Included in change Fee)";
                     grdTaxFare.Rows[i1].Cells[index1].Value = 0;
                     grdTaxFare.Rows[i1].Cells[index1].ReadOnly = true;
-                    // Passes the TaxFare.Lable column enum as a row index to resize.
-                    grdTaxFare.AutoResizeRow(Convert.ToInt16(clsCommon.TaxFare.Lable));
+                    // Resizes the row just added so the long caption fits.
+                    grdTaxFare.AutoResizeRow(i1);
                     cmbServiceTax.Enabled = false;
                 }
                 else

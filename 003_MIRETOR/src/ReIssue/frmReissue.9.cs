@@ -132,7 +132,7 @@ namespace ReIssue
 						text2 = text2.Replace("»", "").Trim();
 						text2 = text2.Replace("»", "").Trim();
 						text2 = clsCommon.ConvertGalileoTerminalFillInFormat(text2);
-						clsFP.SendCommandAndGetRefundResult(text);
+						text2 = clsFP.SendCommandAndGetRefundResult(text2);
 					}
 					// Any response other than these three success texts is shown to the user and
 					// the update fails.

@@ -559,11 +559,14 @@ namespace ReIssue
                 {
                     string strstopover = string.Empty;
                     string segment_key = string.Empty;
+                    short fareSegNum = 0;
                     for (int i = 0; i < grdManualFare.Rows.Count; i++)
                     {
                         string command = string.Empty;
                         
                         segment_key = Convert.ToString(grdManualFare.Rows[i].Cells[Convert.ToInt16(clsCommon.EnmgrdManualFare.SegNo)].Value);
+                        // The stop-over is given by fare segment number (1..n), as in FBUFB below.
+                        if (segment_key != "") segment_key = (++fareSegNum).ToString();
                         strstopover = Convert.ToString(grdManualFare.Rows[i].Cells[Convert.ToInt16(clsCommon.EnmgrdManualFare.stopover)].Value);
                         strstopover = strstopover.Replace(" ", "");
                         if (strstopover != string.Empty)

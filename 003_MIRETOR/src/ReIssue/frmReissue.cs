@@ -435,9 +435,12 @@ namespace ReIssue
                     MessageBox.Show(gPNR.Message.ToString(), constmsg, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
-                // This test reads the global mode before line 456 sets it. So the '_' split only
-                // happens once some earlier run has already switched the global; otherwise the
-                // whole argument is kept. For example, "1234567890123_X" becomes "1234567890123".
+                // This sets the application-wide mode, not just this form's, so the check below
+                // and every later form opened see it too. In loadTickets it also enables
+                // filtering by the passed ticket number.
+                clsCommon.GlbStrApp = "Post Issuance Facilitator";
+                // The ticket argument is split on '_'. For example, "1234567890123_X" becomes
+                // "1234567890123".
                 if (clsCommon.GlbStrApp == "Post Issuance Facilitator")
                 {
                     tktno = ticketNo.Split('_');
@@ -461,10 +464,6 @@ namespace ReIssue
                 txtTicketNo.Visible = true;
                 btnAddTicket.Visible = false;
 
-                // This sets the application-wide mode, not just this form's, so the check at line
-                // 433 and every later form opened see it too. In loadTickets it also enables
-                // filtering by the passed ticket number.
-                clsCommon.GlbStrApp = "Post Issuance Facilitator";
                 chkCancelSegment.Checked = true;
                 btnQuotation.Visible = true;
                 cmbTicket.Visible = false;

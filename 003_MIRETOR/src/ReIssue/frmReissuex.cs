@@ -84,7 +84,7 @@ namespace ReIssue
                         }
                         else if (strTempOriginalFOP.Length > 16)
                         {
-                            strTempOriginalFOP = txtOrgFopCCCode.Text.Trim() + txtOrgFopCCCode.Text.Trim() + "*D" + dtpOrgFopExp.Value.ToString("MMyy");
+                            strTempOriginalFOP = txtOrgFopCCCode.Text.Trim() + txtOrgFopCardNo.Text.Trim() + "*D" + dtpOrgFopExp.Value.ToString("MMyy");
                         }
                         strTempOriginalFOP = "ORIG FOP:·" + strTempOriginalFOP.PadRight(15, '.');
                         lstrResult = lstrResult.Replace(strOriginalFOP, strTempOriginalFOP);
@@ -481,7 +481,7 @@ namespace ReIssue
                         }
                         else if (strTempOriginalFOP.Length > 16)
                         {
-                            strTempOriginalFOP = txtOrgFopCCCode.Text.Trim() + txtOrgFopCCCode.Text.Trim() + "*D" + dtpOrgFopExp.Value.ToString("MMyy");
+                            strTempOriginalFOP = txtOrgFopCCCode.Text.Trim() + txtOrgFopCardNo.Text.Trim() + "*D" + dtpOrgFopExp.Value.ToString("MMyy");
                         }
                         strTempOriginalFOP = "ORIG FOP:·" + strTempOriginalFOP.PadRight(15, '.');
                         lstrResult = lstrResult.Replace(strOriginalFOP, strTempOriginalFOP);

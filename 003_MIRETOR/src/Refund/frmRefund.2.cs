@@ -32,6 +32,7 @@ namespace Refund
                 TaxDetailsLogs("New Values");
                 msgSize = 0;
                 blnXF = false;
+                mrefundTax = "";
                 string oldCommandScreen;
                 oldCommandScreen = mstrComandScreen;
                 string taxval, taxnam;
@@ -48,8 +49,6 @@ namespace Refund
                     taxval = Convert.ToString(grdTktTax[1, msgSize].Value);
                     if (taxnam.Length > 0 && taxval.Length > 0)
                     {
-                        // mrefundTax is only appended to here and is never reset in this method,
-                        // so pressing the button again adds the same entries a second time.
                         mrefundTax = mrefundTax + taxnam + "-" + taxval + "#";
                     }
                     // The field is the amount padded with dots to 8, then "·", then the code
@@ -773,7 +772,7 @@ namespace Refund
 
                         string[] values = strcmdResult.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                         MessageBox.Show(values[values.Length - 1], M_CONST_MSG, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        ErrLog("TKT#" + txtTktNo.ToString() + "-:" + strcmdResult);
+                        ErrLog("TKT#" + txtTktNo.Text + "-:" + strcmdResult);
                         strcmdResult = strcmdResult.Replace("\r\n", " ");
                         strcmdResult = strcmdResult.Replace("\n", " ");
                         strcmdResult = MIRETOR.clsCommon.RemoveSpace(strcmdResult);

@@ -161,8 +161,8 @@ namespace Refund
 
                     // Each pass writes the pending line into the first free DI- placeholder and
                     // moves the next box up. The loop ends at the first empty box, so boxes after
-                    // a gap are never sent; the line held in strDIRemark1 when the loop ends is
-                    // written separately below.
+                    // a gap are never sent; the lines held in strDIRemark2 and strDIRemark1 when
+                    // the loop ends are written separately below.
                     for (int k = 0; k < objMIRBoxes.Length && strDIRemark1 != ""; k++)
                     {
                         // Start 0 is passed every time; this works only because each write turns
@@ -172,6 +172,8 @@ namespace Refund
                         strDIRemark2 = strDIRemark1;
                         strDIRemark1 = objMIRBoxes[k].Text.ToString().Trim();
                     }
+                    if (strDIRemark2 != "")
+                        AddDIMIRRemark(0, strDIRemark2);
 
                     strRemarkOld = "DI- ·.........................................................";
                     // The screen is cut at the first DI- placeholder still empty, dropping every
@@ -956,14 +958,14 @@ namespace Refund
                 refundLog.CCUsed = txtUsedCC.Text;
                 refundLog.CashPaid = txtPaidCash.Text;
                 refundLog.CashUsed = txtUsedCash.Text;
-                // The original and changed fee, GST and RAF are read from the same fields, so both
-                // sets always hold the same values; non-numeric fields are left unset.
-                if (isNumeric(txtCancellationFee.Text.ToString()))
-                    refundLog.OriginalCancellationFee = (float)Convert.ToDouble(txtCancellationFee.Text);
-                if (isNumeric(txtCancellationServiceCharge.Text.ToString()))
-                    refundLog.OriginalGST = (float)Convert.ToDouble(txtCancellationServiceCharge.Text);
-                if (isNumeric(txtCancellationRAF.Text.ToString()))
-                    refundLog.OriginalRAF = (float)Convert.ToDouble(txtCancellationRAF.Text);
+                // The original fee, GST and RAF are the computed values kept in the Tags, the
+                // changed ones what the fields hold now; non-numeric values are left unset.
+                if (isNumeric(Convert.ToString(txtCancellationFee.Tag)))
+                    refundLog.OriginalCancellationFee = (float)Convert.ToDouble(txtCancellationFee.Tag);
+                if (isNumeric(Convert.ToString(txtCancellationServiceCharge.Tag)))
+                    refundLog.OriginalGST = (float)Convert.ToDouble(txtCancellationServiceCharge.Tag);
+                if (isNumeric(Convert.ToString(txtCancellationRAF.Tag)))
+                    refundLog.OriginalRAF = (float)Convert.ToDouble(txtCancellationRAF.Tag);
                 if (isNumeric(txtCancellationFee.Text.ToString()))
                     refundLog.ChangeCancellationFee = (float)Convert.ToDouble(txtCancellationFee.Text);
                 if (isNumeric(txtCancellationServiceCharge.Text.ToString()))

@@ -70,9 +70,7 @@ namespace MIRETOR.DB
         }
 
         /// <summary>
-        /// The economy or other rate goes into EconomySCGSTRate or OtherSCGSTRate, not into
-        /// ServiceChargeRate as it does in LocalDB, so callers that switch between the two sources
-        /// read different fields.
+        /// The economy or other rate goes into ServiceChargeRate, as it does in LocalDB.
         /// </summary>
         public MIRETOR.Entity.ServiceChargeRAFGSTRate GetServiceRAFGSTRates(string countryCode, string cabinClass, string airlineCode, string domInt)
         {
@@ -93,11 +91,11 @@ namespace MIRETOR.DB
                     RefundGST tNewGST = lstRefundGST[0];
                     if (cabinClass == "ECONOMY")
                     {
-                        refundGSTDetail.EconomySCGSTRate = tNewGST.EconomySCGSTRate;
+                        refundGSTDetail.ServiceChargeRate = tNewGST.EconomySCGSTRate;
                     }
                     else
                     {
-                        refundGSTDetail.OtherSCGSTRate = tNewGST.OtherSCGSTRate;
+                        refundGSTDetail.ServiceChargeRate = tNewGST.OtherSCGSTRate;
                     }
                     refundGSTDetail.RAF = tNewGST.RAF;
                     refundGSTDetail.GstOnRAF = tNewGST.RAFRate;

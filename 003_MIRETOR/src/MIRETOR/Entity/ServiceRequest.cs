@@ -157,8 +157,7 @@ namespace MIRETOR.Entity
                                     cmd.Parameters.AddWithValue("@Airlinename", changeFeeDetailValueholder = changeFeeDetail.Airlinename == null ? string.Empty : changeFeeDetail.Airlinename);
                                     cmd.Parameters.AddWithValue("@AirlineCode", changeFeeDetailValueholder = changeFeeDetail.AirlineCode == null ? string.Empty : changeFeeDetail.AirlineCode);
                                     cmd.Parameters.AddWithValue("@ChangeFeeType", changeFeeDetailValueholder = changeFeeDetail.ChangeFeeType == null ? string.Empty : changeFeeDetail.ChangeFeeType.ToString().ToUpper());
-                                    // TaxCode has no null guard, unlike its neighbouring fields.
-                                    cmd.Parameters.AddWithValue("@TaxCode", changeFeeDetail.TaxCode);
+                                    cmd.Parameters.AddWithValue("@TaxCode", changeFeeDetailValueholder = changeFeeDetail.TaxCode == null ? string.Empty : changeFeeDetail.TaxCode);
                                     cmd.Parameters.AddWithValue("@RFIC", changeFeeDetailValueholder = changeFeeDetail.RFIC == null ? string.Empty : changeFeeDetail.RFIC);
                                     cmd.Parameters.AddWithValue("@RFISC", changeFeeDetailValueholder = changeFeeDetail.RFISC == null ? string.Empty : changeFeeDetail.RFISC);
                                     cmd.Parameters.AddWithValue("@Description", changeFeeDetailValueholder = changeFeeDetail.Description == null ? string.Empty : changeFeeDetail.Description);

@@ -271,7 +271,8 @@ namespace MIRETOR.ReIssue
         /// <summary>
         /// Writes the quotation into the Desktop folder prepared in frmQuotation_Load. Excel output
         /// is made by writing the HTML to a temporary .html file, opening it in Excel and saving it
-        /// as .xls. Word output is the same HTML saved under a .doc name.
+        /// as .xls. Word output is the same HTML saved under a .doc name, and PDF output is rendered by
+        /// pdf.
         /// </summary>
         public void GenerateFiles(string fileName)
         {
@@ -386,6 +387,10 @@ namespace MIRETOR.ReIssue
                         }
 
                     }
+                }
+                else if (rdoPdf.Checked)
+                {
+                    pdf(FilePath + @"\" + fileName + ".pdf");
                 }
                 else
                 {
@@ -1210,8 +1215,8 @@ namespace MIRETOR.ReIssue
             }
         }
         /// <summary>
-        /// Page event that draws the logo at the top of every page. The image is fetched from its
-        /// URL each time a page ends, so every page needs network access.
+        /// Page event that draws the logo at the top of every page. The image is read each time a
+        /// page ends from the file that appSettings QuotationLogo names (relative to the program).
         /// </summary>
         public class Header : PdfPageEventHelper
         {
@@ -1221,7 +1226,7 @@ namespace MIRETOR.ReIssue
                 Paragraph footer = new Paragraph("THANK YOU HEADER", FontFactory.GetFont(FontFactory.TIMES, 10, iTextSharp.text.Font.NORMAL));
                 footer.Alignment = Element.ALIGN_RIGHT;
 
-                Image logo = Image.GetInstance("https://patindia.contosovoyages.example/Images/logo_quotation.png");
+                Image logo = Image.GetInstance(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, System.Configuration.ConfigurationManager.AppSettings["QuotationLogo"]));
                 logo.ScaleAbsolute(280, 38);
 
                 PdfPTable tabFot = new PdfPTable(new float[] { 1F });
@@ -1475,7 +1480,7 @@ namespace MIRETOR.ReIssue
             this.rdoPdf.TabStop = true;
             this.rdoPdf.Text = "Copy To PDF";
             this.rdoPdf.UseVisualStyleBackColor = false;
-            this.rdoPdf.Visible = false;
+            this.rdoPdf.Visible = true;
             // 
             // frmQuotation
             // 

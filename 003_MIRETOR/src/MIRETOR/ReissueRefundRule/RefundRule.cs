@@ -108,7 +108,7 @@ namespace MIRETOR.ReissueRefundRule
                         {
                             seqIndex = Array.FindIndex(gdresultLine, i, w => w.Contains("AFTER DEPARTURE")) + 1;
                         }
-                        if (seqIndex == -1)
+                        if (seqIndex <= 0)
                         {
                             seqIndex = gdresultLine.Length - 1;
                         }
@@ -757,7 +757,7 @@ namespace MIRETOR.ReissueRefundRule
                             if(CATIndex == 0 && !forcesms)
                             {
                                 GDCommand = platingCarrierCancelDate + ".T" + Convert.ToDateTime(ticketIssueDate).AddDays(-1).ToString("ddMMMyy") + "/" + platingCarriers[idx] + "/B@" + fareBreak.originDestination[0].FareBasis + "*" + (paxType == "" ? "ADT" : paxType);
-                                commandtoUse = "FD" + fareBreak.fareBreakDestination + fareBreak.fareBreakorigin + accountCodeSuffix + GDCommand;
+                                commandtoUse = "FD" + fareBreak.fareBreakDestination + fareBreak.fareBreakorigin + GDCommand;
                                 forcesms = true;
                                 continue;
                             }
@@ -887,7 +887,7 @@ namespace MIRETOR.ReissueRefundRule
             // check.
             List<fareBreak> filteredFareBreakList = filteredFares.Where(a => a.ChangeFeeCurrency != "XXX").Distinct().ToList();
 
-            string countryC = clsCommon.glbCountryCode;
+            string countryC = countryCode;
             foreach (var Pid in siDs)
             {
                 fareBreakList = filteredFares.Where(s => s.PUid == Pid).ToList();
@@ -945,16 +945,16 @@ namespace MIRETOR.ReissueRefundRule
                             finalFeeCurrency = filteredFareBreakList1[0].ChangeFeeCurrency;
                         }
                         // When more than one priced break has a real currency and this unit's
-                        // currency differs from the country code, the total is labelled in the
-                        // country code. Amounts already added are not converted here.
+                        // currency differs from the local currency, the total is labelled in the
+                        // local currency. Amounts already added are not converted here.
                         if (filteredFareBreakList.Count > 1 && filteredFareBreakList1[0].ChangeFeeCurrency != countryC)
                         {
                             finalFeeCurrency = countryC;
                         }
                         finalFeeAmount = finalFeeAmount + highestGCFees;
                     }
-                    // The local-fee subtotal grows only when the unit's currency is the country
-                    // code and both its origin and destination countries are INDIA.
+                    // The local-fee subtotal grows only when the unit's currency is the local
+                    // currency and both its origin and destination countries are INDIA.
                     if (filteredFareBreakList1 != null && filteredFareBreakList1[0].ChangeFeeCurrency == countryC && filteredFareBreakList1[0].fareBreakoriginCountry == "INDIA" && filteredFareBreakList1[0].fareBreakDestinationCountry == "INDIA")
                     {
                         highestGCLocalFees = highestGCLocalFees + highestGCFees;

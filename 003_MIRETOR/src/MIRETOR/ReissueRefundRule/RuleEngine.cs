@@ -131,7 +131,7 @@ namespace MIRETOR.ReissueRefundRule
                         // The city code after the M is kept for parsing, and the prefix is carried
                         // into the fare break's MileageRouting, for example "25MDEL" becomes DEL
                         // with "25M".
-                        if (ResultValue[0] == "5" || ResultValue[0] == "10" || ResultValue[0] == "25" || ResultValue[0] == "20" || ResultValue[0] == "25")
+                        if (ResultValue[0] == "5" || ResultValue[0] == "10" || ResultValue[0] == "15" || ResultValue[0] == "20" || ResultValue[0] == "25")
                         {
                             currentLine = ResultValue[1];
                             MileageRouting = ResultValue[0] + "M";
@@ -461,7 +461,7 @@ namespace MIRETOR.ReissueRefundRule
                     // read instead of the first.
                     if (feeTemp.Length > 1 && feeTemp[1].Contains("DAYS") && diffInDays > 7 && feeTemp.Length >= 3 && feeTemp[2].Contains("OUTSIDE"))
                     {
-                        temp = currentLine.Substring(feeTemp[0].Length + feeTemp[1].Length - 2, feeTemp[2].Length).TrimStart();
+                        temp = currentLine.Substring(feeTemp[0].Length + arrCurrencyCodeList[0].Length + feeTemp[1].Length, feeTemp[2].Length).TrimStart();
                     }
                     else
                     {

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace MIRETOR.Tests
+{
+    public class ProgramTests
+    {
+        static void Main(params string[] args)
+        {
+            typeof(clsCommon).Assembly.GetType("MIRETOR.Program")
+                .GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { args });
+        }
+
+        [Fact]
+        public void StartWithTicketArgumentsStopsAtTheLicenceRefusal()
+        {
+            StandIn.ServiceStandIn.Start();
+            bool formOpened = false;
+            var boxes = Dialogs.Run(() => Main("TICKETNO=0981234567890&PNR=ABC123&APPTYPE=REISSUE&CLIENT=ACME&PCC=7AB1"),
+                f => formOpened = true);
+
+            Assert.NotEmpty(boxes);
+            Assert.False(formOpened);
+        }
+
+        [Fact]
+        public void StartWithoutArgumentsShowsOptionsWhoseChoicesRefuseAndASecondStartEndsAtOnce()
+        {
+            StandIn.ServiceStandIn.Start();
+            int options = 0; // 0 not yet clicked, 1 clicking (the timer re-enters), 2 done
+            var others = new List<string>();
+            var boxes = Dialogs.Run(() => Main(), f =>
+            {
+                if (!(f is frmOptions)) { others.Add(f.GetType().Name); return true; }
+                if (options == 1) return false;
+                if (options == 2) return true;
+                options = 1;
+                foreach (var name in new[] { "btnReissue", "btnRevalidation" })
+                {
+                    var b = (Button)f.Controls.Find(name, false).Single();
+                    typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, new object[] { EventArgs.Empty });
+                }
+                options = 2;
+                return false;
+            });
+
+            Assert.Equal(2, options);
+            Assert.Empty(others);
+            Assert.True(boxes.Count >= 2);
+
+            // The first start still holds the single-instance mutex: a second one ends at once.
+            options = 0;
+            Dialogs.Run(() => Main(), f => { others.Add(f.GetType().Name); return true; });
+            Assert.Empty(others);
+        }
+    }
+}
