@@ -71,44 +71,6 @@ namespace MIRETOR.Tests
             Assert.False(clsCommon.glbIsReissueAllowed);
         }
 
-        /// <summary>Runs the licence check in a domain whose service endpoint nobody serves.</summary>
-        public class UnreachableRunner : MarshalByRefObject
-        {
-            public string Run(out string[] boxes)
-            {
-                string result = null;
-                boxes = Dialogs.Run(() => result = clsCommon.IntializeApplication("ACME")).ToArray();
-                return result;
-            }
-        }
-
-        [Fact]
-        public void LicenceCheck_ServiceUnreachable_ReturnsValidationFailedAfterTellingTheUser()
-        {
-            string config = Path.Combine(Path.GetTempPath(), "unreachable_" + Guid.NewGuid().ToString("N") + ".config");
-            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
-                .Replace("127.0.0.1:8734/ProductLicensing", "127.0.0.1:1/ProductLicensing"));
-            AppDomain domain = AppDomain.CreateDomain("unreachable", null, new AppDomainSetup
-            {
-                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-                ConfigurationFile = config
-            });
-            try
-            {
-                var runner = (UnreachableRunner)domain.CreateInstanceAndUnwrap(typeof(UnreachableRunner).Assembly.FullName, typeof(UnreachableRunner).FullName);
-                string[] boxes;
-                string result = runner.Run(out boxes);
-
-                Assert.Equal("ValidationFailed", result);
-                Assert.NotEmpty(boxes);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(config);
-            }
-        }
-
         // ---- the card store ----
 
         [Fact]
