@@ -9,6 +9,8 @@ namespace MIRETOR.Tests
     /// Runs code that may show modal message boxes (or run forms) under Xvfb, where nobody
     /// clicks: a WinForms timer closes each open form that <paramref name="close"/> picks
     /// (message boxes by default) and records "title: text" of every message box it closes.
+    /// The timer does not tick while its own handler runs, so a click made from
+    /// <paramref name="close"/> must be posted with BeginInvoke.
     /// </summary>
     static class Dialogs
     {

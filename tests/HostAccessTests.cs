@@ -60,7 +60,7 @@ namespace MIRETOR.Tests
 
             // clsFP sends *HTE, follows the ")" line with MR and stops at the end-of-screen line.
             List<string> tickets = (List<string>)CallFP("GetTotTkt");
-            Assert.Equal(new[] { "SMITH/JOHN MR~1761234567890", "SMITH/JANE MRS~1761234567891" }, tickets);
+            Assert.Equal(new[] { "1761234567890~SMITH/JOHN MR", "1761234567891~SMITH/JANE MRS" }, tickets);
 
             // The fill-in field comes back as the same '·' after clsFP's TABSTOP patch.
             string screen = (string)CallFP("SendCommandAndGetRefundResult", "*HTE");

@@ -32,21 +32,27 @@ namespace MIRETOR.Tests
         public void StartWithoutArgumentsShowsOptionsWhoseChoicesRefuseAndASecondStartEndsAtOnce()
         {
             StandIn.ServiceStandIn.Start();
-            int options = 0; // 0 not yet clicked, 1 clicking (the timer re-enters), 2 done
+            int options = 0; // 0 not yet clicked, 1 clicking, 2 done
             var others = new List<string>();
             var boxes = Dialogs.Run(() => Main(), f =>
             {
                 if (!(f is frmOptions)) { others.Add(f.GetType().Name); return true; }
-                if (options == 1) return false;
-                if (options == 2) return true;
-                options = 1;
-                foreach (var name in new[] { "btnReissue", "btnRevalidation" })
+                if (options == 0)
                 {
-                    var b = (Button)f.Controls.Find(name, false).Single();
-                    typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, new object[] { EventArgs.Empty });
+                    // Posted, not run in the tick: the timer does not tick again while its
+                    // own handler runs, and it has to close the refusals.
+                    options = 1;
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        foreach (var name in new[] { "btnReissue", "btnRevalidation" })
+                        {
+                            var b = (Button)f.Controls.Find(name, false).Single();
+                            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, new object[] { EventArgs.Empty });
+                        }
+                        options = 2;
+                    }));
                 }
-                options = 2;
-                return false;
+                return options == 2;
             });
 
             Assert.Equal(2, options);

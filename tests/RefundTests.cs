@@ -108,7 +108,7 @@ namespace MIRETOR.Tests
                     fd = new Dictionary<string, string> { { "FDDELBOM", "2250.00" } };
                     break;
                 case "non-refundable":
-                    cat16 = new[] { "    TICKET IS NON-REFUNDABLE.", "    CHARGE INR 500 FOR NO-SHOW." };
+                    cat16 = new[] { "    NON-REFUNDABLE - TOTAL BASIC FARE WILL BE FORFEITED.", "    CHARGE INR 500 FOR NO-SHOW." };
                     break;
                 case "per sector":
                     coupons = new[] { Seg("BOM", "DEL", "OPEN"), Seg("DEL", "BOM", "OPEN") };
@@ -248,7 +248,6 @@ namespace MIRETOR.Tests
             Click(f, "btnContinue_Click");
             Assert.Equal("3000", Get<TextBox>(f, "txtCancellationFee").Text);
             Assert.Equal("4500", Get<TextBox>(f, "txtPaidCash").Text);
-            Assert.Equal("00.00", Get<MaskedTextBox>(f, "txtCommision").Text);
 
             // The agent picks DOM, fills the used cash and lowers the fee.
             Get<RadioButton>(f, "rdoDom").Checked = true;
@@ -260,7 +259,8 @@ namespace MIRETOR.Tests
             Assert.Equal(new[] { "YQ300", "IN500", "K3400" }, Enumerable.Range(0, 3).Select(i => "" + tax[0, i].Value + tax[1, i].Value));
             Assert.Equal("1200", Get<TextBox>(f, "txtTaxtotal").Text);
 
-            // Next is pressed again after the host sent the tax screen back (slip: taxes logged twice).
+            // Next is pressed again after the host sent the tax screen back (slip: taxes logged twice);
+            // the fee changed above is logged beside the computed one (slip: both were the same).
             string taxScreen = Get<string>(f, "mstrComandScreen");
             Click(f, "btnNext1_Click");
             Set(f, "mstrComandScreen", taxScreen);
@@ -268,13 +268,15 @@ namespace MIRETOR.Tests
             Assert.Equal("BOM", Get<DataGridView>(f, "grdPFC")[0, 0].Value);
 
             int logged = ServiceStandIn.Received.Count(c => c.Operation == "LogRefund");
+            string errLog = clsCommon.GetErrorLogPath();
+            long errLength = File.Exists(errLog) ? new FileInfo(errLog).Length : 0;
             var boxes = Answer(DialogResult.Yes, () => Click(f, "btnNextSubmit_Click"));
 
             Assert.Equal("AUTOMATED REFUND NOTICE ISSUED", boxes.Last().Trim());
             string[] entries = Entries();
             Assert.Contains(entries, e => e.ToUpper() == "TRNE" + Tkt + "/" + Issue);
             string conti2 = entries.Single(e => e.StartsWith("*TRN1"));
-            Assert.Contains("DOM/INT ·D", conti2);
+            Assert.Contains("COMM RATE/AMOUNT ·00.00           DOM/INT ·D", conti2);
             Assert.Contains("CASH AMT USED      ·0........", conti2);
             Assert.Contains("CANCELLATION CHARGE ·2650....", conti2);
             Assert.EndsWith("UNUSED TAXES TO BE REFUNDED Y/N ·Y", conti2);
@@ -286,10 +288,129 @@ namespace MIRETOR.Tests
             Assert.Contains(">YQ-300#IN-500#K3-400#<", log);
             Assert.Contains("OriginalCancellationFee>3000<", log);
             Assert.Contains("ChangeCancellationFee>2500<", log);
-            Assert.Contains("Err/Msg: TKT#" + Tkt + "-:", File.ReadAllText(clsCommon.GetErrorLogPath()));
+            // slip: the text box itself was logged instead of its text
+            Assert.Contains("Err/Msg: TKT#" + Tkt + "-:", File.ReadAllText(errLog).Substring((int)errLength));
             // The form is ready for the next refund.
             Assert.True(Get<GroupBox>(f, "grpStart").Enabled);
             Assert.Equal("", Get<TextBox>(f, "txtCancellationFee").Text);
+        }
+
+        frmRefund Continued()
+        {
+            var f = Open();
+            Click(f, "btnContinue_Click");
+            Get<RadioButton>(f, "rdoDom").Checked = true;
+            Get<TextBox>(f, "txtUsedCash").Text = "0";
+            Click(f, "btnConti2_Click");
+            Click(f, "btnNext1_Click");
+            return f;
+        }
+
+        [Fact]
+        public void RemarksAndAllTwelveMirLinesAreSent()
+        {
+            // slip: the last DI remark line was dropped
+            var f = Continued();
+            string dots = new string('.', 61);
+            Screens(new Dictionary<string, string[]>
+            {
+                { "_TRN2", new[] { "*TRN3 " + Tkt, "REMARKS ·" + dots.Substring(8), "·" + dots, "·" + dots, "FOURTH MIR FREETEXT SCREEN Y/N ·" } },
+                { "_TRN3", new[] { "*TRN4 " + Tkt }.Concat(Enumerable.Repeat("DI- ·" + dots.Substring(4), 12)).ToArray() },
+                { "_TRN4", new[] { "*TRN4 " + Tkt, "AUTOMATED REFUND NOTICE ISSUED" } },
+            });
+            Get<CheckBox>(f, "chkMIRtextDI").Checked = true;
+            Assert.Contains("Please fill remarks", Answer(DialogResult.Yes, () => Click(f, "btnNextSubmit_Click")));
+            Get<TextBox>(f, "txtRemark1").Text = "CUSTOMER REQUEST";
+            for (int i = 1; i <= 12; i++)
+                Get<TextBox>(f, "txtMIR" + i).Text = "MIR LINE " + i;
+            Answer(DialogResult.OK, () => Click(f, "btnRemarkRefund_Click"));
+
+            string[] entries = Entries();
+            Assert.Contains("REMARKS ·CUSTOMER REQUEST....", entries.Single(e => e.StartsWith("*TRN3")));
+            string di = entries.Single(e => e.StartsWith("*TRN4"));
+            Assert.All(Enumerable.Range(1, 11), i => Assert.Contains("DI- ·MIR LINE " + i + ".", di));
+            Assert.EndsWith("DI- ·MIR LINE 12", di.TrimEnd());
+        }
+
+        [Theory]
+        [InlineData("AI", "5", "150", "3150")]
+        [InlineData("UK", "0", "0", "3000")]
+        [InlineData("MU", "18", "540", "3540")]
+        public void FirstStepFillsTheFeeWithTheCarriersGst(string carrier, string percent, string gst, string total)
+        {
+            var f = Open(carrier);
+            Click(f, "btnContinue_Click");
+
+            Assert.Equal("3000", Get<TextBox>(f, "txtCancellationFee").Text);
+            Assert.Equal(percent, Get<ComboBox>(f, "cmbGSTPercent").Text);
+            Assert.Equal(gst, Get<TextBox>(f, "txtCancellationServiceCharge").Text);
+            Assert.Equal(total, Get<TextBox>(f, "txtCacelChrgs").Text);
+        }
+
+        [Fact]
+        public void FullRefundByOneEntryAddsTheNote()
+        {
+            var f = Open();
+            Screens(new Dictionary<string, string[]> { { "TRNE" + Tkt + "_D", new[] { "TRNE " + Tkt, "REFUND AMOUNT 2550.00" } } });
+            var boxes = Answer(DialogResult.Yes, () => Click(f, "btnFullRefund_Click"));
+
+            Assert.Contains(boxes, b => b.Contains("REFUND AMOUNT 2550.00"));
+            string[] entries = Entries();
+            Assert.Contains("TRNE" + Tkt + "/D" + Get<TextBox>(f, "txtTktDate").Text + "/RF", entries);
+            Assert.Contains("NP.Full Refund with linear entry, refund amount 2550.00, Waiver Code", entries);
+        }
+
+        [Fact]
+        public void CancelRefundSendsTrnc()
+        {
+            var f = Open();
+            Screens(new Dictionary<string, string[]> { { "TRNC" + Tkt, new[] { "TRNC" + Tkt, "REFUND CANCELLED" } } });
+            var boxes = Answer(DialogResult.Yes, () => Click(f, "btnCANRefund_Click"));
+
+            Assert.Contains("TRNC" + Tkt, Entries());
+            Assert.Contains("REFUND CANCELLED", boxes.Last());
+        }
+
+        [Fact]
+        public void TicketImageNeedsATicketNumberAndShowsTheImage()
+        {
+            var f = Open();
+            Get<TextBox>(f, "txtTktNo").Text = "";
+            Assert.Equal(new[] { "Please Enter Correct Ticket No" }, Answer(DialogResult.OK, () => Click(f, "btnTicketImage_Click")));
+            Assert.Single(Entries(), "*TE/" + Tkt);
+
+            Get<TextBox>(f, "txtTktNo").Text = Tkt;
+            var boxes = Answer(DialogResult.OK, () => Click(f, "btnTicketImage_Click"));
+            Assert.Contains("PSEUDO: 7ZZ9", boxes.Single());
+            Assert.Equal(2, Entries().Count(e => e == "*TE/" + Tkt));
+        }
+
+        [Fact]
+        public void FareRuleShowsTheRuleOfTheTicketsFareLine()
+        {
+            var f = Open();
+            Screens(new Dictionary<string, string[]> { { "FN_1", new[] { "FN*1", " 16. PENALTIES", "  CHARGE INR 3000 FOR CANCEL/REFUND." } } });
+            var seen = Answer(DialogResult.OK, () => Click(f, "btnFareRule_Click"));
+
+            Assert.Contains("CHARGE INR 3000 FOR CANCEL/REFUND.", seen.Single());
+            string[] entries = Entries();
+            Assert.Contains("FDBOMDEL" + DateTime.Today.AddDays(30).ToString("ddMMMyy") + ".T" + Get<TextBox>(f, "txtTktDate").Text + "/AI", entries);
+            Assert.Equal("FN*1", entries.Last());
+        }
+
+        [Fact]
+        public void ResetClearsTheRefundAndReadsTheBookingAgain()
+        {
+            var f = Open();
+            Click(f, "btnContinue_Click");
+            Assert.False(Get<GroupBox>(f, "grpStart").Enabled);
+            Click(f, "btnReset_Click");
+
+            Assert.True(Get<GroupBox>(f, "grpStart").Enabled);
+            Assert.False(Get<GroupBox>(f, "grpConti").Enabled);
+            Assert.Equal("", Get<TextBox>(f, "txtCancellationFee").Text);
+            Assert.Equal(Tkt, Get<TextBox>(f, "txtTktNo").Text);
+            Assert.Equal(2, Entries().Count(e => e == "*HTE"));
         }
     }
 }

@@ -52,7 +52,7 @@ namespace MIRETOR.Tests
             Environment.SetEnvironmentVariable("TerminalScreens", folder);
             try
             {
-                var form = new ReIssue.frmReissue();
+                var form = new global::ReIssue.frmReissue();
                 var boxes = Dialogs.Run(() =>
                 {
                     form.Show();

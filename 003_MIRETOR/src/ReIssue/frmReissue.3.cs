@@ -183,7 +183,8 @@ namespace ReIssue
 
                 DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
                 col.HeaderText = "Fare Basis";
-                col.Width = 0;
+                // The column is hidden; Mono refuses a width below MinimumWidth.
+                col.Width = col.MinimumWidth;
                 col.Visible = false;
                 col.ReadOnly = true;
                 grdFQ.Columns.Add(col);

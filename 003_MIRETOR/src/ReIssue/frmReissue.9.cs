@@ -246,8 +246,9 @@ namespace ReIssue
 				bool result;
 				if (this.grpAddCollect.Visible)
 				{
-					string itemText = this.cmbFop1.GetItemText(this.cmbFop1.SelectedItem).ToUpper();
-					string itemText2 = this.cmbFop2.GetItemText(this.cmbFop2.SelectedItem).ToUpper();
+					// A combo with nothing chosen gives "" (Mono's GetItemText throws on no item).
+					string itemText = Convert.ToString(this.cmbFop1.SelectedItem).ToUpper();
+					string itemText2 = Convert.ToString(this.cmbFop2.SelectedItem).ToUpper();
 					if (itemText == "")
 					{
 						this.cmbFop1.Focus();

@@ -25,7 +25,8 @@ namespace ReIssue
                 grdManualFare.AutoGenerateColumns = false;
 
                 this.grdManualFare.Columns[0].HeaderText = "";
-                this.grdManualFare.Columns[0].Width = 0;
+                // The column is hidden; Mono refuses a width below MinimumWidth.
+                this.grdManualFare.Columns[0].Width = this.grdManualFare.Columns[0].MinimumWidth;
                 this.grdManualFare.Columns[0].Visible = false;
 
                 int intColumnIndex = Convert.ToInt16(clsCommon.EnmgrdManualFare.Segment);
@@ -104,7 +105,7 @@ namespace ReIssue
                 this.grdManualTax.AutoGenerateColumns = false;
 
                 this.grdManualTax.Columns[0].HeaderText = "SNO";
-                this.grdManualTax.Columns[0].Width = 0;
+                this.grdManualTax.Columns[0].Width = this.grdManualTax.Columns[0].MinimumWidth;
                 this.grdManualTax.Columns[0].Visible = false;
 
                 this.grdManualTax.Columns[1].HeaderText = "TAX";

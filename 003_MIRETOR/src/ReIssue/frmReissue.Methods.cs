@@ -375,7 +375,7 @@ namespace ReIssue
             {
                 foreach (UDIDPart part in udid.udidPart.Where(p => p.ControlEnabled))
                 {
-                    Control box = Controls.Find(part.ControlName, true)[0];
+                    Control box = tbRemarks.Controls.Find(part.ControlName, true)[0];
                     if (box.Text.Trim() == "")
                     {
                         box.Focus();
@@ -400,7 +400,7 @@ namespace ReIssue
                 List<string> values = new List<string>();
                 foreach (UDIDPart part in udid.udidPart.Where(p => p.ControlEnabled))
                 {
-                    string value = Controls.Find(part.ControlName, true)[0].Text.Trim();
+                    string value = tbRemarks.Controls.Find(part.ControlName, true)[0].Text.Trim();
                     values.Add(udid.UDIdIdentifer == "U8" ? part.UDIDPartName + " " + value : value);
                 }
                 string text = string.Join(udid.UDIdIdentifer == "U8" ? "/" : "-", values);

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using HostAccess;
 using MIRETOR;
-using System.Xml.Linq;
 using System.ServiceModel;
 using ProductLicensingService = MIRETOR.ProductLicensingService;
 

@@ -1,8 +1,3 @@
-using Microsoft.VisualBasic.CompilerServices;
-using Microsoft.Win32;
-using System.Net.NetworkInformation;
-using System.Runtime.CompilerServices;
-using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 namespace Refund
 {

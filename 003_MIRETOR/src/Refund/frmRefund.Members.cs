@@ -231,7 +231,10 @@ namespace Refund
                     string strValue = "";
                     switch (objData.DataType)
                     {
-                        case "Comm": strValue = txtCommision.Text; break;
+                        case "Comm":
+                            // The mask's prompt is '0', so the unfilled digits are sent as zeros.
+                            strValue = txtCommision.MaskedTextProvider.ToString(true, true);
+                            break;
                         case "Domint": strValue = rdoDom.Checked ? "D" : "I"; break;
                         case "Cash_Used": strValue = txtUsedCash.Text.Trim(); break;
                         case "CC_Used": strValue = txtUsedCC.Text.Trim(); break;
@@ -474,6 +477,7 @@ namespace Refund
                 {
                     ctl.Text = "";
                 }
+                cmbTktNo.SelectedIndex = -1;
                 txtCancellationFee.Tag = null;
                 txtCancellationServiceCharge.Tag = null;
                 txtCancellationRAF.Tag = null;
