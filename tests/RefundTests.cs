@@ -178,10 +178,10 @@ namespace MIRETOR.Tests
         static string TicketLine { get { return "TKT: " + "098 1234 567890".PadRight(25) + "SHARMA/RAHUL MR"; } }
 
         /// <summary>The booking, the ticket (taxes YQ 300, IN 500, K3 400) and the refund screens of the host.</summary>
-        Dictionary<string, string[]> FormScreens(string carrier, params string[] cat16)
+        Dictionary<string, string[]> FormScreens(string carrier)
         {
             string flight = DateTime.Today.AddDays(30).ToString("ddMMM").ToUpper();
-            var s = RuleScreens(new Dictionary<string, string> { { "FDBOMDEL", "4500.00" } }, "ECONOMY RESTRICTED", cat16.Length > 0 ? cat16 : new[] { "    BEFORE DEPARTURE", "      CHARGE INR 3000 FOR CANCEL/REFUND." });
+            var s = RuleScreens(new Dictionary<string, string> { { "FDBOMDEL", "4500.00" } }, "ECONOMY RESTRICTED", new[] { "    BEFORE DEPARTURE", "      CHARGE INR 3000 FOR CANCEL/REFUND." });
             s["QCA"] = new[] { "QCA - 7ZZ9 QUEUE COUNT ALL QUEUES" };
             s["OP_W_"] = new[] { "OP/W*", "DEL/ZZ  AB12CD  AG/7ZZ9  ACTIVE" };
             s["_N"] = new[] { " 1.1SHARMA/RAHUL MR" };
@@ -209,10 +209,10 @@ namespace MIRETOR.Tests
         static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
         static void Click(frmRefund f, string handler) { Call(f, handler, null, EventArgs.Empty); }
 
-        frmRefund Open(string carrier = "AI", params string[] cat16)
+        frmRefund Open(string carrier = "AI")
         {
-            Screens(FormScreens(carrier, cat16));
-            var f = new frmRefund(Tkt, "", "ADT", "ACME");
+            Screens(FormScreens(carrier));
+            var f = new frmRefund(Tkt, "7ZZ9", "ADT", "ACME");
             Click(f, "frmRefund_Load");
             return f;
         }

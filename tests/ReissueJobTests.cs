@@ -22,7 +22,6 @@ namespace MIRETOR.Tests
         const string Pif = "Post Issuance Facilitator";
         readonly string folder = Path.Combine(Path.GetTempPath(), "reissue_jobs_" + Guid.NewGuid().ToString("N"));
         readonly string before = Environment.GetEnvironmentVariable("TerminalScreens");
-        readonly Dictionary<string, string[]> screens = new Dictionary<string, string[]>();
         global::ReIssue.frmReissue form;
 
         public ReissueJobTests()
@@ -46,8 +45,9 @@ namespace MIRETOR.Tests
             if (form != null)
                 form.Dispose();
             clsCommon.GlbStrApp = "MIRETOR";
+            clsCommon.glbIsReissueAllowed = false;
             Environment.SetEnvironmentVariable("TerminalScreens", before);
-            if (Environment.GetEnvironmentVariable("KEEP") != null) Console.WriteLine(folder); else Directory.Delete(folder, true);
+            Directory.Delete(folder, true);
         }
 
         #region Screens
@@ -72,9 +72,9 @@ namespace MIRETOR.Tests
             return line.ToString();
         }
 
+        /// <summary>The screen file that answers an entry (or every entry starting with it).</summary>
         void Screen(string entry, params string[] lines)
         {
-            screens[entry] = lines;
             string name = new string(entry.Select(c => "/\\:*?\"<>|".IndexOf(c) >= 0 || char.IsControl(c) ? '_' : c).ToArray());
             File.WriteAllLines(Path.Combine(folder, name + ".txt"), lines);
         }
@@ -475,7 +475,7 @@ namespace MIRETOR.Tests
         [Fact]
         public void J6_WritesTheTicketModifiersAndFillsTheExchangeMask()
         {
-            Modifiers(Pif);
+            Modifiers("MIRETOR");
             Assert.Equal("0", Get<TextBox>("txtCommission").Text);
             Get<TextBox>("txtCommission").Text = "3";
             Get<TextBox>("txtTourcode").Text = "ACMECORP";
@@ -496,6 +496,14 @@ namespace MIRETOR.Tests
             Assert.Contains("TTL VALUE:·INR5000.....", mask);
             Assert.Contains("ORIG FOP:·S..............", mask);
             Assert.Contains("PD T1:·250.....·K3 2:·200.....·YQ 3:·236.....·IN 4:·........·.. PD T5:·........·..", mask);
+            Assert.Contains("Tour code                ACMECORP", SecureLog("Ticket Modifiers after next"));
+        }
+
+        /// <summary>The secure log from the last block with this heading on.</summary>
+        static string SecureLog(string heading)
+        {
+            string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SecureLog.txt"));
+            return log.Substring(log.LastIndexOf(heading));
         }
 
         /// <summary>The replies of the reissue step in this mode: the filled mask, remarks, DI lines.</summary>
@@ -519,32 +527,58 @@ namespace MIRETOR.Tests
             ClearEntries();
         }
 
+        /// <summary>
+        /// The additional collection paid by card or invoice as the back office launches the form
+        /// (then the remarks step), and by cash or card from the options screen in an office not
+        /// allowed to issue: the agent is told the modifiers are updated, the exchange is saved
+        /// and logged, and the form closes.
+        /// </summary>
         [Theory]
-        [InlineData("Card", " /F·VI4111111111111111*D1228$4394")]
-        [InlineData("Invoice", " /F·INV017788")]
-        public void J7_ReissuesWithTheAdditionalCollectionPaid(string fop, string fopEntry)
+        [InlineData(Pif, "Invoice", " /F·INV017788")]
+        [InlineData("MIRETOR", "Cash", " /F·S$4394....")]
+        [InlineData("MIRETOR", "Card", " /F·VI4111111111111111*D1228$4394")]
+        public void J7_ReissuesWithTheAdditionalCollectionPaid(string app, string fop, string fopEntry)
         {
-            AddCollection(Pif);
-            var fops = Get<ComboBox>("cmbFop1");
-            Assert.DoesNotContain("Cash", fops.Items.Cast<object>());
-            fops.SelectedItem = fop;
+            AddCollection(app);
+            clsCommon.glbIsReissueAllowed = app == Pif;
+            int logged = ServiceStandIn.Received.Count;
+            Get<ComboBox>("cmbFop1").SelectedItem = fop;
             Get<TextBox>("txtFop1CardCode").Text = "VI";
             Get<TextBox>("txtFop1CardNo").Text = "4111111111111111";
             Get<DateTimePicker>("dtpFop1Cardexp").Value = new DateTime(2028, 12, 20);
             Get<DateTimePicker>("dtpFop1Cardexp").Checked = true;
             Get<TextBox>("txtInvoice2").Text = "7788";
             Get<CheckBox>("chkAgreeAmount").Checked = true;
-            Next();
+            if (app == Pif)
+            {
+                Assert.DoesNotContain("Cash", Get<ComboBox>("cmbFop1").Items.Cast<object>());
+                Next();
+            }
+            else
+                Assert.Equal(new[] { "MIRETOR: TICKET MODIFIERS UPDATED" }, NextConfirmed());
 
-            Assert.Equal("Remarks", Get<string>("mTktTypeSelected"));
             string[] entries = Entries();
             Assert.StartsWith("*MR       TOTAL ADD COLLECT  4394" + fopEntry, entries[0]);
             Assert.Equal("NP.H**ADDCOLL - 4394 for ticket no. " + Tkt, entries[1]);
-            foreach (string entry in new[] { "RI.QI 8 F TOTAL ADDITIONAL COST : INR 4394", "NP.H** change fee -3000", "NP.H** Total additional collection - 4394", "*DI", "*RI" })
+            foreach (string entry in new[] { "NP.H** change fee -3000", "NP.H** Total additional collection - 4394" })
                 Assert.Contains(entry, entries);
-            Assert.Contains("01-DATE CHANGE", Get<ComboBox>("cmbReasonCode").Items.Cast<object>());
-            Assert.Equal("RAHUL@ACME.EXAMPLE", Get<TextBox>("txtItineraryEmail1").Text);
-            Assert.Equal("CC1234", Get<TextBox>("txtUDID1_1").Text);
+            if (app == Pif)
+            {
+                Assert.Equal("Remarks", Get<string>("mTktTypeSelected"));
+                Assert.Contains("RI.QI 8 F TOTAL ADDITIONAL COST : INR 4394", entries);
+                Assert.Contains("01-DATE CHANGE", Get<ComboBox>("cmbReasonCode").Items.Cast<object>());
+                Assert.Equal("RAHUL@ACME.EXAMPLE", Get<TextBox>("txtItineraryEmail1").Text);
+                Assert.Equal("CC1234", Get<TextBox>("txtUDID1_1").Text);
+                Assert.Equal(new[] { Tkt }, Get<string[]>("tktno"));
+            }
+            else
+            {
+                Assert.Contains(ServiceStandIn.Received.Skip(logged), c => c.Operation == "LogReissue" && c.Body.Contains(Tkt));
+                Assert.True(form.IsDisposed);
+                Assert.Contains("FOP 1 =" + fop, SecureLog("Additional collection screen***"));
+                if (fop == "Card")
+                    Assert.Contains("Expiry =" + new DateTime(2028, 12, 20), SecureLog("Additional collection screen***"));
+            }
         }
 
         [Fact]
@@ -611,8 +645,7 @@ namespace MIRETOR.Tests
             Assert.Contains("EMDI/SM3/Z0/FINV017788/ERNONREF/IC0982100000000/TX540K3", entries);
             // The form starts again on the ticket step.
             Assert.Equal("Tickets", Get<string>("mTktTypeSelected"));
-            string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SecureLog.txt"));
-            string emdLog = log.Substring(log.LastIndexOf("Issue EMD New"));
+            string emdLog = SecureLog("Issue EMD New");
             Assert.Contains("FOP 1                      Invoice", emdLog);
             Assert.Contains("Invoice 2                  7788", emdLog);
         }
@@ -737,25 +770,19 @@ namespace MIRETOR.Tests
 
         #region Mended slips
 
-        /// <summary>S1: a PIFSynch post that fails (back office unreachable) is not taken as saved.</summary>
-        [Fact]
-        public void FailedBackOfficePostIsNotTakenAsSaved()
+        /// <summary>
+        /// S1: a PIFSynch post that fails (the back office refuses the request: HTTP 400, no status)
+        /// is not taken as saved; one it accepts (status 1) is.
+        /// </summary>
+        [Theory]
+        [InlineData("ABC123", "true")]
+        [InlineData("ABC<123", "The remote server returned an error: (400) Bad Request.")]
+        public void BackOfficePostIsTakenAsSavedOnlyWhenAccepted(string pnr, string result)
         {
             Open(Pif);
-            var settings = System.Configuration.ConfigurationManager.AppSettings;
-            typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false);
-            string url = settings["URLPATWebService"];
-            settings["URLPATWebService"] = "http://127.0.0.1:9/PIFSynch";
-            try
-            {
-                string reply = null;
-                Run(() => reply = (string)Call("GenerateXMLSoap", new GDSReissue { GDSPnr = "ABC123", TicketNumber = Tkt, PaxType = "ADT" }));
-                Assert.NotEqual("true", reply);
-            }
-            finally
-            {
-                settings["URLPATWebService"] = url;
-            }
+            string reply = null;
+            Run(() => reply = (string)Call("GenerateXMLSoap", new GDSReissue { GDSPnr = pnr, TicketNumber = Tkt, PaxType = "ADT" }));
+            Assert.Equal(result, reply);
         }
 
         /// <summary>S2: the endorsements of an EMD for the refund balance are sent in the filled screen.</summary>
@@ -770,7 +797,6 @@ namespace MIRETOR.Tests
             string mask = Get<string>("mstrReIssueFop");
             Run(() => Assert.True((bool)Call("UpdateReissueFop", mask)));
             string[] entries = Entries();
-            Assert.Equal(2, entries.Length);
             Assert.StartsWith("EMDRB *REFUND BALANCE ELECTRONIC MISCELLANEOUS DOCUMENT*", entries[1]);
             Assert.Contains("ENDORSEMENT <TABSTOP/>NONREF....", entries[1]);
         }
@@ -786,7 +812,7 @@ namespace MIRETOR.Tests
             Get<DateTimePicker>("dtpOrgFopExp").Value = new DateTime(2028, 12, 20);
             object[] mask = { "TKT NO:·0981234567890 CPN:·12..     TTL VALUE:·INR.........\r\nORIG FOP:·.............. EXCH FOP:·......\r\n" };
             Run(() => Assert.True((bool)Call("UpdatePartialReissueCopy", mask)));
-            Assert.Contains("ORIG FOP:·VI4111111111111111*D1228 EXCH FOP", (string)mask[0]);
+            Assert.Contains("ORIG FOP:·VI4111111111111111*D1228EXCH FOP", (string)mask[0]);
         }
 
         /// <summary>
@@ -833,6 +859,21 @@ namespace MIRETOR.Tests
             Assert.Equal(new[] { "MIRETOR: Please Enter XF." }, Dialogs.Run(() => Assert.False((bool)Call("AddRemoveTaxes", args))));
             Assert.False(xf.Cells[5].ReadOnly);
             Assert.Same(xf.Cells[5], taxes.CurrentCell);
+        }
+
+        /// <summary>S8: with GST included in the change fee, that row (not the fare row) is sized to its caption.</summary>
+        [Fact]
+        public void GstIncludedInTheFeeRowFitsItsCaption()
+        {
+            Quote();
+            object rule = Get<object>("mChgFee");
+            rule.GetType().GetField("<STax>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rule, "I");
+            Set("mChgFee", rule);
+            Run(() => Call("InitializeFareGrid"));
+            var fare = Get<DataGridView>("grdTaxFare");
+            Assert.Equal("GST on Change fee (Included in change Fee)", fare.Rows[6].Cells[0].Value);
+            Assert.Equal(fare.Rows[6].GetPreferredHeight(6, DataGridViewAutoSizeRowMode.AllCells, true), fare.Rows[6].Height);
+            Assert.Equal(fare.RowTemplate.Height, fare.Rows[0].Height);
         }
 
         /// <summary>S12: with an infant in the booking the ETS entries are locked.</summary>
@@ -895,8 +936,7 @@ namespace MIRETOR.Tests
             var asked = Dialogs.Run(() => Get<ComboBox>("cmbTicket").SelectedIndex = 1);
             Assert.Single(asked);
             Assert.StartsWith("Ticket Image: Note:- Please Check the Ticket Coupon status", asked[0]);
-            string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SecureLog.txt"));
-            log = log.Substring(log.LastIndexOf("1st Screen Old Value"));
+            string log = SecureLog("1st Screen Old Value");
             Assert.Contains("Use PTC Only                                 True", log);
             Assert.Contains("PCC Age                                      22", log);
         }

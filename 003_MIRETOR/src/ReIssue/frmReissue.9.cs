@@ -120,7 +120,9 @@ namespace ReIssue
 						string str = array2[i];
 						text5 += str.PadRight(63);
 					}
-					text2 = clsFP.SendCommandAndGetResult(text5);
+					// The reply keeps its fill-in fields ('·') and lines, as the refund screens below
+					// are filled in and sent back.
+					text2 = clsFP.SendCommandAndGetRefundResult(text5);
 					// The refund EMD screen comes back as a fill-in form. The three endorsement
 					// fields are filled and dot-padded to their field widths (48, 60 and 39) so
 					// the rest of the screen layout stays aligned.

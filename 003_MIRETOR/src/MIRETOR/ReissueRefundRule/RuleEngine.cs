@@ -127,7 +127,7 @@ namespace MIRETOR.ReissueRefundRule
                     if (currentLine.Contains("M"))
                     {
                         string[] ResultValue = currentLine.Split('M');
-                        // A leading 5, 10, 20 or 25 before M marks a mileage surcharge percentage.
+                        // A leading 5, 10, 15, 20 or 25 before M marks a mileage surcharge percentage.
                         // The city code after the M is kept for parsing, and the prefix is carried
                         // into the fare break's MileageRouting, for example "25MDEL" becomes DEL
                         // with "25M".
