@@ -26,6 +26,7 @@ namespace MIRETOR.Tests
         static readonly string[] Std = { "    BEFORE DEPARTURE", "      CHARGE INR 3000 FOR REFUND.", "    AFTER DEPARTURE", "      CHARGE INR 4000 FOR REFUND." };
         readonly string folder = Path.Combine(Path.GetTempPath(), "refund_" + Guid.NewGuid().ToString("N"));
         readonly string before = Environment.GetEnvironmentVariable("TerminalScreens");
+        readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 
         public RefundTests()
         {
@@ -45,6 +46,7 @@ namespace MIRETOR.Tests
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("TerminalScreens", before);
+            Thread.CurrentThread.CurrentCulture = culture;
             Directory.Delete(folder, true);
         }
 

@@ -31,6 +31,7 @@ namespace MIRETOR.Tests
             clsCommon.glbCountryCode = "IN";
             clsCommon.glbCurrency = "INR";
             clsCommon.glbIsReissueAllowed = true;
+            clsCommon.glbUAPIUserId = string.Empty;
             ServiceStandIn.Start();
             clsCommon.glbdbUpdateOn = DateTime.Now.AddMinutes(-5);
             if (!new MIRETOR.Entity.ServiceRequest().IsDBUpdated())

@@ -75,7 +75,7 @@ namespace MIRETOR.Tests
             {
                 using (var form = new frmRevalidation())
                 {
-                    form.Show();
+                    Assert.Empty(Dialogs.Run(() => form.Show()));
                     var tickets = Find<ComboBox>(form, "cmbTicket");
                     // several tickets: each item is number~name, so the number goes into *TE/
                     Assert.Equal(new[] { "0981234567890~SHARMA/RAHUL", "0981234567891~SHARMA/PRIYA" }, tickets.Items.Cast<string>());

@@ -271,7 +271,9 @@ namespace ReValidate
                 grdRevalidate.Columns[intRow].HeaderText = "Segment Number";
                 grdRevalidate.Columns[intRow].DataPropertyName = "SegmentNumber";
                 grdRevalidate.Columns[intRow].DefaultCellStyle.WrapMode = DataGridViewTriState.True;
-                grdRevalidate.Columns[intRow].Width = 0;
+                // .NET raises a width below MinimumWidth to the minimum; Mono throws, so the minimum
+                // is set here.
+                grdRevalidate.Columns[intRow].Width = grdRevalidate.Columns[intRow].MinimumWidth;
                 grdRevalidate.Columns[intRow].ReadOnly = true;
                 // Hidden but still bound, so the segment number stays readable from the row.
                 grdRevalidate.Columns[intRow].Visible = false;
