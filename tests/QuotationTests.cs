@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using iTextSharp.text.pdf;
 using MIRETOR.ReIssue;
@@ -71,10 +72,12 @@ namespace MIRETOR.Tests
                 Assert.Single(files);
                 if (!files[0].EndsWith(".pdf"))
                     return File.ReadAllText(files[0]);
+                // the PDF's text: the strings its pages show, in order
                 var pdf = new PdfReader(files[0]);
                 var text = new StringBuilder();
                 for (int page = 1; page <= pdf.NumberOfPages; page++)
-                    text.Append(Encoding.GetEncoding(1252).GetString(pdf.GetPageContent(page)));
+                    foreach (Match shown in Regex.Matches(Encoding.GetEncoding(1252).GetString(pdf.GetPageContent(page)), @"\(((?:[^()\\]|\\.)*)\)\s*Tj"))
+                        text.Append(Regex.Replace(shown.Groups[1].Value, @"\\(.)", "$1"));
                 return text.ToString();
             }
             finally
@@ -103,8 +106,8 @@ namespace MIRETOR.Tests
             if (pif)
             {
                 // the agency details come from GetAgencyInfo(ABC123) on the service stand-in
-                Assert.Contains("+91 22 4000 1000", content);
-                Assert.Contains("travel@acmecorp.example", content);
+                foreach (string text in new[] { "+91 22 4000 1000", "travel@acmecorp.example", "ACME CORP TRAVEL DESK", "desk@acmecorp.example" })
+                    Assert.Contains(text, content);
                 Assert.Contains("3000", content);
             }
             else

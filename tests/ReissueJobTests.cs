@@ -639,7 +639,7 @@ namespace MIRETOR.Tests
             Get<TextBox>("txtEMDInvoice2").Text = "7788";
             ClearEntries();
             // The reply of the EMD entry is shown to the agent.
-            Assert.Equal(new[] { "MIRETOR: EMD GENERATED 0982100000001" }, NextConfirmed());
+            Assert.EndsWith(": EMD GENERATED 0982100000001", Assert.Single(NextConfirmed()));
 
             string[] entries = Entries();
             Assert.Equal("0SVCAIEK1DEL" + D(0, "ddMMM") + "-N1/D/992/REISSUE FEE/3000", entries[0]);

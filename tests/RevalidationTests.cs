@@ -28,8 +28,8 @@ namespace MIRETOR.Tests
                     "TKT: 098 1234 567891     NAME: SHARMA/PRIYA",
                     "ISSUED: " + Issued + "  FOP:CASH",
                     "   USE  CR FLT  CLS  DATE BRDOFF TIME  ST F/B        FARE   CPN",
-                    "   OPEN AI 864  Y    " + Flight + " BOMDEL 0930  OK YOW                1",
-                    "                                                NVB" + Flight + "  NVA" + Flight,
+                    ("   OPEN AI 864  Y   " + Flight + " BOMDEL  0930").PadRight(42) + "YOW".PadRight(19) + "1",
+                    new string(' ', 40) + "NVB" + Flight + "    NVA" + Flight,
                     "FARE INR 10000",
                     "END" },
                 ["TKRETS"] = new[] { "REVALIDATION ACCEPTED" },
@@ -80,7 +80,7 @@ namespace MIRETOR.Tests
                     // several tickets: each item is number~name, so the number goes into *TE/
                     Assert.Equal(new[] { "0981234567890~SHARMA/RAHUL", "0981234567891~SHARMA/PRIYA" }, tickets.Items.Cast<string>());
                     tickets.SelectedIndex = 1;
-                    boxes.AddRange(Dialogs.Run(() => Find<Button>(form, "btnShow").PerformClick()));
+                    Assert.Empty(Dialogs.Run(() => Find<Button>(form, "btnShow").PerformClick()));
 
                     var coupons = Find<DataGridView>(form, "grdRevalidate");
                     var segments = Find<DataGridView>(form, "grdSegment");

@@ -237,8 +237,9 @@ namespace MIRETOR.ReIssue
                 Document doc = new Document(PageSize.A4);  //PDF 
                 // FileMode.Create overwrites an existing file. FileShare.None makes this throw if
                 // the file is open elsewhere.
+                FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
                 PdfWriter pdf = PdfWriter.GetInstance(doc
-                    , new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None));
+                    , stream);
 
                 doc.Open();
 
@@ -257,6 +258,9 @@ namespace MIRETOR.ReIssue
                 // come before the writer is disposed.
                 doc.Close();
                 pdf.Dispose();
+                // iTextSharp.LGPLv2.Core's writer flushes the stream it was given but leaves it
+                // open, so it is closed here.
+                stream.Dispose();
                 strReader.Dispose();
                 doc.Dispose();
                 MessageBox.Show("Your File is ready and Saved to following Location " + Environment.NewLine + path, clsCommon.GlbStrApp
