@@ -33,9 +33,10 @@ namespace MIRETOR.Tests
             clsCommon.glbIsReissueAllowed = true;
             clsCommon.glbUAPIUserId = string.Empty;
             ServiceStandIn.Start();
+            // A new local database filled from the service: other tests empty its tables.
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MIRETOR.mdb"));
             clsCommon.glbdbUpdateOn = DateTime.Now.AddMinutes(-5);
-            if (!new MIRETOR.Entity.ServiceRequest().IsDBUpdated())
-                new MIRETOR.Entity.ServiceRequest().checkDBUpdate();
+            new MIRETOR.Entity.ServiceRequest().checkDBUpdate();
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("TerminalScreens", folder);
             Booking();
