@@ -13,31 +13,6 @@ namespace MIRETOR.Tests
     public class CoreTests
     {
         /// <summary>
-        /// Runs act with the terminal stand-in answering from a fresh folder holding the given
-        /// screen files (name without ".txt" -> lines); returns the entries it received.
-        /// </summary>
-        static string[] WithScreens(Dictionary<string, string[]> screens, Action act)
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "screens_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            foreach (var screen in screens)
-                File.WriteAllLines(Path.Combine(folder, screen.Key + ".txt"), screen.Value);
-            string before = Environment.GetEnvironmentVariable("TerminalScreens");
-            Environment.SetEnvironmentVariable("TerminalScreens", folder);
-            try
-            {
-                act();
-                string log = Path.Combine(folder, "_entries.log");
-                return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("TerminalScreens", before);
-                Directory.Delete(folder, true);
-            }
-        }
-
-        /// <summary>
         /// Runs one parameterised statement on the local database through MIRETOR's OleDb types
         /// (by reflection: the test project sees System.Data's OleDb types under the same names).
         /// </summary>
@@ -102,7 +77,7 @@ namespace MIRETOR.Tests
         public void GetAirportToCityCode_AsksTheHostForTheCityAndCountry()
         {
             KeyValuePair<string, string> lhr = default(KeyValuePair<string, string>);
-            string[] entries = WithScreens(new Dictionary<string, string[]>
+            string[] entries = Terminal.WithScreens(new Dictionary<string, string[]>
             {
                 // The city code sits at column 58 of the decode line, the country ends it.
                 { ".CDLHR", new[] { "CITY/AIRPORT DECODE", "LHR LONDON HEATHROW".PadRight(58) + "LON  GB UNITED KINGDOM" } }
@@ -119,7 +94,7 @@ namespace MIRETOR.Tests
         {
             // Neither section heading is present, so only the note search can find the fee.
             fareBreak fbreak = new fareBreak { ChangeFeeCurrency = "INR" };
-            WithScreens(new Dictionary<string, string[]>
+            Terminal.WithScreens(new Dictionary<string, string[]>
             {
                 { "FN_1_16", new[] {
                     "16. PENALTIES",

@@ -36,26 +36,6 @@ namespace MIRETOR.Tests
             };
         }
 
-        static string[] WithScreens(Dictionary<string, string[]> screens, Action act)
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "reval_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            foreach (var screen in screens)
-                File.WriteAllLines(Path.Combine(folder, screen.Key + ".txt"), screen.Value);
-            Environment.SetEnvironmentVariable("TerminalScreens", folder);
-            try
-            {
-                act();
-                string log = Path.Combine(folder, "_entries.log");
-                return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("TerminalScreens", null);
-                Directory.Delete(folder, true);
-            }
-        }
-
         static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true).Single();
@@ -71,7 +51,7 @@ namespace MIRETOR.Tests
         public void RevalidatesTheChosenCouponOfTheChosenTicketOntoTheChosenSegment()
         {
             var boxes = new List<string>();
-            string[] entries = WithScreens(Booking(), () =>
+            string[] entries = Terminal.WithScreens(Booking(), () =>
             {
                 using (var form = new frmRevalidation())
                 {
@@ -104,7 +84,7 @@ namespace MIRETOR.Tests
         public void AsksForTicketCouponAndSectorAndTheSectorFormForValidCardDetails()
         {
             var boxes = new List<string>();
-            string[] entries = WithScreens(Booking(), () =>
+            string[] entries = Terminal.WithScreens(Booking(), () =>
             {
                 using (var form = new frmRevalidation())
                 {
