@@ -16,19 +16,23 @@ namespace MIRETOR.Tests
         static readonly string Flight = DateTime.Today.AddDays(30).ToString("ddMMM", CultureInfo.InvariantCulture).ToUpperInvariant();
         static readonly string Issued = DateTime.Today.AddDays(-10).ToString("ddMMMyy", CultureInfo.InvariantCulture).ToUpperInvariant();
 
-        /// <summary>A booking with two tickets: *HTE lists both, *TE shows the second one's open coupon.</summary>
+        /// <summary>A booking with two tickets: *HTE lists both, *TE shows the second one's three open coupons.</summary>
         static Dictionary<string, string[]> Booking()
         {
             return new Dictionary<string, string[]>
             {
                 ["_HTE"] = new[] { "ELECTRONIC TICKET LIST", "   NBR  TICKET NUMBER    NAME", ">*TE001 0981234567890    SHARMA/RAHUL", ">*TE002 0981234567891    SHARMA/PRIYA", "END OF LIST" },
                 ["_N"] = new[] { " 1.1SHARMA/RAHUL", " 2.1SHARMA/PRIYA" },
-                ["_IA"] = new[] { " 1. AI  864 Y " + Flight + " BOMDEL HK2  0930  1140 O*", " 2. AI  665 Y " + Flight + " DELBOM HK2  1900  2110 O*" },
+                ["_IA"] = new[] { " 1. AI  864 Y " + Flight + " BOMDEL HK2  0930  1140 O*", " 2. AI  665 Y " + Flight + " DELCCU HK2  1500  1710 O*", " 3. AI  771 Y " + Flight + " CCUBOM HK2  1900  2110 O*" },
                 ["_TE_0981234567891"] = new[] {
                     "TKT: 098 1234 567891     NAME: SHARMA/PRIYA",
                     "ISSUED: " + Issued + "  FOP:CASH",
                     "   USE  CR FLT  CLS  DATE BRDOFF TIME  ST F/B        FARE   CPN",
                     ("   OPEN AI 864  Y   " + Flight + " BOMDEL  0930").PadRight(42) + "YOW".PadRight(19) + "1",
+                    new string(' ', 40) + "NVB" + Flight + "    NVA" + Flight,
+                    ("   OPEN AI 665  Y   " + Flight + " DELCCU  1500").PadRight(42) + "YOW".PadRight(19) + "2",
+                    new string(' ', 40) + "NVB" + Flight + "    NVA" + Flight,
+                    ("   OPEN AI 771  Y   " + Flight + " CCUBOM  1900").PadRight(42) + "YOW".PadRight(19) + "3",
                     new string(' ', 40) + "NVB" + Flight + "    NVA" + Flight,
                     "FARE INR 10000",
                     "END" },
@@ -64,10 +68,10 @@ namespace MIRETOR.Tests
 
                     var coupons = Find<DataGridView>(form, "grdRevalidate");
                     var segments = Find<DataGridView>(form, "grdSegment");
-                    Assert.Equal(1, coupons.Rows.Count);
-                    Assert.Equal(2, segments.Rows.Count);
+                    Assert.Equal(3, coupons.Rows.Count);
+                    Assert.Equal(3, segments.Rows.Count);
                     Assert.Equal("ADT", Find<TextBox>(form, "txtPaxType").Text);
-                    Tick(coupons, 0);   // the itinerary narrows to the coupon's flight
+                    Tick(coupons, 1);   // the itinerary narrows to coupon 2's flight
                     Assert.Equal(1, segments.Rows.Count);
                     Tick(segments, 0);
                     boxes.AddRange(Dialogs.Run(() => Find<Button>(form, "btnRevalidate").PerformClick()));
@@ -76,7 +80,7 @@ namespace MIRETOR.Tests
 
             string date = DateTime.Today.AddDays(30).ToString("ddMMMyy");
             Assert.Contains("*TE/0981234567891", entries);
-            Assert.Contains("TKRETS1/TN0981234567891/C1/NVB" + date + "/NVA" + date, entries);
+            Assert.Contains("TKRETS2/TN0981234567891/C2/NVB" + date + "/NVA" + date, entries);
             Assert.Equal(new[] { "MIRETOR: REVALIDATION ACCEPTED" + Environment.NewLine }, boxes);
         }
 

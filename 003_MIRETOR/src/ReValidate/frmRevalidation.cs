@@ -528,7 +528,7 @@ namespace ReValidate
                 if (e.ColumnIndex == 0 && cRow > -1)
                 {
                     DataGridViewCheckBoxCell checkCell = (DataGridViewCheckBoxCell)grdRevalidate.Rows[cRow].Cells[0];
-                    if (Convert.ToBoolean(grdRevalidate.CurrentRow.Cells[0].Value) == true)
+                    if (Convert.ToBoolean(checkCell.Value) == true)
                     {
                         for (int i = 0; i < grdRevalidate.Rows.Count; i++)
                         {
