@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -71,6 +72,13 @@ namespace MIRETOR.Tests
                     Assert.Equal(3, coupons.Rows.Count);
                     Assert.Equal(3, segments.Rows.Count);
                     Assert.Equal("ADT", Find<TextBox>(form, "txtPaxType").Text);
+                    // Mono draws no text in a row lower than the 12 pt line: the carrier "AI" must show.
+                    using (var shot = new Bitmap(coupons.Width, coupons.Height))
+                    {
+                        coupons.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                        Rectangle cell = coupons.GetCellDisplayRectangle(2, 0, false);
+                        Assert.True(Enumerable.Range(cell.X, cell.Width - 1).Any(x => Enumerable.Range(cell.Y, cell.Height - 1).Any(y => shot.GetPixel(x, y).GetBrightness() < 0.3)));
+                    }
                     Tick(coupons, 1);   // the itinerary narrows to coupon 2's flight
                     Assert.Equal(1, segments.Rows.Count);
                     Tick(segments, 0);

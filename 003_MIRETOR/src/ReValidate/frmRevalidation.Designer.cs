@@ -134,6 +134,9 @@ namespace ReValidate
             this.grdSegment.RowsDefaultCellStyle = dataGridViewCellStyle5;
             this.grdSegment.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.Color.Black;
             this.grdSegment.RowTemplate.DefaultCellStyle.SelectionForeColor = System.Drawing.Color.Black;
+            // Mono does not size rows to the 12 pt cell font and draws no text in a shorter row;
+            // .NET sizes the displayed rows to their content itself.
+            this.grdSegment.RowTemplate.Height = 24;
             this.grdSegment.Size = new System.Drawing.Size(1168, 149);
             this.grdSegment.TabIndex = 11;
             this.grdSegment.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grdSegment_CellClick);
@@ -193,6 +196,7 @@ namespace ReValidate
             this.grdRevalidate.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.Color.Black;
             this.grdRevalidate.RowTemplate.DefaultCellStyle.SelectionBackColor = System.Drawing.Color.White;
             this.grdRevalidate.RowTemplate.DefaultCellStyle.SelectionForeColor = System.Drawing.Color.Black;
+            this.grdRevalidate.RowTemplate.Height = 24;
             this.grdRevalidate.Size = new System.Drawing.Size(1169, 130);
             this.grdRevalidate.TabIndex = 8;
             this.grdRevalidate.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grdRevalidate_CellContentClick);

@@ -488,6 +488,9 @@ namespace Refund
             this.grdPFC.RowsDefaultCellStyle = dataGridViewCellStyle28;
             this.grdPFC.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.Color.Black;
             this.grdPFC.RowTemplate.DefaultCellStyle.SelectionForeColor = System.Drawing.Color.Black;
+            // Mono does not size rows to the 12 pt cell font and draws no text in a shorter row;
+            // .NET sizes the displayed rows to their content itself.
+            this.grdPFC.RowTemplate.Height = 24;
             this.grdPFC.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.grdPFC.Size = new System.Drawing.Size(242, 129);
             this.grdPFC.TabIndex = 22;
@@ -1224,6 +1227,7 @@ namespace Refund
             this.grdZptaxcity.RowsDefaultCellStyle = dataGridViewCellStyle33;
             this.grdZptaxcity.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.Color.Black;
             this.grdZptaxcity.RowTemplate.DefaultCellStyle.SelectionForeColor = System.Drawing.Color.Black;
+            this.grdZptaxcity.RowTemplate.Height = 24;
             this.grdZptaxcity.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.grdZptaxcity.Size = new System.Drawing.Size(237, 159);
             this.grdZptaxcity.TabIndex = 19;
@@ -1338,6 +1342,7 @@ namespace Refund
             this.grdTktTax.RowsDefaultCellStyle = dataGridViewCellStyle9;
             this.grdTktTax.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.Color.Black;
             this.grdTktTax.RowTemplate.DefaultCellStyle.SelectionForeColor = System.Drawing.Color.Black;
+            this.grdTktTax.RowTemplate.Height = 24;
             this.grdTktTax.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.grdTktTax.Size = new System.Drawing.Size(233, 159);
             this.grdTktTax.TabIndex = 18;
