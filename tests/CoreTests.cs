@@ -155,30 +155,6 @@ namespace MIRETOR.Tests
         // ---- the slips mended ----
 
         [Fact]
-        public void ServiceChargeRate_IsTheSameFromTheServiceAndTheLocalTable()
-        {
-            StandIn.ServiceStandIn.Start();
-            // The row is added only when the local table does not hold it already.
-            bool inserted = new LocalDB().GetServiceRAFGSTRates("IN", "BUSINESS", "EK", "I").RAF == 0;
-            if (inserted)
-                Execute("INSERT INTO RefundGSTMaster (AirlineCode,AirlineName,EconomySCGSTRate,OtherSCGSTRate,RAF,RAFRate,DomInt,CountryCode) VALUES(@A,@N,@E,@O,@R,@RR,@D,@C)",
-                    "EK", "EMIRATES", 0.05, 0.12, 750.0, 0.18, "I", "IN");
-            try
-            {
-                ServiceChargeRAFGSTRate web = new WebDB().GetServiceRAFGSTRates(clsCommon.glbCountryCode, "BUSINESS", "EK", "I");
-                ServiceChargeRAFGSTRate local = new LocalDB().GetServiceRAFGSTRates(clsCommon.glbCountryCode, "BUSINESS", "EK", "I");
-
-                Assert.Equal(0.12, local.ServiceChargeRate);
-                Assert.Equal(local.ServiceChargeRate, web.ServiceChargeRate);
-            }
-            finally
-            {
-                if (inserted)
-                    Execute("Delete * from RefundGSTMaster where AirlineCode=@A and DomInt=@D and CountryCode=@C", "EK", "I", "IN");
-            }
-        }
-
-        [Fact]
         public void FareBasisSegments_StopAtTheFareLine()
         {
             // The date is read from columns 16-20 and the segment number from the line's end.

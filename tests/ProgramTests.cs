@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -63,6 +64,16 @@ namespace MIRETOR.Tests
             options = 0;
             Dialogs.Run(() => Main(), f => { others.Add(f.GetType().Name); return true; });
             Assert.Empty(others);
+        }
+
+        [Fact]
+        public void TheUpdaterIsBuiltBesideTheProgram()
+        {
+            // clsCommon.IntializeApplication starts AppUpdate.exe from MIRETOR.exe's folder.
+            char sep = Path.DirectorySeparatorChar;
+            string output = AppDomain.CurrentDomain.BaseDirectory.Replace(sep + "tests" + sep, sep + "003_MIRETOR" + sep);
+            Assert.True(File.Exists(Path.Combine(output, "MIRETOR.exe")));
+            Assert.True(File.Exists(Path.Combine(output, "AppUpdate.exe")));
         }
     }
 }

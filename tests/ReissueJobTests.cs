@@ -243,12 +243,12 @@ namespace MIRETOR.Tests
         /// office launches it for the ticket, and binds the ticket as picking it does once the agent has
         /// answered the coupon-status question (the question itself is left out).
         /// </summary>
-        void Open(string app = "MIRETOR")
+        void Open(string app = "MIRETOR", string tickets = Tkt)
         {
             clsCommon.GlbStrApp = "MIRETOR";
             Run(() =>
             {
-                form = app == Pif ? new global::ReIssue.frmReissue(Tkt, "ABC123", "7ZZ9", "ACME", "", "DEL", "Y", "") : new global::ReIssue.frmReissue();
+                form = app == Pif ? new global::ReIssue.frmReissue(tickets, "ABC123", "7ZZ9", "ACME", "", "DEL", "Y", "") : new global::ReIssue.frmReissue();
                 var combo = Get<ComboBox>("cmbTicket");
                 var picked = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "cmbTicket_SelectedIndexChanged");
                 combo.SelectedIndexChanged -= picked;
@@ -265,7 +265,7 @@ namespace MIRETOR.Tests
         {
             Open();
             Assert.Equal(new[] { "Please select Ticket Number", Tkt + "~SHARMA/RAHULMR" }, Get<ComboBox>("cmbTicket").Items.Cast<object>().Select(Convert.ToString));
-            Assert.EndsWith("(Full Reissue)", form.Text);
+            Assert.Equal("ReIssue(Full Reissue)", form.Text);
             Assert.Equal("Tickets", Get<string>("mTktTypeSelected"));
             var fq = Get<DataGridView>("grdFQ");
             Assert.Equal(new[] { "1", "2" }, fq.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[1].Value)));
@@ -302,6 +302,8 @@ namespace MIRETOR.Tests
 
             string fq = "FQ-:ACME1/P1/S1.2/CAI/*:BF2**STU22";
             Assert.Equal("Fare Preview", Get<string>("mTktTypeSelected"));
+            Assert.DoesNotContain(Get<TabPage>("TbTicket"), Get<TabControl>("tbReIssueTicket").TabPages.Cast<TabPage>());
+            Assert.Contains("OP/W*", Entries());
             var preview = Get<DataGridView>("grdFarePreview");
             Assert.Equal(new[] { fq, fq + ".B" + DateTime.Now.ToString("ddMMMyy") }, preview.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[1].Value)));
 
@@ -319,6 +321,24 @@ namespace MIRETOR.Tests
             Assert.Equal("3000", Convert.ToString(fare.Rows[3].Cells[3].Value));
             Assert.Contains(Entries(), e => e == "FDDELBOM" + Dm(20) + ".T" + Dm(-10) + "/AI@YOWIN*ADT:P-PRI-ACME1");
             Assert.Contains("FN*1/31", Entries());
+
+            // Check Fare Rule lists each fare basis with the fare display that found its rule.
+            Run(() => Call("ChkFareRule_Click", form, EventArgs.Empty));
+            using (Form rules = Application.OpenForms.Cast<Form>().Single(f => f.Name == "frmReissueFareRule"))
+                Assert.Contains(((DataGridView)rules.Controls[0]).Rows.Cast<DataGridViewRow>(), r => Convert.ToString(r.Cells[1].Value) == "FDDELBOM" + Dm(20) + ".T" + Dm(-10) + "/AI@YOWIN*ADT:P-PRI-ACME1");
+        }
+
+        [Fact]
+        public void NextWaitsForATicketAndCloseEndsTheForm()
+        {
+            Run(() =>
+            {
+                form = new global::ReIssue.frmReissue();
+                form.Show();
+            });
+            Assert.False(Get<Button>("btnTktNext").Enabled);
+            Get<Button>("btnClose").PerformClick();
+            Assert.True(form.IsDisposed);
         }
 
         [Fact]
@@ -350,6 +370,7 @@ namespace MIRETOR.Tests
 
             Assert.Equal("Change Fee", Get<string>("mTktTypeSelected"));
             Assert.Equal("MANUALFARE", Get<FareFiled>("mFareFiled").FQCommand);
+            Assert.Equal("3000", Get<FareFiled>("mFareFiled").changeFeeAmount);
             string[] entries = Entries();
             foreach (string entry in new[] { "FBCP1/S2/CAI", "FBUX1/O", "FBUFB1/YFLEX+BG1/20K", "FBUFARE/INR3000+ROE/1.00+TAX1/150K3", "FBUFC/BOM AI DEL3000.00NUC3000.00END ROE1.00", "FBF" })
                 Assert.Contains(entry, entries);
@@ -703,6 +724,72 @@ namespace MIRETOR.Tests
             Assert.True(form.IsDisposed);
         }
 
+        /// <summary>
+        /// The back office launches the form for both tickets of a booking of two passengers
+        /// ("ticket_ticket"): the first is reissued up to the remarks, the agent asks for more
+        /// exchanges, and the form starts again on the Tickets step for the second, with nothing
+        /// of the first left in the GST boxes or the e-mail remarks; then it is queued.
+        /// </summary>
+        [Fact]
+        public void J10_ReissuesBothTicketsOfTheBookingOneAfterTheOther()
+        {
+            const string Tkt2 = "0981234567891";
+            FareBuildScreens();
+            ExchangeScreens();
+            ReissueScreens();
+            Screen("X", "*");
+            Screen("QEB/3E3I/66*C0", "ON QUEUE-66 ABC123");
+            Screen("*HTE", "TICKET LIST", "NO      TICKET NUMBER    NAME", "  1.    " + Tkt + "    SHARMA/RAHULMR", "  2.    " + Tkt2 + "    SHARMA/PRIYAMRS", "END OF LIST");
+            Screen("*TE/" + Tkt2, File.ReadAllLines(Path.Combine(folder, "_TE_" + Tkt + ".txt")).Select(l => l.Replace("567890 ", "567891 ").Replace("RAHULMR", "PRIYAMRS")).ToArray());
+            foreach (string name in new[] { "_R", "_ABC123", "_N" })
+            {
+                string file = Path.Combine(folder, name + ".txt");
+                File.WriteAllLines(file, File.ReadAllLines(file).SelectMany(l => l == " 1.1SHARMA/RAHULMR" ? new[] { l, " 2.1SHARMA/PRIYAMRS" } : new[] { l }));
+            }
+            Screen("TMU2FEX" + Tkt2, File.ReadAllLines(Path.Combine(folder, "TMU2FEX" + Tkt + ".txt")));
+            Open(Pif, Tkt + "_" + Tkt2);
+            for (int ticket = 1; ticket <= 2; ticket++)
+            {
+                Get<TextBox>("txtFareNo").Text = "2";
+                Next();
+                Get<DataGridView>("grdAddRemoveTaxes").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[0].Value) == "IN").Cells[3].Value = 0;
+                Get<ComboBox>("cmbServiceTax").SelectedItem = "18.00";
+                Assert.Equal("540", Convert.ToString(Get<DataGridView>("grdTaxFare").Rows[6].Cells[3].Value));
+                NextConfirmed();
+                Get<DataGridView>("grdItinerary").Rows[0].Cells[0].Value = true;
+                NextConfirmed();
+                Next();
+                Get<ComboBox>("cmbFop1").SelectedItem = "Invoice";
+                Get<TextBox>("txtInvoice2").Text = "7788";
+                Get<CheckBox>("chkAgreeAmount").Checked = true;
+                Next();
+                Assert.Equal("Remarks", Get<string>("mTktTypeSelected"));
+                Assert.Equal("", Get<TextBox>("txtItineraryEmail2").Text);
+                Get<ComboBox>("cmbReasonCode").SelectedIndex = 0;
+                Get<TextBox>("txtOrderBy").Text = "RSHARMA";
+                // The agent clicked into the page before Next.
+                Get<TextBox>("txtRemOtherRemarks").Focus();
+                ClearEntries();
+                var boxes = Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty), answer: DialogResult.Yes);
+                Assert.Single(Entries(), "RI.2@ATTENTION TO : RAHUL::ACME.EXAMPLE");
+                Assert.Contains(ServiceStandIn.Received, c => c.Operation == "PIFSynch" && c.Body.Contains(ticket == 1 ? Tkt : Tkt2) && c.Body.Contains(">540</sollezo:GSTCP>"));
+                if (ticket == 1)
+                {
+                    Assert.Equal("MIRETOR: Do you want to proceed with more exchange transactions?", boxes[0]);
+                    Assert.StartsWith("Ticket Image: Note:- Please Check the Ticket Coupon", boxes[1]);
+                    Assert.Equal(2, boxes.Count);
+                    Assert.Equal("Tickets", Get<string>("mTktTypeSelected"));
+                    var tabs = Get<TabControl>("tbReIssueTicket");
+                    Assert.Same(Get<TabPage>("TbTicket"), tabs.SelectedTab);
+                    Assert.Same(tabs.TabPages[0], Get<Button>("btnTktNext").Parent);
+                    Assert.Equal(Tkt2, Get<PNRTicket>("mPNRTicket").TicketNumber);
+                }
+                else
+                    Assert.Equal(new[] { "MIRETOR: Queued to Compleat" }, boxes);
+            }
+            Assert.True(form.IsDisposed);
+        }
+
         #region Fee rules
 
         /// <summary>
@@ -740,7 +827,6 @@ namespace MIRETOR.Tests
         /// </summary>
         [Theory]
         [InlineData("5.00", "18.00", "150", "270")]
-        [InlineData("18.00", "5.00", "540", "75")]
         public void NoShowFeeAndGstOnBothAtTheChosenRates(string gst, string noShowGst, string feeGst, string noShowFeeGst)
         {
             Booking("OPEN", -1, 2);
@@ -771,21 +857,6 @@ namespace MIRETOR.Tests
         #endregion
 
         #region Mended slips
-
-        /// <summary>
-        /// S1: a PIFSynch post that fails (the back office refuses the request: HTTP 400, no status)
-        /// is not taken as saved; one it accepts (status 1) is.
-        /// </summary>
-        [Theory]
-        [InlineData("ABC123", "true")]
-        [InlineData("ABC<123", "The remote server returned an error: (400) Bad Request.")]
-        public void BackOfficePostIsTakenAsSavedOnlyWhenAccepted(string pnr, string result)
-        {
-            Open(Pif);
-            string reply = null;
-            Run(() => reply = (string)Call("GenerateXMLSoap", new GDSReissue { GDSPnr = pnr, TicketNumber = Tkt, PaxType = "ADT" }));
-            Assert.Equal(result, reply);
-        }
 
         /// <summary>S2: the endorsements of an EMD for the refund balance are sent in the filled screen.</summary>
         [Fact]

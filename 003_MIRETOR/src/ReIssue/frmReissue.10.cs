@@ -673,7 +673,7 @@ namespace ReIssue
                     showFareDetails(mLastFareFileNo, mTktTypeSelected, manualTaxes);
                     // The change fee is fetched only when the filed fare did not already carry an
                     // amount.
-                    if (mFareFiled.changeFeeAmount == "")
+                    if (string.IsNullOrEmpty(mFareFiled.changeFeeAmount))
                     {
                         string strErr = GetChangeFee();
                         if (strErr.Contains("CHANGES NOT PERMITTED"))

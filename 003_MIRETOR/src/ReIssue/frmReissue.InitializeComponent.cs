@@ -615,6 +615,7 @@ namespace ReIssue
             this.btnTktNext.Name = "btnTktNext";
             this.btnTktNext.Size = new System.Drawing.Size(110, 30);
             this.btnTktNext.Text = "&Next";
+            this.btnTktNext.Enabled = false;
             this.btnTktNext.Click += new System.EventHandler(this.btnTktNext_Click);
             this.btnRefresh.Location = new System.Drawing.Point(948, 548);
             this.btnRefresh.Name = "btnRefresh";
@@ -625,6 +626,7 @@ namespace ReIssue
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(110, 30);
             this.btnClose.Text = "&Close";
+            this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             this.panel7.Controls.Add(this.grdFarePreview);
             this.panel7.Location = new System.Drawing.Point(3, 3);
             this.panel7.Name = "panel7";

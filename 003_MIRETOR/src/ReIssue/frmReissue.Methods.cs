@@ -34,6 +34,12 @@ namespace ReIssue
             mTktTypeSelected = page.Text;
         }
 
+        /// <summary>Close ends the form.</summary>
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
         /// <summary>
         /// Hides the page of a step. A page that is not shown is left alone.
         /// </summary>
@@ -69,6 +75,8 @@ namespace ReIssue
                 }
             }
 
+            // The tabs take the focus first: Mono's TabControl fails to remove a page that holds it.
+            tbReIssueTicket.Focus();
             tbReIssueTicket.TabPages.Clear();
             foreach (TabPage page in new[] { TbTicket, tbFarePreview, tbManualFare, tbFQ, TbChangeFee, tbCancelSeg, tbTicketModifiers, tbReIssue, tbIssueEMD, tbRemarks, tbFare })
             {
@@ -85,6 +93,9 @@ namespace ReIssue
             mLastFareFileNo = string.Empty;
             mlstChangeFee.Clear();
             _objGDSReissue = new GDSReissue();
+            bindServiceTax();
+            arrAttentionTo = new string[4];
+            arrIVMAIL = new string[4];
         }
 
         #endregion

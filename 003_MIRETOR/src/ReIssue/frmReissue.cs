@@ -389,6 +389,7 @@ namespace ReIssue
         public frmReissue()
         {
             InitializeComponent();
+            mstrfrmText = Text;
             mIReissuedb = clsCommon.GetDBObject();
             clsCommon.ImageLogo(lblImageMessage, agencyLogo, SOLSARIALogo);
         }

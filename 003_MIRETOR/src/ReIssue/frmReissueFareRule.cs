@@ -13,7 +13,9 @@ namespace ReIssue
         public frmReissueFareRule(List<FareDspl> lstFareDspl)
         {
             InitializeComponent();
-            grdFareRule.DataSource = lstFareDspl;
+            // Rows are filled by hand: bound by name, the column would show fdCommand, not FDCommand.
+            foreach (FareDspl fare in lstFareDspl)
+                grdFareRule.Rows.Add(fare.FB, fare.FDCommand);
         }
 
         private System.ComponentModel.IContainer components = null;
@@ -58,7 +60,6 @@ namespace ReIssue
             // 
             // colFB
             // 
-            this.colFB.DataPropertyName = "FB";
             this.colFB.HeaderText = "Fare Basis";
             this.colFB.Name = "colFB";
             this.colFB.ReadOnly = true;
@@ -67,7 +68,6 @@ namespace ReIssue
             // colFDCommand
             // 
             this.colFDCommand.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.colFDCommand.DataPropertyName = "FDCommand";
             this.colFDCommand.HeaderText = "Fare Rule Command";
             this.colFDCommand.Name = "colFDCommand";
             this.colFDCommand.ReadOnly = true;
