@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,6 +12,7 @@ namespace MIRETOR.Tests
     {
         static void Main(params string[] args)
         {
+            WindowsFormsSynchronizationContext.AutoInstall = true; // as in a new process
             typeof(clsCommon).Assembly.GetType("MIRETOR.Program")
                 .GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
                 .Invoke(null, new object[] { args });
@@ -33,12 +35,19 @@ namespace MIRETOR.Tests
         {
             StandIn.ServiceStandIn.Start();
             int options = 0; // 0 not yet clicked, 1 clicking, 2 done
+            bool replied = false;
             var others = new List<string>();
             var boxes = Dialogs.Run(() => Main(), f =>
             {
                 if (!(f is frmOptions)) { others.Add(f.GetType().Name); return true; }
                 if (options == 0)
                 {
+                    // A choice's service call waits on this thread, and Mono's HttpWebRequest hands
+                    // its reply on through this thread's synchronization context: what is posted
+                    // there has to run meanwhile.
+                    var reply = new ManualResetEvent(false);
+                    SynchronizationContext.Current.Post(_ => reply.Set(), null);
+                    replied = reply.WaitOne(5000);
                     // Posted, not run in the tick: the timer does not tick again while its
                     // own handler runs, and it has to close the refusals.
                     options = 1;
@@ -56,6 +65,7 @@ namespace MIRETOR.Tests
             });
 
             Assert.Equal(2, options);
+            Assert.True(replied);
             Assert.Empty(others);
             Assert.True(boxes.Count >= 2);
 

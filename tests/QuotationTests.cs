@@ -56,6 +56,7 @@ namespace MIRETOR.Tests
             try
             {
                 StandIn.ServiceStandIn.Start();
+                WindowsFormsSynchronizationContext.AutoInstall = false; // as Program.Main does
                 var segments = clsFP.GetAllItinerary(new HostAccess.TerminalEmulationClass());
                 var tickets = new List<PNRTicket> { new PNRTicket { GalileoPNR = "ABC123", PaxType = "ADT", BaseFareCurrency = "INR" } };
                 var fare = new FareFiled { BaseFare = "INR10000", TotalFare = "INR12500", FareType = "ECONOMY", changeFeeAmount = "3000" };

@@ -31,6 +31,7 @@ namespace MIRETOR.Tests
         public RefundTests()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            WindowsFormsSynchronizationContext.AutoInstall = false; // as Program.Main does
             clsCommon.GlbStrApp = "MIRETOR";
             clsCommon.glbCountryCode = "IN";
             clsCommon.glbCurrency = "INR";

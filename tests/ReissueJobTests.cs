@@ -27,6 +27,7 @@ namespace MIRETOR.Tests
         public ReissueJobTests()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            WindowsFormsSynchronizationContext.AutoInstall = false; // as Program.Main does
             clsCommon.GlbStrApp = "MIRETOR";
             clsCommon.glbCountryCode = "IN";
             clsCommon.glbCurrency = "INR";

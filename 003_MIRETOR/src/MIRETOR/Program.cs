@@ -18,6 +18,10 @@ namespace MIRETOR
             // en-GB fixes date and number parsing and formatting, day-month order for example,
             // whatever the machine's regional settings.
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            // Service calls wait on the window thread, and Mono's HttpWebRequest hands their reply
+            // on through that thread's synchronization context: the one WinForms installs would
+            // hold the reply behind the waiting call until it timed out.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             string strAppName = clsCommon.GlbStrApp;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
