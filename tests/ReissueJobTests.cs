@@ -680,22 +680,28 @@ namespace MIRETOR.Tests
             return Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty));
         }
 
-        /// <summary>
-        /// The whole wizard as the back office launches it, from the change fee to the queue. The
-        /// steps that ask the agent to confirm (details, cancellation, queued) are answered.
-        /// </summary>
-        [Fact]
-        public void J9_WritesTheRemarksSavesLogsPostsAndQueuesTheBooking()
+        /// <summary>The screens of every step in the back office's mode, up to the queue.</summary>
+        void PifScreens()
         {
             FareBuildScreens();
             ExchangeScreens();
             ReissueScreens();
             Screen("X", "*");
             Screen("QEB/3E3I/66*C0", "ON QUEUE-66 ABC123");
-            int logged = ServiceStandIn.Received.Count;
-            Quote(Pif);
+        }
+
+        /// <summary>
+        /// From the filed fare 2 to the remarks, in the back office's mode: the dropped IN tax is
+        /// not refunded, GST at 18%, the details confirmed, the outbound segment cancelled, the
+        /// additional collection paid by invoice; the reason and who ordered it are given.
+        /// </summary>
+        void ToRemarks()
+        {
+            Get<TextBox>("txtFareNo").Text = "2";
+            Next();
             Get<DataGridView>("grdAddRemoveTaxes").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[0].Value) == "IN").Cells[3].Value = 0;
             Get<ComboBox>("cmbServiceTax").SelectedItem = "18.00";
+            Assert.Equal("540", Convert.ToString(Get<DataGridView>("grdTaxFare").Rows[6].Cells[3].Value));
             Assert.Equal(new[] { "MIRETOR: Please verify all the details.\nClick on Yes to proceed or No to edit." }, NextConfirmed());
             Assert.Equal("Cancel Segments", Get<string>("mTktTypeSelected"));
             Get<DataGridView>("grdItinerary").Rows[0].Cells[0].Value = true;
@@ -709,6 +715,19 @@ namespace MIRETOR.Tests
             Assert.Equal("Remarks", Get<string>("mTktTypeSelected"));
             Get<ComboBox>("cmbReasonCode").SelectedIndex = 0;
             Get<TextBox>("txtOrderBy").Text = "RSHARMA";
+        }
+
+        /// <summary>
+        /// The whole wizard as the back office launches it, from the change fee to the queue. The
+        /// steps that ask the agent to confirm (details, cancellation, queued) are answered.
+        /// </summary>
+        [Fact]
+        public void J9_WritesTheRemarksSavesLogsPostsAndQueuesTheBooking()
+        {
+            PifScreens();
+            int logged = ServiceStandIn.Received.Count;
+            Open(Pif);
+            ToRemarks();
             Get<TextBox>("txtRemOtherRemarks").Text = "DATE CHANGE ON REQUEST";
             ClearEntries();
             Assert.Equal(new[] { "MIRETOR: Queued to Compleat" }, NextConfirmed());
@@ -735,11 +754,7 @@ namespace MIRETOR.Tests
         public void J10_ReissuesBothTicketsOfTheBookingOneAfterTheOther()
         {
             const string Tkt2 = "0981234567891";
-            FareBuildScreens();
-            ExchangeScreens();
-            ReissueScreens();
-            Screen("X", "*");
-            Screen("QEB/3E3I/66*C0", "ON QUEUE-66 ABC123");
+            PifScreens();
             Screen("*HTE", "TICKET LIST", "NO      TICKET NUMBER    NAME", "  1.    " + Tkt + "    SHARMA/RAHULMR", "  2.    " + Tkt2 + "    SHARMA/PRIYAMRS", "END OF LIST");
             Screen("*TE/" + Tkt2, File.ReadAllLines(Path.Combine(folder, "_TE_" + Tkt + ".txt")).Select(l => l.Replace("567890 ", "567891 ").Replace("RAHULMR", "PRIYAMRS")).ToArray());
             foreach (string name in new[] { "_R", "_ABC123", "_N" })
@@ -751,29 +766,15 @@ namespace MIRETOR.Tests
             Open(Pif, Tkt + "_" + Tkt2);
             for (int ticket = 1; ticket <= 2; ticket++)
             {
-                Get<TextBox>("txtFareNo").Text = "2";
-                Next();
-                Get<DataGridView>("grdAddRemoveTaxes").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[0].Value) == "IN").Cells[3].Value = 0;
-                Get<ComboBox>("cmbServiceTax").SelectedItem = "18.00";
-                Assert.Equal("540", Convert.ToString(Get<DataGridView>("grdTaxFare").Rows[6].Cells[3].Value));
-                NextConfirmed();
-                Get<DataGridView>("grdItinerary").Rows[0].Cells[0].Value = true;
-                NextConfirmed();
-                Next();
-                Get<ComboBox>("cmbFop1").SelectedItem = "Invoice";
-                Get<TextBox>("txtInvoice2").Text = "7788";
-                Get<CheckBox>("chkAgreeAmount").Checked = true;
-                Next();
-                Assert.Equal("Remarks", Get<string>("mTktTypeSelected"));
+                int logged = ServiceStandIn.Received.Count;
+                ToRemarks();
                 Assert.Equal("", Get<TextBox>("txtItineraryEmail2").Text);
-                Get<ComboBox>("cmbReasonCode").SelectedIndex = 0;
-                Get<TextBox>("txtOrderBy").Text = "RSHARMA";
                 // The agent clicked into the page before Next.
                 Get<TextBox>("txtRemOtherRemarks").Focus();
                 ClearEntries();
                 var boxes = Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty), answer: DialogResult.Yes);
                 Assert.Single(Entries(), "RI.2@ATTENTION TO : RAHUL::ACME.EXAMPLE");
-                Assert.Contains(ServiceStandIn.Received, c => c.Operation == "PIFSynch" && c.Body.Contains(ticket == 1 ? Tkt : Tkt2) && c.Body.Contains(">540</sollezo:GSTCP>"));
+                Assert.Contains(ServiceStandIn.Received.Skip(logged), c => c.Operation == "PIFSynch" && c.Body.Contains(ticket == 1 ? Tkt : Tkt2) && c.Body.Contains(">540</sollezo:GSTCP>"));
                 if (ticket == 1)
                 {
                     Assert.Equal("MIRETOR: Do you want to proceed with more exchange transactions?", boxes[0]);
