@@ -290,7 +290,7 @@ namespace AppUpdate
                 {
                     foreach (DirectoryInfo dir in tempFolders)
                     {
-                        FileInfo[] tempFiles = dir.GetFiles();
+                        FileInfo[] tempFiles = dir.GetFiles("*", SearchOption.AllDirectories);
 
                         foreach (FileInfo file in tempFiles)
                         {
@@ -298,12 +298,12 @@ namespace AppUpdate
 
                             if (file.Name != downloadFile)
                             {
-                                File.Copy(tempDownloadFolder + dir.Name + "\\" + file.Name, tempPath, true);
+                                File.Copy(file.FullName, tempPath, true);
                             }
                         }
                     }
                 }
-                else
+
                 {
                     FileInfo[] tempFiles = tempFolder.GetFiles();
 
