@@ -62,7 +62,14 @@ namespace MIRETOR.DB
             {
                 if (srvSTaxClient_ST != null)
                 {
-                    srvSTaxClient_ST.Close();
+                    try
+                    {
+                        srvSTaxClient_ST.Close();
+                    }
+                    catch (Exception)
+                    {
+                        srvSTaxClient_ST.Abort();
+                    }
                 }
             }
             // If the call fails, the list returned is empty or only partly filled.
