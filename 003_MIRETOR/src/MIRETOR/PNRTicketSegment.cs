@@ -547,6 +547,7 @@ namespace MIRETOR
 			}
 			// this is used for control concurrency
 			sqlstmt += z_sep + " RowTimeStamp = cast(" + this.m_RowTimeStampInt + "  as TimeStamp)";
+			z_sep = " AND ";
 			if( this.z_WhereClause.z_bool.MyWhere ){
 				sqlstmt += z_sep + this.z_WhereClause.MyWhere;
 				z_sep = " AND ";
@@ -621,6 +622,7 @@ namespace MIRETOR
 
 			// this is used for control concurrency
 			sqlstmt += z_sep + " RowTimeStamp = cast(" + this.m_RowTimeStampInt + "  as TimeStamp)";
+			z_sep = " AND ";
 			if( this.z_WhereClause.z_bool.MyWhere ){
 				sqlstmt += z_sep + this.z_WhereClause.MyWhere;
 				z_sep = " AND ";
