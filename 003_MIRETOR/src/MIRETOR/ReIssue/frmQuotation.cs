@@ -604,6 +604,10 @@ namespace MIRETOR.ReIssue
                         sb.Append("<th scope='col' style='border-bottom: 2px solid #ccc;text-align:center'>Fare Type (INR)</th>");
                         sb.Append("</tr>");
                         sb.Append("<tr>");
+                        if (!AirlineCode.Contains("Air India") && !AirlineCode.Contains("Jet Airways") && !AirlineCode.Contains("British Airways"))
+                        {
+                            sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '>" + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
+                        }
                         if (AirlineCode.Contains("Air India"))
                         {
                             sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '><img alt='Logo Not Found' src='https://patindia.contosovoyages.example/Images/AirLogo/smAI.gif' /><br />" + AirlineCode + " " + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
@@ -675,6 +679,10 @@ namespace MIRETOR.ReIssue
                         }
 
                         sb.Append("<tr>");
+                        if (!AirlineCode.Contains("Air India") && !AirlineCode.Contains("Jet Airways") && !AirlineCode.Contains("British Airways"))
+                        {
+                            sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '>" + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
+                        }
                         if (AirlineCode.Contains("Air India"))
                         {
                             sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '><img alt='Logo Not Found' src='https://patindia.contosovoyages.example/Images/AirLogo/smAI.gif' /><br />" + AirlineCode + " " + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
