@@ -158,6 +158,7 @@ namespace ReIssue
                         txtRefundEnd3.Visible = true;
                         chkAgreeAmount.Visible = false;
                         rdoRefundYes.Checked = false;
+                        rdoRefundNo.Checked = false;
                         rdoRefundYes.Visible = false;
                         rdoRefundNo.Visible = false;
                         mstrReIssueFop = output;
@@ -436,6 +437,10 @@ namespace ReIssue
                                 if (result.Contains("TKPDTDAD"))
                                 {
                                     result = clsFP.SendCommandAndGetResult("TKPDTDAD");
+                                }
+                                else if (result.Contains("TKPDTAD"))
+                                {
+                                    result = clsFP.SendCommandAndGetResult("TKPDTAD");
                                 }
                             }
 
