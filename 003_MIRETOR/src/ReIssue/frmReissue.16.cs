@@ -151,7 +151,7 @@ namespace ReIssue
                     if (lstrFare.Contains("M"))
                     {
                         string[] strSegmetFareLader = lstrFare.Split('M');
-                        if (strSegmetFareLader[0] == "5" || strSegmetFareLader[0] == "10" || strSegmetFareLader[0] == "25" || strSegmetFareLader[0] == "20" || strSegmetFareLader[0] == "25")
+                        if (strSegmetFareLader[0] == "5" || strSegmetFareLader[0] == "10" || strSegmetFareLader[0] == "15" || strSegmetFareLader[0] == "20" || strSegmetFareLader[0] == "25")
                         {
                             lstrFare = strSegmetFareLader[1];
                             lstrMileageRouting = strSegmetFareLader[0] + "M";
@@ -509,6 +509,7 @@ namespace ReIssue
                     // Builds a command such as "0XX  123  Y  05MAR  AAABBBNN2", with the date as
                     // ddMMM in upper case.
                     strdate = Convert.ToDateTime(pnrSeg.FlightDate).ToString("ddMMM").ToUpper();
+                    strSeg.Length = 0;
                     strSeg.Append("0");
                     strSeg.Append(pnrSeg.Flight);
                     strSeg.Append("  ");
@@ -733,6 +734,7 @@ namespace ReIssue
                                     lstrLojLoc = "";
                                     lstrAirLine = "";
                                     lstrPreAmount = "";
+                                    lstrFQEndFareVal = "";
                                 }
                             }
                             else if (lstrFareVal == "M")
@@ -751,6 +753,7 @@ namespace ReIssue
                                     lstrLojLoc = "";
                                     lstrAirLine = "";
                                     lstrPreAmount = "";
+                                    lstrFQEndFareVal = "";
                                     i++;
                                 }
                             }
@@ -774,6 +777,10 @@ namespace ReIssue
                     }
                 }
                 FareDspl mlstFareDspls;
+                if (lstrRetSector == "")
+                {
+                    return mlstFareD;
+                }
                 string[] lstrRetSectorArray = lstrRetSector.Substring(1).Split('~');
                 for (int i = 0; i < lstrRetSectorArray.Length; i++)
                 {
