@@ -369,7 +369,11 @@ namespace ReIssue
                 double Enterdchgfee = Enterdchgfee1 + Enterdchgfee2;
 
                 double nofee = Convert.ToDouble(grdTaxFare.Rows[Convert.ToInt16(clsCommon.TaxFarerow.NoShow)].Cells[Convert.ToInt16(clsCommon.TaxFare.Difference)].Value);
-                double Enterdnofee = Convert.ToDouble(txtEMDNofee1.Text) + Convert.ToDouble(txtEMDNofee2.Text);
+                double Enterdnofee1;
+                double.TryParse(txtEMDNofee1.Text, out Enterdnofee1);
+                double Enterdnofee2;
+                double.TryParse(txtEMDNofee2.Text, out Enterdnofee2);
+                double Enterdnofee = Enterdnofee1 + Enterdnofee2;
 
                 if (txtEMDRFIC1.Text.Trim() == "")
                 {

@@ -262,8 +262,8 @@ namespace ReIssue
 
         /// <summary>
         /// Fills EMD row "1" or "2" of the Issue EMD step. An empty amount is left for the user to
-        /// enter; domInt ("Dom", "Int" or "") labels the row. ValidateEMD adds both no-show boxes,
-        /// so an empty one holds "0".
+        /// enter; domInt ("Dom", "Int" or "") labels the row. An empty no-show box
+        /// shows "0".
         /// </summary>
         private void fillEMDData(string rfic, string rfisc, string description, string amount, string domInt, string row, string noShow)
         {
