@@ -358,7 +358,7 @@ namespace ReIssue
                     //Base Fare
                     if (!string.IsNullOrEmpty(mFareFiled.EQVFareCurrency) && mFareFiled.EQVFareCurrency != mFareFiled.BaseFareCurrency)
                         strOrgNUC = mFareFiled.BaseFare.Substring(0, 3);
-                    else if (mFareFiled.EQVFareCurrency != null)
+                    else if (!string.IsNullOrEmpty(mFareFiled.EQVFareCurrency))
                         strOrgNUC = mFareFiled.EQVFareCurrency;
                     else
                         strOrgNUC = mFareFiled.BaseFareCurrency;
@@ -554,8 +554,8 @@ namespace ReIssue
                             grdAddRemoveTaxes.Rows[intRowIndex].Cells[(int)clsCommon.EnmgrdFQTktTax.TicketedTax].Value = lstTax.TaxAmt;
                         }
 
-                        // Amounts with a decimal point are subtracted as doubles, and whole
-                        // amounts as Int64. If the ticketed amount is blank, dblDif keeps its
+                        // Amounts are subtracted as doubles, whether or not they have a decimal
+                        // point. If the ticketed amount is blank, dblDif keeps its
                         // value from an earlier row.
                         if (lstTax.TaxAmt.Contains("."))
                         {
@@ -566,11 +566,11 @@ namespace ReIssue
                         {
                             if (strTaxCode == "E3")
                             {
-                                dblDif = Convert.ToInt64(grdAddRemoveTaxes.Rows[intRowIndex].Cells[(int)clsCommon.EnmgrdFQTktTax.FQTax].Value);
+                                dblDif = Convert.ToDouble(grdAddRemoveTaxes.Rows[intRowIndex].Cells[(int)clsCommon.EnmgrdFQTktTax.FQTax].Value);
                             }
                             else
                             {
-                                dblDif = Convert.ToInt64(grdAddRemoveTaxes.Rows[intRowIndex].Cells[(int)clsCommon.EnmgrdFQTktTax.FQTax].Value) - Convert.ToInt64(lstTax.TaxAmt);
+                                dblDif = Convert.ToDouble(grdAddRemoveTaxes.Rows[intRowIndex].Cells[(int)clsCommon.EnmgrdFQTktTax.FQTax].Value) - Convert.ToDouble(lstTax.TaxAmt);
                             }
                         }
                         grdAddRemoveTaxes.Rows[intRowIndex].Cells[(int)clsCommon.EnmgrdFQTktTax.AdditionalCollection].Value = dblDif;
