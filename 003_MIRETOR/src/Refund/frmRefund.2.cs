@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -618,14 +619,14 @@ namespace Refund
                     string t = "";
                     t = mstrRefundAmtCC.Replace("TOTAL CREDIT REFUND DUE", " ").Trim();
 
-                    t = t.Replace('.', ' ').Replace('·', ' ').Trim(); t = t.Trim();
+                    t = t.Replace('·', ' ').Trim().Trim('.').Trim(); t = t.Trim();
                     strpat = "REFUND AMOUNT ·";
                     if (t.Length > 1)
                     {
-                        // This throws for a non-integer amount, for example "120.50" once the dots
-                        // become spaces, and the catch reports it. The credit amount is written
-                        // only when it is positive and longer than one character.
-                        if (Convert.ToInt32(t.Trim()) > 0)
+                        // This throws for an amount that is not a number, and the catch reports
+                        // it. The credit amount is written only when it is positive and longer
+                        // than one character.
+                        if (Convert.ToDecimal(t.Trim(), CultureInfo.InvariantCulture) > 0)
                         {
                             pos = mstrComandScreen.IndexOf(strpat);
                             if (pos > -1)
