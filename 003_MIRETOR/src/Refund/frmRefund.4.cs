@@ -104,10 +104,10 @@ namespace Refund
         {
             try
             {
-                // The 13 skips the length of "REFUND AMOUNT"; everything after it to the end,
-                // without line breaks, is the amount. For example, "REFUND AMOUNT 125.00" gives
+                // The 13 skips the length of "REFUND AMOUNT"; the rest of that line
+                // is the amount. For example, "REFUND AMOUNT 125.00" gives
                 // "125.00".
-                string RefundAmt = result.Substring(result.IndexOf("REFUND AMOUNT") + 13, result.Length - (result.IndexOf("REFUND AMOUNT") + 13)).Replace("\r", "").Replace("\n", "").Trim();
+                string RefundAmt = result.Substring(result.IndexOf("REFUND AMOUNT") + 13, result.Length - (result.IndexOf("REFUND AMOUNT") + 13)).Split(new string[] { "\r", "\n" }, StringSplitOptions.None)[0].Trim();
                 // The note goes on the booking first; the two entries after it run only if the
                 // note entry did not throw.
                 string NPresult = clsFP.SendCommandAndGetResult("NP.Full Refund with linear entry, refund amount " + RefundAmt + ", Waiver Code" + WaiverCode + "");
