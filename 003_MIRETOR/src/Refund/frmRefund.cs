@@ -138,10 +138,11 @@ namespace Refund
                 lstrTrnCmd = "TRNE" + lstrTicket + "/" + lstrMODate;
                 lstrTotalBFare = clsFP.SendCommandAndGetRefundResult(lstrTrnCmd);
                 bool lblnRefundScreen = false;
-                // This loop repeats only when the host answers INVALID OWNING PSEUDO CITY. Each
-                // pass resends the request with an /OW owning-PCC modifier. The loop exits through
-                // a break on a real refund screen or on any reply other than that error, or
-                // through a return on the known error texts.
+                bool lblnOwnerResent = false;
+                // This loop repeats, at most once, only when the host answers INVALID OWNING PSEUDO
+                // CITY. That pass resends the request with an /OW owning-PCC modifier. The loop exits
+                // through a break on a real refund screen, on any reply other than that error or on
+                // that error after the resend, or through a return on the known error texts.
                 while (true)
                 {
                 //^*****************************22-Sep-2011://If the ticket issued with SubAgenyPCc-
@@ -205,7 +206,7 @@ namespace Refund
                     return;
                 }
 
-                if (!lstrTotalBFare.Contains("INVALID OWNING PSEUDO CITY"))
+                if (!lstrTotalBFare.Contains("INVALID OWNING PSEUDO CITY") || lblnOwnerResent)
                 {
                     break;
                 }
@@ -223,6 +224,7 @@ namespace Refund
                     PCCForRF = clsFP.GetPCC();
                 }
                 lstrTrnCmd = "TRNE" + lstrTicket + "/" + lstrMODate + "/OW" + PCCForRF.Trim();
+                lblnOwnerResent = true;
                 lstrTotalBFare = clsFP.SendCommandAndGetRefundResult(lstrTrnCmd);
                 }
             // Leaving the loop without a refund screen shows whatever the host last returned and
@@ -280,7 +282,7 @@ namespace Refund
                 if (lstrFieldValue.PadRight(10).Substring(4, 1) == ".") lstrFieldValue = lstrFieldValue.Substring(0, 4);
                 // A single-digit rate gets one leading zero and is cut to two decimals. For
                 // example, "5.00" has its '.' at index 1 and becomes "05.00".
-                if (lstrFieldValue.IndexOf(".") < 2) lstrFieldValue = "".PadLeft(lstrFieldValue.IndexOf("."), '0') + lstrFieldValue.Substring(0, lstrFieldValue.IndexOf(".") + 1) + lstrFieldValue.Substring(lstrFieldValue.IndexOf(".") + 1, 2);
+                if (lstrFieldValue.IndexOf(".") > -1 && lstrFieldValue.IndexOf(".") < 2) lstrFieldValue = "".PadLeft(lstrFieldValue.IndexOf("."), '0') + lstrFieldValue.Substring(0, lstrFieldValue.IndexOf(".") + 1) + lstrFieldValue.Substring(lstrFieldValue.IndexOf(".") + 1, 2);
                 // $End
                 txtCommision.Text = lstrFieldValue;
             }
