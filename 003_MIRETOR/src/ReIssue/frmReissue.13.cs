@@ -648,7 +648,14 @@ namespace ReIssue
             {
                 if (objProductLicensing != null)
                 {
-                    objProductLicensing.Close();
+                    try
+                    {
+                        objProductLicensing.Close();
+                    }
+                    catch (Exception)
+                    {
+                        objProductLicensing.Abort();
+                    }
                 }
             }
         }
@@ -692,7 +699,14 @@ namespace ReIssue
             {
                 if (objProductLicensing != null)
                 {
-                    objProductLicensing.Close();
+                    try
+                    {
+                        objProductLicensing.Close();
+                    }
+                    catch (Exception)
+                    {
+                        objProductLicensing.Abort();
+                    }
                 }
             }
         }

@@ -992,7 +992,14 @@ namespace Refund
             {
                 if (client != null)
                 {
-                    client.Close();
+                    try
+                    {
+                        client.Close();
+                    }
+                    catch (Exception)
+                    {
+                        client.Abort();
+                    }
                 }
 
             }

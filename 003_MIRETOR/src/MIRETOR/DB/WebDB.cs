@@ -122,7 +122,14 @@ namespace MIRETOR.DB
             {
                 if (srvSTaxClient_ST != null)
                 {
-                    srvSTaxClient_ST.Close();
+                    try
+                    {
+                        srvSTaxClient_ST.Close();
+                    }
+                    catch (Exception)
+                    {
+                        srvSTaxClient_ST.Abort();
+                    }
                 }
             }
             return refundGSTDetail;

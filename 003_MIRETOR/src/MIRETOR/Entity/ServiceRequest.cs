@@ -302,9 +302,14 @@ namespace MIRETOR.Entity
             {
                 if (srvSTaxClient_ST != null)
                 {
-                    // Close is also reached after a fault. On a faulted WCF channel Close itself
-                    // can throw, and that exception leaves this method.
-                    srvSTaxClient_ST.Close();
+                    try
+                    {
+                        srvSTaxClient_ST.Close();
+                    }
+                    catch (Exception)
+                    {
+                        srvSTaxClient_ST.Abort();
+                    }
                 }
             }
         }
