@@ -26,6 +26,7 @@ namespace MIRETOR.Tests
                 zip.AddEntry("a.txt", "one");
                 zip.AddEntry("b.txt", "two");
                 zip.AddEntry("c.cfg", "three");
+                zip.AddEntry("lib/d.dll", "four");
                 zip.Save(ms);
                 zipBytes = ms.ToArray();
             }
@@ -65,6 +66,7 @@ namespace MIRETOR.Tests
                 Assert.Equal("one", File.ReadAllText(Path.Combine(dest, "a.txt")));
                 Assert.Equal("two", File.ReadAllText(Path.Combine(dest, "b.txt")));
                 Assert.Equal("three", File.ReadAllText(Path.Combine(dest, "c.cfg")));
+                Assert.Equal("four", File.ReadAllText(Path.Combine(dest, "d.dll")));
                 Assert.False(File.Exists(Path.Combine(dest, "pkg.zip")));
                 Assert.False(Directory.Exists(Path.Combine(baseDir, "updates", DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture))));
             }
