@@ -298,15 +298,48 @@ namespace MIRETOR.Tests
             Assert.Equal("", Get<TextBox>(f, "txtCancellationFee").Text);
         }
 
-        frmRefund Continued()
+        frmRefund Continued(Dictionary<string, string[]> screens = null)
         {
             var f = Open();
+            if (screens != null)
+                Screens(screens);
             Click(f, "btnContinue_Click");
             Get<RadioButton>(f, "rdoDom").Checked = true;
             Get<TextBox>(f, "txtUsedCash").Text = "0";
             Click(f, "btnConti2_Click");
             Click(f, "btnNext1_Click");
             return f;
+        }
+
+        [Fact]
+        public void ACreditRefundWithPaiseGoesIntoTheRefundAmount()
+        {
+            string[] second = FormScreens("AI")["_TRNTAX"];
+            second[2] = "TOTAL CREDIT REFUND DUE" + "120.50".PadLeft(9);
+            var f = Continued(new Dictionary<string, string[]> { { "_TRNTAX", second } });
+            var boxes = Answer(DialogResult.Yes, () => Click(f, "btnNextSubmit_Click"));
+
+            Assert.Equal("AUTOMATED REFUND NOTICE ISSUED", boxes.Last().Trim());
+            Assert.Contains("REFUND AMOUNT ·120.50...", Entries().Single(e => e.StartsWith("*TRN2")));
+        }
+
+        [Fact]
+        public void TheOwningPccIsSentOnceAndAFurtherRefusalIsShown()
+        {
+            List<string> boxes = null;
+            var run = new Thread(() =>
+            {
+                var f = Open();
+                Screens(new Dictionary<string, string[]> { { "TRNE" + Tkt, new[] { "INVALID OWNING PSEUDO CITY" } } });
+                boxes = Answer(DialogResult.OK, () => Click(f, "btnContinue_Click"));
+            });
+            run.SetApartmentState(ApartmentState.STA);
+            run.IsBackground = true;
+            run.Start();
+
+            Assert.True(run.Join(60000), "the refund entry was sent again and again");
+            Assert.Contains("INVALID OWNING PSEUDO CITY", boxes.Last());
+            Assert.Equal(new[] { "TRNE" + Tkt + "/" + Issue, "TRNE" + Tkt + "/" + Issue + "/OW7ZZ9" }, Entries().Where(e => e.StartsWith("TRNE")).Select(e => e.ToUpper()));
         }
 
         [Fact]
@@ -354,7 +387,7 @@ namespace MIRETOR.Tests
         public void FullRefundByOneEntryAddsTheNote()
         {
             var f = Open();
-            Screens(new Dictionary<string, string[]> { { "TRNE" + Tkt + "_D", new[] { "TRNE " + Tkt, "REFUND AMOUNT 2550.00" } } });
+            Screens(new Dictionary<string, string[]> { { "TRNE" + Tkt + "_D", new[] { "TRNE " + Tkt, "REFUND AMOUNT 2550.00", "REFUND NOTICE ISSUED" } } });
             var boxes = Answer(DialogResult.Yes, () => Click(f, "btnFullRefund_Click"));
 
             Assert.Contains(boxes, b => b.Contains("REFUND AMOUNT 2550.00"));
