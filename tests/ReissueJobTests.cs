@@ -605,8 +605,30 @@ namespace MIRETOR.Tests
             }
         }
 
+        /// <summary>
+        /// An office allowed to issue: the exchange is saved, then the ticket is issued; the host
+        /// wants a tour code, takes a plain TKP and asks for it to be confirmed with TKPDTAD.
+        /// </summary>
         [Fact]
-        public void J7_ReissuesWithAnEmdForTheRefundBalance()
+        public void J7_IssuesTheTicketAfterTheTourCodePrompt()
+        {
+            AddCollection("MIRETOR");
+            clsCommon.glbIsReissueAllowed = true;
+            Screen("*FF2", FiledFare("FQ2", D(22, "ddMMM"), "3000.00", "5500", "300K3 TAX 400YQ TAX 100P2", "6300", "", "/FEX" + Tkt));
+            Screen("TKP2", "TOUR CODE OR NET REMIT CODE REQUIRED");
+            Screen("TKP", "TO CONFIRM ENTER TKPDTAD");
+            Screen("TKPDTAD", "ELECTRONIC TKT GENERATED");
+            Get<ComboBox>("cmbFop1").SelectedItem = "Cash";
+            Get<CheckBox>("chkAgreeAmount").Checked = true;
+
+            Assert.Contains("MIRETOR: Electronic Ticket Generated Successfully", Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty), answer: DialogResult.Yes));
+            Assert.Equal(new[] { "TKP2", "TKP", "TKPDTAD" }, Entries().Where(e => e.StartsWith("TKP")));
+        }
+
+        [Theory]
+        [InlineData("rdoRefundYes", "Y")]
+        [InlineData("rdoRefundNo", "N")]
+        public void J7_ReissuesWithAnEmdForTheRefundBalance(string answer, string mask)
         {
             Modifiers(Pif);
             ReissueScreens();
@@ -618,8 +640,8 @@ namespace MIRETOR.Tests
             Assert.Equal("ReIssue", Get<string>("mTktTypeSelected"));
             Assert.True(Get<GroupBox>("grpRefund").Visible);
             Assert.False(Get<GroupBox>("grpAddCollect").Visible);
-            // The agent accepts the EMD for the balance, then gives its endorsements.
-            Get<RadioButton>("rdoRefundYes").Checked = true;
+            // The agent answers the refund prompt, then gives the endorsements asked for.
+            Get<RadioButton>(answer).Checked = true;
             Get<CheckBox>("chkAgreeAmount").Checked = true;
             ClearEntries();
             Next();
@@ -631,7 +653,7 @@ namespace MIRETOR.Tests
             Assert.Equal("Remarks", Get<string>("mTktTypeSelected"));
             string[] entries = Entries();
             Assert.StartsWith("*ER REFUND DUE         INR      1200", entries[0]);
-            Assert.Contains("CREATE EMD Y/N <TABSTOP/>Y", entries[0]);
+            Assert.Contains("CREATE EMD Y/N <TABSTOP/>" + mask, entries[0]);
             Assert.StartsWith("EMDRB *REFUND BALANCE ELECTRONIC MISCELLANEOUS DOCUMENT*", entries[1]);
             Assert.Contains("ENDORSEMENT <TABSTOP/>NONREF..........................................", entries[1]);
             Assert.Contains("<TABSTOP/>VALID ON AI ONLY............................................", entries[1]);
@@ -859,6 +881,25 @@ namespace MIRETOR.Tests
         #endregion
 
         #region Mended slips
+
+        /// <summary>Rebooked (HS) segments are sold again one entry each before the fare is quoted anew.</summary>
+        [Fact]
+        public void RebookedSegmentsAreSoldOneEntryEach()
+        {
+            Quote();
+            Get<PNRTicket>("mPNRTicket").ChangeSegments = new List<PNRSegment>
+            {
+                new PNRSegment { Flight = "AI", FlightNumber = "131", SegmentClass = "Y", FlightDate = D(22, "dd-MMM-yyyy"), DepartureAirport = "DEL", ArrivalAirport = "BOM", SegmentStatus = "HS" },
+                new PNRSegment { Flight = "AI", FlightNumber = "132", SegmentClass = "Y", FlightDate = D(27, "dd-MMM-yyyy"), DepartureAirport = "BOM", ArrivalAirport = "DEL", SegmentStatus = "HS" }
+            };
+            Screen("0AI", D(22, "ddMMM") + " DELBOM HS1", D(27, "ddMMM") + " BOMDEL HS1");
+            Get<FareFiled>("mFareFiled").FQCommand = "FQBB";
+            Screen("FQBB", "FQBB");
+            ClearEntries();
+            Run(() => Assert.Equal("SUCCESS", Call("CreateitineraryFQ")));
+
+            Assert.Equal(new[] { "0AI  131  Y  " + D(22, "ddMMM") + "  DELBOMNN1", "0AI  132  Y  " + D(27, "ddMMM") + "  BOMDELNN1" }, Entries().Where(e => e.StartsWith("0AI")));
+        }
 
         /// <summary>S2: the endorsements of an EMD for the refund balance are sent in the filled screen.</summary>
         [Fact]
