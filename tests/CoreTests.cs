@@ -152,7 +152,7 @@ namespace MIRETOR.Tests
             Assert.Equal("REFUND Y/N <TABSTOP/>Y".PadRight(63 + 9) + "ENDORSEMENT <TABSTOP/>NONREF".PadRight(63 + 9), entry);
         }
 
-        // ---- the slips mended ----
+        // ---- the parsing and posting rules ----
 
         [Fact]
         public void FareBasisSegments_StopAtTheFareLine()

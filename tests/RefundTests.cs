@@ -90,13 +90,13 @@ namespace MIRETOR.Tests
         [InlineData("before departure", 3000, 150, 0)]
         [InlineData("after departure", 4000, 200, 0)]
         [InlineData("non-refundable", 4500, 225, 0)]
-        [InlineData("per sector", 3000, 150, 0)]          // slip: the country code taken for the currency
+        [InlineData("per sector", 3000, 150, 0)]          // the currency read, not the country code
         [InlineData("GST 0 before Jul 2017", 3000, 0, 0)]
         [InlineData("international", 3000, 150, 590)]
-        [InlineData("UK admin fee", 3000, 0, 500)]        // slip: account code glued into the last FD retry
+        [InlineData("UK admin fee", 3000, 0, 500)]        // the account code once in the last FD retry
         [InlineData("MU business", 3000, 360, 560)]
-        [InlineData("outside 7 days", 2000, 100, 0)]      // slip: OUTSIDE n DAYS read from the wrong offset
-        [InlineData("15M mileage", 3000, 150, 0)]         // slip: 15M not recognised
+        [InlineData("outside 7 days", 2000, 100, 0)]      // OUTSIDE n DAYS read at its own offset
+        [InlineData("15M mileage", 3000, 150, 0)]         // the 15M mileage prefix
         public void CancellationFeeFromTheFareDisplayAndRules(string name, double fee, double gst, double raf)
         {
             string carrier = "AI", ladder = "BOM AI DEL 4500.00 INR4500.00END", issue = "01-Mar-2024", account = "", fareType = "ECONOMY RESTRICTED";
@@ -167,7 +167,7 @@ namespace MIRETOR.Tests
         [Fact]
         public void OldCategory16ReaderTakesTheFeeToTheEndWhenNoAfterDepartureFollows()
         {
-            // slip: the guard for "no AFTER DEPARTURE line after BEFORE DEPARTURE" could not fire
+            // no AFTER DEPARTURE line after BEFORE DEPARTURE
             var fbreak = new fareBreak();
             string text = string.Join("@", " FN*1/16  PENALTIES", "  CANCELLATIONS".PadRight(64), "    AFTER DEPARTURE", "      NOT PERMITTED.",
                 "    BEFORE DEPARTURE", "      FEE INR 3000 APPLIES.") + "@";
@@ -262,8 +262,8 @@ namespace MIRETOR.Tests
             Assert.Equal(new[] { "YQ300", "IN500", "K3400" }, Enumerable.Range(0, 3).Select(i => "" + tax[0, i].Value + tax[1, i].Value));
             Assert.Equal("1200", Get<TextBox>(f, "txtTaxtotal").Text);
 
-            // Next is pressed again after the host sent the tax screen back (slip: taxes logged twice);
-            // the fee changed above is logged beside the computed one (slip: both were the same).
+            // Next is pressed again after the host sent the tax screen back (the taxes are logged once);
+            // the fee changed above is logged beside the computed one.
             string taxScreen = Get<string>(f, "mstrComandScreen");
             Click(f, "btnNext1_Click");
             Set(f, "mstrComandScreen", taxScreen);
@@ -291,7 +291,7 @@ namespace MIRETOR.Tests
             Assert.Contains(">YQ-300#IN-500#K3-400#<", log);
             Assert.Contains("OriginalCancellationFee>3000<", log);
             Assert.Contains("ChangeCancellationFee>2500<", log);
-            // slip: the text box itself was logged instead of its text
+            // the text of the ticket number box is logged
             Assert.Contains("Err/Msg: TKT#" + Tkt + "-:", File.ReadAllText(errLog).Substring((int)errLength));
             // The form is ready for the next refund.
             Assert.True(Get<GroupBox>(f, "grpStart").Enabled);
@@ -345,7 +345,7 @@ namespace MIRETOR.Tests
         [Fact]
         public void RemarksAndAllTwelveMirLinesAreSent()
         {
-            // slip: the last DI remark line was dropped
+            // the last DI remark line goes out too
             var f = Continued();
             string dots = new string('.', 61);
             Screens(new Dictionary<string, string[]>

@@ -262,7 +262,7 @@ namespace MIRETOR.Tests
         #endregion
 
         [Fact]
-        public void J1_LoadsTheTicketAndChecksItCanBeReissued()
+        public void LoadsTheTicketAndChecksItCanBeReissued()
         {
             Open();
             Assert.Equal(new[] { "Please select Ticket Number", Tkt + "~SHARMA/RAHULMR" }, Get<ComboBox>("cmbTicket").Items.Cast<object>().Select(Convert.ToString));
@@ -286,7 +286,7 @@ namespace MIRETOR.Tests
         }
 
         [Fact]
-        public void J2_QuotesTheNewFareFromTheChoicesPreviewsItAndTakesTheFiledFare()
+        public void QuotesTheNewFareFromTheChoicesPreviewsItAndTakesTheFiledFare()
         {
             Screen("FQ", "   PSGR  FARE     TAXES     TOTAL PSG DES", "FQ2  1  INR5500   800   INR6300  ADT",
                 At(9, "GRAND TOTAL INCLUDING TAXES ****", 45, "INR      6300"), "THE FOLLOWING RULES FOR FARE BASIS YOWIN", "RULES VALIDATION MET");
@@ -343,7 +343,7 @@ namespace MIRETOR.Tests
         }
 
         [Fact]
-        public void J3_BuildsAManualFareForTheChangedSegment()
+        public void BuildsAManualFareForTheChangedSegment()
         {
             Screen("FBC", "FBC        MANUAL FARE BUILD SCREEN");
             Screen("FBU", "DATA ACCEPTED");
@@ -418,7 +418,7 @@ namespace MIRETOR.Tests
         }
 
         [Fact]
-        public void J4_ChangeFeeGstAndTaxesAddedAndRemovedAreFiledOnTheFare()
+        public void ChangeFeeGstAndTaxesAddedAndRemovedAreFiledOnTheFare()
         {
             FareBuildScreens();
             Quote();
@@ -442,7 +442,7 @@ namespace MIRETOR.Tests
         }
 
         [Fact]
-        public void J5_CancelsTheSelectedSegments()
+        public void CancelsTheSelectedSegments()
         {
             FareBuildScreens();
             Screen("X", "*");
@@ -497,7 +497,7 @@ namespace MIRETOR.Tests
         }
 
         [Fact]
-        public void J6_WritesTheTicketModifiersAndFillsTheExchangeMask()
+        public void WritesTheTicketModifiersAndFillsTheExchangeMask()
         {
             Modifiers("MIRETOR");
             Assert.Equal("0", Get<TextBox>("txtCommission").Text);
@@ -561,7 +561,7 @@ namespace MIRETOR.Tests
         [InlineData(Pif, "Invoice", " /F·INV017788")]
         [InlineData("MIRETOR", "Cash", " /F·S$4394....")]
         [InlineData("MIRETOR", "Card", " /F·VI4111111111111111*D1228$4394")]
-        public void J7_ReissuesWithTheAdditionalCollectionPaid(string app, string fop, string fopEntry)
+        public void ReissuesWithTheAdditionalCollectionPaid(string app, string fop, string fopEntry)
         {
             AddCollection(app);
             clsCommon.glbIsReissueAllowed = app == Pif;
@@ -610,7 +610,7 @@ namespace MIRETOR.Tests
         /// wants a tour code, takes a plain TKP and asks for it to be confirmed with TKPDTAD.
         /// </summary>
         [Fact]
-        public void J7_IssuesTheTicketAfterTheTourCodePrompt()
+        public void IssuesTheTicketAfterTheTourCodePrompt()
         {
             AddCollection("MIRETOR");
             clsCommon.glbIsReissueAllowed = true;
@@ -628,7 +628,7 @@ namespace MIRETOR.Tests
         [Theory]
         [InlineData("rdoRefundYes", "Y")]
         [InlineData("rdoRefundNo", "N")]
-        public void J7_ReissuesWithAnEmdForTheRefundBalance(string answer, string mask)
+        public void ReissuesWithAnEmdForTheRefundBalance(string answer, string mask)
         {
             Modifiers(Pif);
             ReissueScreens();
@@ -660,7 +660,7 @@ namespace MIRETOR.Tests
         }
 
         [Fact]
-        public void J8_IssuesTheChangeFeeEmd()
+        public void IssuesTheChangeFeeEmd()
         {
             Quote();
             Screen("0SVC", "SVC SEGMENT ADDED");
@@ -744,7 +744,7 @@ namespace MIRETOR.Tests
         /// steps that ask the agent to confirm (details, cancellation, queued) are answered.
         /// </summary>
         [Fact]
-        public void J9_WritesTheRemarksSavesLogsPostsAndQueuesTheBooking()
+        public void WritesTheRemarksSavesLogsPostsAndQueuesTheBooking()
         {
             PifScreens();
             int logged = ServiceStandIn.Received.Count;
@@ -773,7 +773,7 @@ namespace MIRETOR.Tests
         /// of the first left in the GST boxes or the e-mail remarks; then it is queued.
         /// </summary>
         [Fact]
-        public void J10_ReissuesBothTicketsOfTheBookingOneAfterTheOther()
+        public void ReissuesBothTicketsOfTheBookingOneAfterTheOther()
         {
             const string Tkt2 = "0981234567891";
             PifScreens();
@@ -864,7 +864,7 @@ namespace MIRETOR.Tests
             Assert.Equal(noShowFeeGst, Convert.ToString(fare.Rows[7].Cells[3].Value));
         }
 
-        /// <summary>S11: the blank entry and "0" leave the GST as it was; they do not recompute it.</summary>
+        /// <summary>The blank entry and "0" leave the GST as it was; they do not recompute it.</summary>
         [Fact]
         public void GstEntriesBlankAndZeroLeaveTheGstAlone()
         {
@@ -880,7 +880,7 @@ namespace MIRETOR.Tests
 
         #endregion
 
-        #region Mended slips
+        #region Single rules
 
         /// <summary>Rebooked (HS) segments are sold again one entry each before the fare is quoted anew.</summary>
         [Fact]
@@ -901,7 +901,7 @@ namespace MIRETOR.Tests
             Assert.Equal(new[] { "0AI  131  Y  " + D(22, "ddMMM") + "  DELBOMNN1", "0AI  132  Y  " + D(27, "ddMMM") + "  BOMDELNN1" }, Entries().Where(e => e.StartsWith("0AI")));
         }
 
-        /// <summary>S2: the endorsements of an EMD for the refund balance are sent in the filled screen.</summary>
+        /// <summary>The endorsements of an EMD for the refund balance are sent in the filled screen.</summary>
         [Fact]
         public void EmdRefundEndorsementsGoOutWithThePayment()
         {
@@ -917,7 +917,7 @@ namespace MIRETOR.Tests
             Assert.Contains("ENDORSEMENT <TABSTOP/>NONREF....", entries[1]);
         }
 
-        /// <summary>S3: an original payment by card not shown as a card is written as code, number and expiry.</summary>
+        /// <summary>An original payment by card not shown as a card is written as code, number and expiry.</summary>
         [Fact]
         public void OriginalCardOfTheExchangeIsWrittenWithItsNumber()
         {
@@ -932,7 +932,7 @@ namespace MIRETOR.Tests
         }
 
         /// <summary>
-        /// S4, S5: a fare display retried the other way round carries the account code once; one
+        /// A fare display retried the other way round carries the account code once; one
         /// retried tax-inclusive (/B) is the one kept for the fare rules.
         /// </summary>
         [Theory]
@@ -952,7 +952,7 @@ namespace MIRETOR.Tests
             Assert.Contains(kept, Entries());
         }
 
-        /// <summary>S6: a quote with the GST split (F2, G1, JN) against a ticketed K3 keeps the quoted sum as the new K3.</summary>
+        /// <summary>A quote with the GST split (F2, G1, JN) against a ticketed K3 keeps the quoted sum as the new K3.</summary>
         [Fact]
         public void SplitGstOfTheQuoteIsTheNewK3()
         {
@@ -962,7 +962,7 @@ namespace MIRETOR.Tests
             Assert.Equal(new[] { "180", "250", "-70", "180" }, new[] { 1, 2, 3, 7 }.Select(c => Convert.ToString(k3.Cells[c].Value)));
         }
 
-        /// <summary>S7: a collected XF without its breakdown opens the XF/ZP cell of that row for entry.</summary>
+        /// <summary>A collected XF without its breakdown opens the XF/ZP cell of that row for entry.</summary>
         [Fact]
         public void MissingXfBreakdownOpensTheRowForEntry()
         {
@@ -977,7 +977,7 @@ namespace MIRETOR.Tests
             Assert.Same(xf.Cells[5], taxes.CurrentCell);
         }
 
-        /// <summary>S8: with GST included in the change fee, that row (not the fare row) is sized to its caption.</summary>
+        /// <summary>With GST included in the change fee, that row (not the fare row) is sized to its caption.</summary>
         [Fact]
         public void GstIncludedInTheFeeRowFitsItsCaption()
         {
@@ -992,7 +992,7 @@ namespace MIRETOR.Tests
             Assert.Equal(fare.RowTemplate.Height, fare.Rows[0].Height);
         }
 
-        /// <summary>S12: with an infant in the booking the ETS entries are locked.</summary>
+        /// <summary>With an infant in the booking the ETS entries are locked.</summary>
         [Fact]
         public void InfantInTheBookingLocksTheEtsEntries()
         {
@@ -1002,7 +1002,7 @@ namespace MIRETOR.Tests
             Assert.False(Get<TextBox>("txtETSReferences").Enabled);
         }
 
-        /// <summary>S13: with stored cards the EMD card box is relabelled like the payment card box.</summary>
+        /// <summary>With stored cards the EMD card box is relabelled like the payment card box.</summary>
         [Fact]
         public void StoredCardsRelabelBothCardBoxes()
         {
@@ -1026,7 +1026,7 @@ namespace MIRETOR.Tests
             }
         }
 
-        /// <summary>S14: a change fee block that runs to the end of the rule display is read.</summary>
+        /// <summary>A change fee block that runs to the end of the rule display is read.</summary>
         [Fact]
         public void ChangeFeeBlockAtTheEndOfTheRuleIsRead()
         {
@@ -1037,7 +1037,7 @@ namespace MIRETOR.Tests
             Assert.Equal("2200", Get<FareFiled>("mFareFiled").changeFeeAmount);
         }
 
-        /// <summary>S22: picking the ticket logs the PTC choice and the age under their captions.</summary>
+        /// <summary>Picking the ticket logs the PTC choice and the age under their captions.</summary>
         [Fact]
         public void PickingTheTicketLogsThePtcAndAge()
         {
