@@ -11,7 +11,7 @@ namespace ReIssue
 
 
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnFareDisplay_Click(object sender, EventArgs e)
         {
             try
             {

@@ -835,7 +835,7 @@ namespace ReIssue
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void button2_Click_1(object sender, EventArgs e)
+        private void btnSendFQ_Click(object sender, EventArgs e)
         {
             try
             {

@@ -3,7 +3,7 @@ namespace ReIssue
     partial class frmReissue
     {
         // Controls the event handlers of the form were written for but that frmReissue.cs does not declare.
-        private System.Windows.Forms.Button button3;
+        private System.Windows.Forms.Button btnUpdateUDID;
         private System.Windows.Forms.Button btnModifiers;
 
         #region Windows Form Designer generated code
@@ -313,11 +313,11 @@ namespace ReIssue
             this.txtUDID8_2 = new System.Windows.Forms.TextBox();
             this.label44 = new System.Windows.Forms.Label();
             this.lblUDIDValidation = new System.Windows.Forms.Label();
-            this.button3 = new System.Windows.Forms.Button();
+            this.btnUpdateUDID = new System.Windows.Forms.Button();
             this.panel4 = new System.Windows.Forms.Panel();
             this.grdFBFare = new System.Windows.Forms.DataGridView();
             this.ChkFareRule = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
+            this.btnSendFQ = new System.Windows.Forms.Button();
             this.Column1 = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.Column2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Tax = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -473,7 +473,7 @@ namespace ReIssue
             this.btnFareDisplay.Name = "btnFareDisplay";
             this.btnFareDisplay.Size = new System.Drawing.Size(100, 26);
             this.btnFareDisplay.Text = "Fare Display";
-            this.btnFareDisplay.Click += new System.EventHandler(this.button1_Click);
+            this.btnFareDisplay.Click += new System.EventHandler(this.btnFareDisplay_Click);
             this.lblWait.AutoSize = true;
             this.lblWait.ForeColor = System.Drawing.Color.Red;
             this.lblWait.Location = new System.Drawing.Point(790, 14);
@@ -1754,7 +1754,7 @@ namespace ReIssue
             this.groupBox5.Controls.Add(this.txtUDID8_2);
             this.groupBox5.Controls.Add(this.label44);
             this.groupBox5.Controls.Add(this.lblUDIDValidation);
-            this.groupBox5.Controls.Add(this.button3);
+            this.groupBox5.Controls.Add(this.btnUpdateUDID);
             this.groupBox5.Location = new System.Drawing.Point(712, 6);
             this.groupBox5.Name = "groupBox5";
             this.groupBox5.Size = new System.Drawing.Size(472, 530);
@@ -1877,14 +1877,14 @@ namespace ReIssue
             this.lblUDIDValidation.Name = "lblUDIDValidation";
             this.lblUDIDValidation.Text = "UDID rules not found for this client";
             this.lblUDIDValidation.Visible = false;
-            this.button3.Location = new System.Drawing.Point(10, 325);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(120, 28);
-            this.button3.Text = "Update UDID";
-            this.button3.Click += new System.EventHandler(this.button3_Click_1);
+            this.btnUpdateUDID.Location = new System.Drawing.Point(10, 325);
+            this.btnUpdateUDID.Name = "btnUpdateUDID";
+            this.btnUpdateUDID.Size = new System.Drawing.Size(120, 28);
+            this.btnUpdateUDID.Text = "Update UDID";
+            this.btnUpdateUDID.Click += new System.EventHandler(this.btnUpdateUDID_Click);
             this.panel4.Controls.Add(this.grdFBFare);
             this.panel4.Controls.Add(this.ChkFareRule);
-            this.panel4.Controls.Add(this.button2);
+            this.panel4.Controls.Add(this.btnSendFQ);
             this.panel4.Location = new System.Drawing.Point(3, 3);
             this.panel4.Name = "panel4";
             this.panel4.Size = new System.Drawing.Size(1184, 538);
@@ -1898,11 +1898,11 @@ namespace ReIssue
             this.ChkFareRule.Size = new System.Drawing.Size(130, 30);
             this.ChkFareRule.Text = "Check Fare Rule";
             this.ChkFareRule.Click += new System.EventHandler(this.ChkFareRule_Click);
-            this.button2.Location = new System.Drawing.Point(142, 494);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(130, 30);
-            this.button2.Text = "Send FQ";
-            this.button2.Click += new System.EventHandler(this.button2_Click_1);
+            this.btnSendFQ.Location = new System.Drawing.Point(142, 494);
+            this.btnSendFQ.Name = "btnSendFQ";
+            this.btnSendFQ.Size = new System.Drawing.Size(130, 30);
+            this.btnSendFQ.Text = "Send FQ";
+            this.btnSendFQ.Click += new System.EventHandler(this.btnSendFQ_Click);
             this.Column1.HeaderText = "";
             this.Column1.Name = "Column1";
             this.Column2.HeaderText = "SNO";

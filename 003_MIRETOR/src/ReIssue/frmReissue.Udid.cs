@@ -303,7 +303,7 @@ namespace ReIssue
 
         }
 
-        private void button3_Click_1(object sender, EventArgs e)
+        private void btnUpdateUDID_Click(object sender, EventArgs e)
         {
             try
             {

@@ -161,7 +161,7 @@ namespace ReIssue
         private Panel panel4;
         private DataGridView grdFBFare;
         private Button ChkFareRule;
-        private Button button2;
+        private Button btnSendFQ;
         private TabPage tbIssueEMD;
         private Panel panel6;
         private Label label14;

@@ -888,7 +888,7 @@ namespace Refund
             this.txtCommision.PromptChar = '0';
             this.txtCommision.Size = new System.Drawing.Size(47, 26);
             this.txtCommision.TabIndex = 25;
-            this.txtCommision.MaskInputRejected += new System.Windows.Forms.MaskInputRejectedEventHandler(this.maskedTextBox1_MaskInputRejected);
+            this.txtCommision.MaskInputRejected += new System.Windows.Forms.MaskInputRejectedEventHandler(this.txtCommision_MaskInputRejected);
             // 
             // groupBox3
             // 

@@ -726,7 +726,7 @@ namespace Refund
     }
     #endregion
 
-    private void maskedTextBox1_MaskInputRejected(object sender, MaskInputRejectedEventArgs e)
+    private void txtCommision_MaskInputRejected(object sender, MaskInputRejectedEventArgs e)
     {
 
     }

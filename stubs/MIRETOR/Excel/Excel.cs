@@ -3,7 +3,7 @@
 // object instead of the Excel process. Workbooks.Open reads the file into a workbook, the
 // application's Cells keep the values and font settings written to them, SaveAs writes the opened
 // content under the new name (Excel itself opens HTML saved as .xls), Close and Quit end.
-// Workbooks and _Workbook are the declarations in src/Microsoft/Office/Interop/Excel/ExtendedApdUpdate.cs.
+// Workbooks and _Workbook are the declarations in src/Microsoft/Office/Interop/Excel/Workbooks.cs.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
