@@ -604,10 +604,6 @@ namespace MIRETOR.ReIssue
                         sb.Append("<th scope='col' style='border-bottom: 2px solid #ccc;text-align:center'>Fare Type (INR)</th>");
                         sb.Append("</tr>");
                         sb.Append("<tr>");
-                        if (!AirlineCode.Contains("Air India") && !AirlineCode.Contains("Jet Airways") && !AirlineCode.Contains("British Airways"))
-                        {
-                            sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '>" + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
-                        }
                         if (AirlineCode.Contains("Air India"))
                         {
                             sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '><img alt='Logo Not Found' src='https://patindia.contosovoyages.example/Images/AirLogo/smAI.gif' /><br />" + AirlineCode + " " + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
@@ -621,6 +617,10 @@ namespace MIRETOR.ReIssue
                         else if (AirlineCode.Contains("British Airways"))
                         {
                             sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '><img alt='Logo Not Found' src='https://patindia.contosovoyages.example/Images/AirLogo/smuk.gif' /><br />" + AirlineCode + " " + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
+                        }
+                        else
+                        {
+                            sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '>" + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
                         }
                         sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc; font-family: Arial; font-size: 8px; width: 10%; '>" + strStartTime + "," + Duration + " " + strFromcode + " (" + strFromlocationcode + "), Terminal " + DepTerminalDetail + "<br /></td>");
                         sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc; font-family: Arial; font-size: 8px; width: 10%; '>" + strArrivalTime + "," + ArrDate + " " + strTocode + " (" + strTolocationcode + "), Terminal " + ArrTerminalDetail + "<br /></td>");
@@ -679,10 +679,6 @@ namespace MIRETOR.ReIssue
                         }
 
                         sb.Append("<tr>");
-                        if (!AirlineCode.Contains("Air India") && !AirlineCode.Contains("Jet Airways") && !AirlineCode.Contains("British Airways"))
-                        {
-                            sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '>" + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
-                        }
                         if (AirlineCode.Contains("Air India"))
                         {
                             sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '><img alt='Logo Not Found' src='https://patindia.contosovoyages.example/Images/AirLogo/smAI.gif' /><br />" + AirlineCode + " " + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
@@ -696,6 +692,10 @@ namespace MIRETOR.ReIssue
                         else if (AirlineCode.Contains("British Airways"))
                         {
                             sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '><img alt='Logo Not Found' src='https://patindia.contosovoyages.example/Images/AirLogo/smuk.gif' /><br />" + AirlineCode + " " + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
+                        }
+                        else
+                        {
+                            sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc;  font-family: Arial; font-size: 8px; width: 10%; '>" + FlightArl + "-" + FlightMumb + " " + Model + "<br /></td>");
                         }
                         sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc; font-family: Arial; font-size: 8px; width: 10%; '>" + strStartTime + "," + Duration + " " + strFromcode + " (" + strFromlocationcode + "), Terminal " + DepTerminalDetail + "<br /></td>");
                         sb.Append("<td style='padding-left: 4px; padding-right: 4px; padding-top: 0px; padding-bottom: 4px; border-right: 2px solid #ccc;border-bottom: 2px solid #ccc; font-family: Arial; font-size: 8px; width: 10%; '>" + strArrivalTime + "," + ArrDate + " " + strTocode + " (" + strTolocationcode + "), Terminal " + ArrTerminalDetail + "<br /></td>");
