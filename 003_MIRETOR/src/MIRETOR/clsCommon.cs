@@ -770,6 +770,23 @@ namespace MIRETOR
         {
             return new MIRETOR.DB.LocalDB();
         }
+
+        /// <summary>
+        /// Closes a service client in the finally of its call. A client whose channel faulted can't
+        /// be closed and is aborted instead, so the finally throws nothing over the error already
+        /// handled.
+        /// </summary>
+        internal static void CloseClient(ICommunicationObject client)
+        {
+            try
+            {
+                client.Close();
+            }
+            catch (Exception)
+            {
+                client.Abort();
+            }
+        }
         #endregion
 
         #region Screen helpers

@@ -648,14 +648,7 @@ namespace ReIssue
             {
                 if (objProductLicensing != null)
                 {
-                    try
-                    {
-                        objProductLicensing.Close();
-                    }
-                    catch (Exception)
-                    {
-                        objProductLicensing.Abort();
-                    }
+                    clsCommon.CloseClient(objProductLicensing);
                 }
             }
         }
@@ -699,14 +692,7 @@ namespace ReIssue
             {
                 if (objProductLicensing != null)
                 {
-                    try
-                    {
-                        objProductLicensing.Close();
-                    }
-                    catch (Exception)
-                    {
-                        objProductLicensing.Abort();
-                    }
+                    clsCommon.CloseClient(objProductLicensing);
                 }
             }
         }

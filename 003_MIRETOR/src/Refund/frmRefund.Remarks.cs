@@ -992,14 +992,7 @@ namespace Refund
             {
                 if (client != null)
                 {
-                    try
-                    {
-                        client.Close();
-                    }
-                    catch (Exception)
-                    {
-                        client.Abort();
-                    }
+                    clsCommon.CloseClient(client);
                 }
 
             }

@@ -62,14 +62,7 @@ namespace MIRETOR.DB
             {
                 if (srvSTaxClient_ST != null)
                 {
-                    try
-                    {
-                        srvSTaxClient_ST.Close();
-                    }
-                    catch (Exception)
-                    {
-                        srvSTaxClient_ST.Abort();
-                    }
+                    clsCommon.CloseClient(srvSTaxClient_ST);
                 }
             }
             // If the call fails, the list returned is empty or only partly filled.
@@ -122,14 +115,7 @@ namespace MIRETOR.DB
             {
                 if (srvSTaxClient_ST != null)
                 {
-                    try
-                    {
-                        srvSTaxClient_ST.Close();
-                    }
-                    catch (Exception)
-                    {
-                        srvSTaxClient_ST.Abort();
-                    }
+                    clsCommon.CloseClient(srvSTaxClient_ST);
                 }
             }
             return refundGSTDetail;

@@ -302,14 +302,7 @@ namespace MIRETOR.Entity
             {
                 if (srvSTaxClient_ST != null)
                 {
-                    try
-                    {
-                        srvSTaxClient_ST.Close();
-                    }
-                    catch (Exception)
-                    {
-                        srvSTaxClient_ST.Abort();
-                    }
+                    clsCommon.CloseClient(srvSTaxClient_ST);
                 }
             }
         }
