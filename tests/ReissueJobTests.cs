@@ -621,7 +621,7 @@ namespace MIRETOR.Tests
             Get<ComboBox>("cmbFop1").SelectedItem = "Cash";
             Get<CheckBox>("chkAgreeAmount").Checked = true;
 
-            Assert.Contains("MIRETOR: Electronic Ticket Generated Successfully", Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty), answer: DialogResult.Yes));
+            Assert.Contains("MIRETOR: Electronic Ticket Generated Successfully", NextConfirmed(DialogResult.Yes));
             Assert.Equal(new[] { "TKP2", "TKP", "TKPDTAD" }, Entries().Where(e => e.StartsWith("TKP")));
         }
 
@@ -696,10 +696,13 @@ namespace MIRETOR.Tests
             Assert.Contains("Invoice 2                  7788", emdLog);
         }
 
-        /// <summary>Next on a step that asks the agent to confirm; the prompts shown are returned.</summary>
-        List<string> NextConfirmed()
+        /// <summary>
+        /// Next on a step that asks the agent to confirm (each prompt answered with answer, when
+        /// given); the prompts shown are returned.
+        /// </summary>
+        List<string> NextConfirmed(DialogResult answer = DialogResult.None)
         {
-            return Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty));
+            return Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty), answer: answer);
         }
 
         /// <summary>The screens of every step in the back office's mode, up to the queue.</summary>
@@ -794,7 +797,7 @@ namespace MIRETOR.Tests
                 // The agent clicked into the page before Next.
                 Get<TextBox>("txtRemOtherRemarks").Focus();
                 ClearEntries();
-                var boxes = Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty), answer: DialogResult.Yes);
+                var boxes = NextConfirmed(DialogResult.Yes);
                 Assert.Single(Entries(), "RI.2@ATTENTION TO : RAHUL::ACME.EXAMPLE");
                 Assert.Contains(ServiceStandIn.Received.Skip(logged), c => c.Operation == "PIFSynch" && c.Body.Contains(ticket == 1 ? Tkt : Tkt2) && c.Body.Contains(">540</sollezo:GSTCP>"));
                 if (ticket == 1)
