@@ -123,11 +123,13 @@ namespace MIRETOR
                 }
 
                 string currencyType = clsCommon.glbCurrency;
-                // The no-show amount is converted to the global currency and ChangeFeeCurrency is
-                // overwritten, so this should run after GetCAT16ChangeFee has set that currency.
+                // The no-show amount and the change fee are converted to the global currency, which
+                // ChangeFeeCurrency then names, so this should run after GetCAT16ChangeFee has set
+                // that currency.
                 if (fbreak.ChangeFeeCurrency != currencyType && fbreak.NoShowAmount>0)
                 {
                     fbreak.NoShowAmount = clsFP.ConverteToBaseFareCurrency(fbreak.NoShowAmount.ToString(),currencyType, fbreak.ChangeFeeCurrency);
+                    if (fbreak.ChangeFeeAmount > 0) fbreak.ChangeFeeAmount = clsFP.ConverteToBaseFareCurrency(fbreak.ChangeFeeAmount.ToString(), currencyType, fbreak.ChangeFeeCurrency);
                     fbreak.ChangeFeeCurrency = currencyType;
                 }
             }
@@ -244,14 +246,15 @@ namespace MIRETOR
                 }
 
                 // When a reissue charge line is found past the second line, scanning starts one
-                // line above it with the section already treated as open.
+                // line above it with the section already treated as open. REIndex then goes back
+                // to 0, so each block below looks for its own end.
                 int REIndex = Array.FindIndex(parsedSource, 1, w => w.Contains("CHARGE") && w.Contains("FOR REISSUE/REVALIDATION"));
                 int StartWith = 0;
                 if (REIndex > 1)
                 {
                     StartWith = REIndex - 1; startcheck = true;
-                    REIndex = 0;
                 }
+                REIndex = 0;
                 // The last line is never scanned; the free-first-change branch reads up to two
                 // lines ahead and throws if it is near the end.
                 for (int rCount = StartWith; rCount < parsedSource.Length - 1; rCount++)

@@ -688,7 +688,6 @@ namespace MIRETOR
                 {
                     if (ex.Message.ToString() == "Problem with SubmitTerminalData.  Line may be busy.  Error Code: 8")
                     {
-                        j = 0;
                         goto L0;
                     }
                     else if (ex.Message.ToString() == "Problem with GD connectivity")
@@ -697,8 +696,8 @@ namespace MIRETOR
                     }
                 }
                 // This loop polls every eight seconds until the reply contains at least one LINE
-                // element, and it has no limit of its own. Application.DoEvents keeps the form
-                // painting while it waits.
+                // element, and after twenty polls gives up as a connectivity problem.
+                // Application.DoEvents keeps the form painting while it waits.
                 while (true)
                 {
                     k++;
@@ -706,6 +705,7 @@ namespace MIRETOR
                     xmlNode = xmlDoc.GetElementsByTagName("LINE");
                     if (xmlNode.Count == 0)
                     {
+                        if (k > 20) throw new Exception("Problem with GD connectivity");
                         Application.DoEvents();
                         Thread.Sleep(8000);
                     }
@@ -794,7 +794,6 @@ namespace MIRETOR
                 {
                     if (ex.Message.ToString() == "Problem with SubmitTerminalData.  Line may be busy.  Error Code: 8")
                     {
-                        j = 0;
                         goto L0;
                     }
                     else if (ex.Message.ToString() == "Problem with GD connectivity")
@@ -816,6 +815,7 @@ namespace MIRETOR
                     xmlNode = xmlDoc.GetElementsByTagName("LINE");
                     if (xmlNode.Count == 0)
                     {
+                        if (k > 20) throw new Exception("Problem with GD connectivity");
                         Application.DoEvents();
                         Thread.Sleep(8000);
 
@@ -898,7 +898,6 @@ namespace MIRETOR
                 {
                     if (ex.Message.ToString() == "Problem with SubmitTerminalData.  Line may be busy.  Error Code: 8")
                     {
-                        j = 0;
                         goto L0;
                     }
 
@@ -914,6 +913,7 @@ namespace MIRETOR
                     xmlNode = xmlDoc.GetElementsByTagName("LINE");
                     if (xmlNode.Count == 0)
                     {
+                        if (k > 20) return "-1";
                         Application.DoEvents();
                         Thread.Sleep(8000);
 
@@ -1007,7 +1007,6 @@ namespace MIRETOR
                 {
                     if (ex.Message.ToString() == "Problem with SubmitTerminalData.  Line may be busy.  Error Code: 8")
                     {
-                        j = 0;
                         goto L0;
                     }
                 }
@@ -1022,6 +1021,7 @@ namespace MIRETOR
                     xmlNode = xmlDoc.GetElementsByTagName("LINE");
                     if (xmlNode.Count == 0)
                     {
+                        if (k > 20) return "-1";
                         Application.DoEvents();
                         Thread.Sleep(8000);
                     }
@@ -1107,7 +1107,6 @@ namespace MIRETOR
                 {
                     if (ex.Message.ToString() == "Problem with SubmitTerminalData.  Line may be busy.  Error Code: 8")
                     {
-                        j = 0;
                         goto L0;
                     }
                 }
@@ -1118,6 +1117,7 @@ namespace MIRETOR
                     xmlNode = xmlDoc.GetElementsByTagName("LINE");
                     if (xmlNode.Count == 0)
                     {
+                        if (k > 20) return "-1";
                         Application.DoEvents();
                         Thread.Sleep(8000);
                     }

@@ -274,11 +274,11 @@ namespace ReIssue
                         {
                             continue;
                         }
-                        else if (IsValidAirlinePrivate && (res.Contains("AI F- FARE FAMILY IS USED") && res.Contains("AI A- FARE FAMILY IS USED")))
+                        else if (IsValidAirlinePrivate && (tempTxt.Contains("AI F- FARE FAMILY IS USED") && tempTxt.Contains("AI A- FARE FAMILY IS USED")))
                         {
                             continue;
                         }
-                        else if (fbreak.ClassDescription == "BUSINESS" && (res.Contains("AI F- FARE FAMILY IS USED") && res.Contains("AI A- FARE FAMILY IS USED")))
+                        else if (fbreak.ClassDescription == "BUSINESS" && (tempTxt.Contains("AI F- FARE FAMILY IS USED") && tempTxt.Contains("AI A- FARE FAMILY IS USED")))
                         {
                             continue;
                         }
@@ -298,7 +298,7 @@ namespace ReIssue
                         {
                             continue;
                         }
-                        else if (IsValidAirlinePrivate && (res.Contains("WY F- FARE FAMILY IS USED") || res.Contains("WY P- FARE FAMILY IS USED")))
+                        else if (IsValidAirlinePrivate && (tempTxt.Contains("WY F- FARE FAMILY IS USED") || tempTxt.Contains("WY P- FARE FAMILY IS USED")))
                         {
                             continue;
                         }
@@ -313,15 +313,15 @@ namespace ReIssue
                         else if (tempTxt.Contains(" CHARGE") && !tempTxt.Contains("CHANGE IS AFTER ORIGINAL SCHEDULED FLIGHT"))
                         {
 
+                            IsValidSearch = true;
                             if (tempTxt.Contains("DAYS BEFORE DEPARTURE"))
                             {
                                 try
                                 {
                                     string[] tempString = tempTxt.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
                                     // The number before the first token containing DAYS is the
-                                    // limit. A parse failure leaves IsValidSearch unchanged. Once
-                                    // IsValidSearch is false it stays false, so no later charge
-                                    // block can return a fee.
+                                    // limit. Each charge block is checked on its own, and a parse
+                                    // failure leaves the block valid.
                                     int tempDays = Array.FindIndex(tempString, 0, w => w.Contains("DAYS"));
                                     int iTempDays = Convert.ToInt32(tempString[tempDays - 1]);
                                     if (iTempDays > diffInDays)

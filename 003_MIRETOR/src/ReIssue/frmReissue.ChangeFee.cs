@@ -37,11 +37,12 @@ namespace ReIssue
                     // grid.
                     mFQCommand.ValidationMet = validateFareRule(mFQCommand);
 
-                    if (mFQCommand.Status == "MAXIMUM NUMBER OF FILED FARES EXCEEDED")
+                    if (mFQCommand.Status == "MAXIMUM NUMBER OF FILED FARES EXCEEDED" && Convert.ToInt16(MIRETOR.clsFP.GetLastFarefiledNo(TE)) >= mFareFileNo)
                     {
                         cancelFareFiled(mFareFileNo);
                         // Stepping fqi back retries the same fare command once the filed fares
-                        // from mFareFileNo onward are cancelled to make room.
+                        // from mFareFileNo onward are cancelled to make room. With none of this
+                        // run's fares to cancel, the command is not retried.
                         fqi--;
                     }
                 }

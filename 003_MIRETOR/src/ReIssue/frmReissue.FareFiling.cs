@@ -525,9 +525,6 @@ namespace ReIssue
                     });
                     itotTax++;
                 }
-                // This else-if hangs off the no-show test, so the Q SURCHARGE fare rebuild runs
-                // only when no new no-show tax code is entered. A no-show entry skips the fare
-                // construction update entirely.
                 if (noShowFeeTaxCode != "") //New no shoe fee
                 {
                     string difference = Convert.ToString(grdTaxFare.Rows[iRow].Cells[Convert.ToInt16(clsCommon.TaxFare.Difference)].Value);
@@ -546,7 +543,8 @@ namespace ReIssue
                     itotTax++;
                 }
 
-                else if (mChgFee.ChangeFeeType == "Q SURCHARGE")
+                // The Q SURCHARGE fare rebuild runs whether or not a no-show tax was filed above.
+                if (mChgFee.ChangeFeeType == "Q SURCHARGE")
                 {
 
                     // A fare marked as changed takes its construction from the ticket's fare

@@ -232,15 +232,16 @@ namespace ReIssue
                             }
                         }
 
-                        switch (strTaxcode)
-                        {
-                            case "IN": _objGDSReissue.IN = Convert.ToDouble(strADC); break;
-                            case "K3": _objGDSReissue.K3 = Convert.ToDouble(strADC); break;
-                            case "YQ": _objGDSReissue.YQ = Convert.ToDouble(strADC); break;
-                            case "YR": _objGDSReissue.YR = Convert.ToDouble(strADC); break;
-                            case "WO": _objGDSReissue.WO = Convert.ToDouble(strADC); break;
-                            case "YM": _objGDSReissue.OT = Convert.ToDouble(strADC); break;
-                        }
+                        if (strADC.Length > 0)
+                            switch (strTaxcode)
+                            {
+                                case "IN": _objGDSReissue.IN = Convert.ToDouble(strADC); break;
+                                case "K3": _objGDSReissue.K3 = Convert.ToDouble(strADC); break;
+                                case "YQ": _objGDSReissue.YQ = Convert.ToDouble(strADC); break;
+                                case "YR": _objGDSReissue.YR = Convert.ToDouble(strADC); break;
+                                case "WO": _objGDSReissue.WO = Convert.ToDouble(strADC); break;
+                                case "YM": _objGDSReissue.OT = Convert.ToDouble(strADC); break;
+                            }
                     }
                 }
                 // Leaves itotTax one past the last tax slot used. With two collected taxes it ends
@@ -252,9 +253,8 @@ namespace ReIssue
                 {
                     // For partial reissues, a ticket carrying Japanese airport taxes (HJ, JP, OI,
                     // SW) but no TK tax needs user confirmation when the ticket was issued before
-                    // the cut-off date. If the user continues, a history remark is written. The
-                    // method then returns true at once, skipping the zero-total check and every
-                    // fare and tax update below.
+                    // the cut-off date. If the user continues, a history remark is written and the
+                    // fare and taxes are updated as below.
                     bool ContainTKTax = mlstReIssueTax.Exists(x => x.TaxCode.Contains("TK"));
                     if (!ContainTKTax)
                     {
@@ -267,13 +267,11 @@ namespace ReIssue
                             if (MessageBox.Show("TK Tax of Japan does not exist do you want continue?", constmsg, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                             { return false; }
                             clsFP.SendCommandAndGetResult("NP.H*TK tax of Japan to be collected for Tickets issued before 7th January");
-                            return true;
                         }
                     }
                 }
 
-                // This check runs after the TK shortcut, so it only guards the normal path. Per
-                // the message, all-zero ticketed taxes are usually caused by the system date
+                // Per the message, all-zero ticketed taxes are usually caused by the system date
                 // format.
                 if (dAmt == 0)
                 {

@@ -137,15 +137,13 @@ namespace ReIssue
                     string inputStr = Microsoft.VisualBasic.Interaction.InputBox("Please Enter Pax number", "Input Box", "", 100, 100);
 
 
-                    if (inputStr != "")
+                    // A cancelled box or input that is not a number is not stored, so the box
+                    // is asked again on the next click.
+                    if (inputStr == "") return;
+                    if (!clsCommon.IsNumaric(inputStr))
                     {
-                        // Only input longer than one character is checked for digits. Empty input
-                        // is stored as it is, and the name check then converts it.
-                        if (!clsCommon.IsNumaric(inputStr) && inputStr.Length > 1)
-                        {
-                            MessageBox.Show("Please Enter valid Passenger Number", constmsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                            return;
-                        }
+                        MessageBox.Show("Please Enter valid Passenger Number", constmsg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        return;
                     }
                     mPaxNo = inputStr;
                     #endregion
@@ -160,8 +158,7 @@ namespace ReIssue
                     if (mPaxNo != "0")
                     {
                         // mPaxNo is 1-based and indexes objlstPNRPax, so "3" reads the third
-                        // passenger. "0" skips the name check. An empty or non-numeric value makes
-                        // Convert.ToInt32 throw, and the outer catch shows that as a message box.
+                        // passenger. "0" skips the name check.
                         if (objlstPNRPax[Convert.ToInt32(mPaxNo) - 1].PaxName.ToUpper() != lstPNRTicket[0].PaxName.ToUpper())
                         {
                             var pname = lstPNRTicket[0].PaxName.ToUpper().Length;
@@ -858,9 +855,9 @@ namespace ReIssue
                     lblNetTkt.Visible = false;
                     string oldBaseFare = null;
                     // The first three characters of BaseFare are dropped before comparing, so
-                    // "INR12000" gives "12000". The comparison is a string match against the
-                    // double's ToString. For example, old "12000.00" against new 12000 ("12000")
-                    // counts as a changed fare and triggers the net ticket prompt.
+                    // "INR12000" gives "12000". The amounts are compared as numbers, so old
+                    // "12000.00" against new 12000 is unchanged; text that is no number counts
+                    // as changed.
                     if (!string.IsNullOrWhiteSpace(mFareFiled.BaseFare) && mFareFiled.BaseFare.Length >= 3)
                     {
                         oldBaseFare = mFareFiled.BaseFare.Substring(3);
@@ -869,7 +866,7 @@ namespace ReIssue
                     // Net ticket data is kept only when the fee is not collected as Q surcharge
                     // and the base fare text is unchanged. Otherwise the user must accept losing
                     // it. The flags are then flipped so the fare is treated as newly updated.
-                    if (mFareFiled.NetTktData && (mChgFee.ChangeFeeType == "Q SURCHARGE" || oldBaseFare != newBaseFare.ToString()))
+                    if (mFareFiled.NetTktData && (mChgFee.ChangeFeeType == "Q SURCHARGE" || !double.TryParse(oldBaseFare, out double oldFare) || oldFare != newBaseFare))
                     {
                         if (MessageBox.Show("Net Ticket Data will be lost.\nDo you want to continue ?", constmsg, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                             return;
@@ -1054,7 +1051,8 @@ namespace ReIssue
                     _objGDSReissue.BaseFare = mFareFiled.DiffBaseFare;
                     if (diff.Length > 0)
                         _objGDSReissue.CP = Convert.ToDouble(diff);
-                    _objGDSReissue.GSTCP = Convert.ToDouble(taxdiff);
+                    if (taxdiff.Length > 0)
+                        _objGDSReissue.GSTCP = Convert.ToDouble(taxdiff);
                     // Fare type index 3 marks the request as corporate; every other index marks it
                     // as retail.
                     _objGDSReissue.CorpOrRetail = cmbFareType.SelectedIndex == 3 ? "C" : "R";

@@ -34,10 +34,9 @@ namespace ReIssue
                                 int Fqcollectionindex = Convert.ToInt16(clsCommon.EnmgrdFQTktTax.AdditionalCollection);
                                 int OrgFqcollectionindex = Convert.ToInt16(clsCommon.EnmgrdFQTktTax.OrgAdditionalCollection);
                                 // Indexes 0 to 2 require exactly three matches, one per code. The
-                                // sum does not depend on their order. Convert.ToInt32 accepts only
-                                // whole-number text, so the amounts must be integral.
+                                // sum does not depend on their order.
                                 var taxAmt = lstTktTax.Where(r => r.TaxCode == "F2" || r.TaxCode == "G1" || r.TaxCode == "JN").Select(s => s.TaxAmt).ToArray();
-                                int TktTaxAmt = Convert.ToInt32(taxAmt[0]) + Convert.ToInt32(taxAmt[1]) + Convert.ToInt32(taxAmt[2]);
+                                double TktTaxAmt = Convert.ToDouble(taxAmt[0]) + Convert.ToDouble(taxAmt[1]) + Convert.ToDouble(taxAmt[2]);
 
                                 var FQtaxAmt = lstFQTax.Where(r => r.TaxCode == "K3").Select(s => s.TaxAmt);
                                 var FqTax = Convert.ToDouble(FQtaxAmt.FirstOrDefault());
@@ -78,9 +77,9 @@ namespace ReIssue
                                 int Fqcollectionindex = Convert.ToInt16(clsCommon.EnmgrdFQTktTax.AdditionalCollection);
                                 int OrgFqcollectionindex = Convert.ToInt16(clsCommon.EnmgrdFQTktTax.OrgAdditionalCollection);
                                 var taxAmt = lstTktTax.Where(r => r.TaxCode == "F2" || r.TaxCode == "G1" || r.TaxCode == "JN").Select(s => s.TaxAmt).ToArray();
-                                int TktTaxAmt = Convert.ToInt32(taxAmt[0]) + Convert.ToInt32(taxAmt[1]) + Convert.ToInt32(taxAmt[2]);
+                                double TktTaxAmt = Convert.ToDouble(taxAmt[0]) + Convert.ToDouble(taxAmt[1]) + Convert.ToDouble(taxAmt[2]);
                                 var FQtaxAmt = lstFQTax.Where(r => r.TaxCode == "F2" || r.TaxCode == "G1" || r.TaxCode == "JN").Select(s => s.TaxAmt).ToArray();
-                                int FqTax = Convert.ToInt32(FQtaxAmt[0]) + Convert.ToInt32(FQtaxAmt[1]) + Convert.ToInt32(FQtaxAmt[2]);
+                                double FqTax = Convert.ToDouble(FQtaxAmt[0]) + Convert.ToDouble(FQtaxAmt[1]) + Convert.ToDouble(FQtaxAmt[2]);
                                 for (int i = 0; i < grdAddRemoveTaxes.Rows.Count - 1; i++)
                                 {
                                     if (grdAddRemoveTaxes.Rows[i].Cells[Convert.ToInt16(clsCommon.EnmgrdFQTktTax.TaxCode)].Value.ToString() == "JN")
@@ -121,7 +120,7 @@ namespace ReIssue
                                 // This is the mirror case: the fare quote is split and the ticket
                                 // carries K3. The difference is still fare quote minus ticket.
                                 var taxAmt = lstFQTax.Where(r => r.TaxCode == "F2" || r.TaxCode == "G1" || r.TaxCode == "JN").Select(s => s.TaxAmt).ToArray();
-                                int FqTaxAmt = Convert.ToInt32(taxAmt[0]) + Convert.ToInt32(taxAmt[1]) + Convert.ToInt32(taxAmt[2]);
+                                double FqTaxAmt = Convert.ToDouble(taxAmt[0]) + Convert.ToDouble(taxAmt[1]) + Convert.ToDouble(taxAmt[2]);
                                 var tktaxAmt = lstTktTax.Where(r => r.TaxCode == "K3").Select(s => s.TaxAmt);
                                 var tktTax = Convert.ToDouble(tktaxAmt.FirstOrDefault());
 

@@ -71,14 +71,12 @@ namespace MIRETOR.Entity
                 OleDbCommand cmd = new OleDbCommand();
                 using (OleDbConnection con = new OleDbConnection(connectionString))
                 {
-                    // The date is built into the SQL text between # marks, not passed as a
-                    // parameter. With "dd-MMM-yyyy HH:mm tt" a value of 14:05 becomes "14:05 PM",
-                    // so the hour is already 24-hour and the AM/PM suffix repeats it. Seconds are
-                    // dropped, so a log row in the same minute as glbdbUpdateOn but a few seconds
-                    // later still counts as newer.
-                    _sqlStr = "SELECT TOP 1 UpdatedOn FROM DBUpdateLog WHERE UpdatedOn> #" + clsCommon.glbdbUpdateOn.ToString("dd-MMM-yyyy HH:mm tt") + "# ORDER BY UpdatedOn DESC";
+                    // The date is passed as a parameter, to the second; Access dates hold no
+                    // fraction of a second.
+                    _sqlStr = "SELECT TOP 1 UpdatedOn FROM DBUpdateLog WHERE UpdatedOn> @UpdatedOn ORDER BY UpdatedOn DESC";
 
                     cmd.CommandText = _sqlStr;
+                    cmd.Parameters.AddWithValue("@UpdatedOn", clsCommon.glbdbUpdateOn.AddTicks(-(clsCommon.glbdbUpdateOn.Ticks % TimeSpan.TicksPerSecond)));
                     cmd.Connection = con;
                     con.Open();
                     OleDbDataReader rdr = cmd.ExecuteReader();

@@ -770,9 +770,8 @@ namespace MIRETOR.ReissueRefundRule
                                 fareDspl.FDCommand = fareBreak.GDCommand;
                                 fareDspl.FB = fareBreak.originDestination[0].FareBasis;
                                 fareDisplay.Add(fareDspl);
-                                // FirstOrDefault on the YQ tax returns null when the ticket has no
-                                // YQ line, so a YQ entry is expected here.
-                                double YQAmt = Convert.ToDouble(TicketDetails.TaxList.Where(x => x.TaxCode == "YQ").FirstOrDefault().TaxAmt);
+                                // A ticket without a YQ line gives 0.
+                                double YQAmt = Convert.ToDouble(TicketDetails.TaxList.Where(x => x.TaxCode == "YQ").Select(x => x.TaxAmt).FirstOrDefault());
                                 string GDResultCat = GetCATData(CATIndex, 16);
                                 // Category 16 text is read from the matched display line. The
                                 // parser fills fee, currency, method, remark and no-show fields on

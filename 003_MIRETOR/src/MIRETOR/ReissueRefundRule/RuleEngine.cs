@@ -233,9 +233,12 @@ namespace MIRETOR.ReissueRefundRule
 
 
                                 seg = pnrAllsegmentList.Find(s => s.DepartureCity == fbreak.fareBreakorigin);
-                                // This throws if no segment departs from the break origin by city
-                                // code. The exception is then logged and rethrown by the outer
-                                // catch.
+                                // Falls back to the airport code when the origin was written as an
+                                // airport and not a city.
+                                if (seg == null)
+                                {
+                                    seg = pnrAllsegmentList.Find(s => s.DepartureAirport == fbreak.fareBreakorigin);
+                                }
                                 fbreak.fareBreakoriginCountry = seg.DepartureCountry;
                                 fbreak.fareBreakoriginContinent = seg.DepartureContinent;
 
