@@ -109,6 +109,38 @@ namespace MIRETOR.Tests
             Assert.Equal("NSHOW", fbreak.NoShowRule);
         }
 
+        [Fact]
+        public void NoShowFeeInAnotherCurrencyConvertsTheChangeFeeWithIt()
+        {
+            clsCommon.glbCurrency = "INR";
+            fareBreak fbreak = new fareBreak { ChangeFeeCurrency = "USD", ChangeFeeAmount = 100 };
+            Terminal.WithScreens(new Dictionary<string, string[]>
+            {
+                { "FN_1_16", new[] { "16. PENALTIES", "  CHANGES", "    ANY TIME", "      CHARGE USD 50 FOR NO-SHOW.",
+                    "  NOTE -  NO SHOW IS WHEN A PAX FAILS TO CANCEL", "  BEFORE DEPARTURE." } },
+                { "FZSUSD50INR", new[] { "USD 50.00", "EQU INR4150.00", "RATE 83.00" } },
+                { "FZSUSD100INR", new[] { "USD 100.00", "EQU INR8300.00", "RATE 83.00" } }
+            }, () => CAT16.GetCAT16NoShowFee(1, 10000, fbreak));
+
+            Assert.Equal(4150, fbreak.NoShowAmount);
+            Assert.Equal(8300, fbreak.ChangeFeeAmount);
+            Assert.Equal("INR", fbreak.ChangeFeeCurrency);
+        }
+
+        [Fact]
+        public void ChangeFeeAfterDepartureIsReadWithoutAReissueChargeLine()
+        {
+            fareBreak fbreak = new fareBreak();
+            Terminal.WithScreens(new Dictionary<string, string[]>
+            {
+                { "FN_1_16", new[] { "16. PENALTIES", "  CHANGES", "    AFTER DEPARTURE", "      CHARGE INR 2500 PER CHANGE.",
+                    "  CANCELLATIONS       ", "    ANY TIME", "      CHARGE INR 3500 FOR CANCEL/REFUND." } }
+            }, () => CAT16.GetCAT16ChangeFee(1, fbreak, "AFTER DEPARTURE", false, "ADT"));
+
+            Assert.Equal("INR", fbreak.ChangeFeeCurrency);
+            Assert.Equal(2500, fbreak.ChangeFeeAmount);
+        }
+
         // ---- the rules the helpers keep ----
 
         [Fact]

@@ -400,10 +400,11 @@ namespace MIRETOR.Tests
         }
 
         /// <summary>The change fee step as Next runs it once the agent confirmed the details.</summary>
-        List<Tax> FileChangeFee()
+        List<Tax> FileChangeFee(object inCollection = null)
         {
-            // The dropped IN tax is not refunded: its collection is set to 0, as the form asks.
-            Get<DataGridView>("grdAddRemoveTaxes").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[0].Value) == "IN").Cells[3].Value = 0;
+            // The dropped IN tax is not refunded: its collection is set to 0, as the form asks, or
+            // cleared.
+            Get<DataGridView>("grdAddRemoveTaxes").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[0].Value) == "IN").Cells[3].Value = inCollection ?? 0;
             Get<ComboBox>("cmbServiceTax").SelectedItem = "18.00";
             object[] taxes = { 0, null };
             Run(() =>
@@ -432,7 +433,7 @@ namespace MIRETOR.Tests
             Assert.Equal("3000", Convert.ToString(fare.Rows[3].Cells[3].Value));
             Assert.True(Get<RadioButton>("rdoTax").Checked);
 
-            List<Tax> filed = FileChangeFee();
+            List<Tax> filed = FileChangeFee("");
             Assert.Equal("540", Convert.ToString(fare.Rows[6].Cells[3].Value));
             string[] entries = Entries();
             foreach (string entry in new[] { "*FB2", "FBUTAX1/+TAX2/+TAX3/+TAX4/+TAX5/+TAX6/+TAX7/+TAX8/+TAX9/+TAX10/+TAX11/+TAX12/+TAX13/+TAX14/+TAX15/+TAX16/+TAX17/+TAX18/+TAX19/+TAX20/",
@@ -867,6 +868,24 @@ namespace MIRETOR.Tests
             Assert.Equal(noShowFeeGst, Convert.ToString(fare.Rows[7].Cells[3].Value));
         }
 
+        /// <summary>A change fee taken as Q surcharge goes into the fare construction beside a no-show filed as its own tax.</summary>
+        [Fact]
+        public void QSurchargeChangeFeeIsBuiltIntoTheFareBesideTheNoShowTax()
+        {
+            Booking("OPEN", -1, 2);
+            FareBuildScreens();
+            Quote();
+            object rule = Get<object>("mChgFee");
+            rule.GetType().GetField("<ChangeFeeType>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rule, "Q SURCHARGE");
+            Set("mChgFee", rule);
+            Get<DataGridView>("grdTaxFare").Rows[4].Cells[2].Value = "YR";
+            Screen("*FBTAX", "*FBTAX");
+            FileChangeFee();
+            string[] entries = Entries();
+            Assert.Contains(entries, e => e.StartsWith("FBUTAX") && e.EndsWith("/1500YR"));
+            Assert.Contains(entries, e => e.StartsWith("FBUFC/"));
+        }
+
         /// <summary>The blank entry and "0" leave the GST as it was; they do not recompute it.</summary>
         [Fact]
         public void GstEntriesBlankAndZeroLeaveTheGstAlone()
@@ -959,10 +978,10 @@ namespace MIRETOR.Tests
         [Fact]
         public void SplitGstOfTheQuoteIsTheNewK3()
         {
-            Screen("*FF2", FiledFare("FQ2", D(22, "ddMMM"), "3000.00", "5500", "100F2 TAX 50G1 TAX 30JN TAX 400YQ TAX 236IN", "6316", "", ""));
+            Screen("*FF2", FiledFare("FQ2", D(22, "ddMMM"), "3000.00", "5500", "100.50F2 TAX 50G1 TAX 30JN TAX 400YQ TAX 236IN", "6316.50", "", ""));
             Quote();
             var k3 = Get<DataGridView>("grdAddRemoveTaxes").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[0].Value) == "K3");
-            Assert.Equal(new[] { "180", "250", "-70", "180" }, new[] { 1, 2, 3, 7 }.Select(c => Convert.ToString(k3.Cells[c].Value)));
+            Assert.Equal(new[] { "180.5", "250", "-69.5", "180.5" }, new[] { 1, 2, 3, 7 }.Select(c => Convert.ToString(k3.Cells[c].Value)));
         }
 
         /// <summary>A collected XF without its breakdown opens the XF/ZP cell of that row for entry.</summary>
@@ -1027,6 +1046,73 @@ namespace MIRETOR.Tests
                     new Mono.Data.Sqlite.SqliteCommand("DELETE FROM CardMaster WHERE PCC='7ZZ8'", db).ExecuteNonQuery();
                 }
             }
+        }
+
+        /// <summary>
+        /// A charge block that does not apply (a day limit further out than the departure, or the
+        /// carrier's private fare families named in it) is passed over, and the next block's fee is read.
+        /// </summary>
+        [Theory]
+        [InlineData("   CHARGE INR 1000 FOR REISSUE", "   WHEN CHANGED 30 DAYS BEFORE DEPARTURE")]
+        [InlineData("   WY F- FARE FAMILY IS USED", "   WY P- FARE FAMILY IS USED")]
+        [InlineData("   AI F- FARE FAMILY IS USED", "   AI A- FARE FAMILY IS USED")]
+        public void ChangeFeeOfTheBlockThatAppliesIsRead(string first, string second)
+        {
+            Screen("FN*1/31", "FARE RULES DISPLAY", " 31.VOLUNTARY CHANGES", " IN THE EVENT OF CHANGES TO TICKETED FLIGHTS",
+                " BEFORE DEPARTURE", first, second, "   CHARGE INR 9000 FOR REISSUE.", " OR -",
+                " IN THE EVENT OF CHANGES TO TICKETED FLIGHTS", " BEFORE DEPARTURE", "   CHARGE INR 2200 FOR REISSUE.", "   HIGHEST FEE OF ALL CHANGED FARE COMPONENTS.");
+            Quote();
+            Assert.Equal("2200", Get<FareFiled>("mFareFiled").changeFeeAmount);
+        }
+
+        /// <summary>
+        /// With the terminal's filed fares full before the fare display and none of its own to
+        /// cancel, the quote is not sent again and again: the display ends with no fare shown.
+        /// </summary>
+        [Fact]
+        public void FareDisplayEndsWhenTheFiledFaresAreFullBeforeIt()
+        {
+            foreach (string sector in new[] { "DELBOM", "BOMDEL" })
+                Screen("FD" + sector + Dm(20) + "/AI/B-", new[] { "FARE DISPLAY", "CX", "FARE", "AP", "MIN", "MAX", "SEASONS", At(0, "1", 3, "AI", 7, "2500.00", 16, "YOWIN"), "END" });
+            Screen("FQBA", "FQBA", At(9, "GRAND TOTAL INCLUDING TAXES ****", 45, "INR      5686"), "END");
+            Screen("F*Q", "F*Q", "DEL AI BOM 2500.00 AI DEL 2500.00 NUC5000.00END ROE1.00", "FARE INR 5000", "END");
+            Screen("FQS", "MAXIMUM NUMBER OF FILED FARES EXCEEDED");
+            Exception error = null;
+            var run = new Thread(() =>
+            {
+                try
+                {
+                    Open();
+                    Run(() => Call("btnFareDisplay_Click", form, EventArgs.Empty));
+                }
+                catch (Exception ex) { error = ex; }
+            });
+            run.SetApartmentState(ApartmentState.STA);
+            run.IsBackground = true;
+            run.Start();
+
+            Assert.True(run.Join(60000), "the quote was sent again and again");
+            Assert.Null(error);
+            Assert.Single(Entries(), e => e.StartsWith("FQS"));
+            Assert.DoesNotContain(Entries(), e => e.StartsWith("FX"));
+        }
+
+        /// <summary>The passenger number box, cancelled, stores nothing, so the next click asks again.</summary>
+        [Fact]
+        public void CancelledPassengerNumberIsAskedAgain()
+        {
+            Open();
+            Set("mPaxNo", null);
+            var asked = new List<string>();
+            List<string> boxes = Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty), f =>
+            {
+                if (f == form) return false;
+                asked.Add(f.Text);
+                return true;
+            });
+            Assert.Empty(boxes);
+            Assert.Equal(new[] { "Input Box" }, asked);
+            Assert.Null(Get<string>("mPaxNo"));
         }
 
         /// <summary>A change fee block that runs to the end of the rule display is read.</summary>

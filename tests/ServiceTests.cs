@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -71,6 +72,17 @@ namespace MIRETOR.Tests
             Assert.Empty(Run(() => new ServiceRequest().checkDBUpdate()));
             Assert.Equal(calls + 1, GetDetailsCalls());
             Assert.Equal(1, Count("SELECT COUNT(*) FROM DBUpdateLog"));
+
+            // A server change a second after the refresh, in the same minute, is newer than it.
+            DateTime refreshed;
+            using (var conn = new SqliteConnection("Data Source=" + DbFile))
+            {
+                conn.Open();
+                using (var cmd = new SqliteCommand("SELECT UpdatedOn FROM DBUpdateLog", conn))
+                    refreshed = Convert.ToDateTime(cmd.ExecuteScalar(), CultureInfo.InvariantCulture);
+            }
+            clsCommon.glbdbUpdateOn = refreshed.AddSeconds(1);
+            Assert.False(new ServiceRequest().IsDBUpdated());
         }
 
         [Fact]

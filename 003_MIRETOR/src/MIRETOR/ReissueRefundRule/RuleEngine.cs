@@ -275,14 +275,14 @@ namespace MIRETOR.ReissueRefundRule
 
                 if ((ErrorMsg != "USED"))
                 {
-                    // The first fare leg must match the first PNR segment's city pair. If it does
-                    // not, the ticket is reported as USED, just as when any coupon is flagged
-                    // USED.
+                    // The first fare leg must match the first PNR segment's city pair, or its
+                    // airport pair. If it does not, the ticket is reported as USED, just as when
+                    // any coupon is flagged USED.
                     string InPNRDepArr = pnrAllsegmentList[0].DepartureCity + pnrAllsegmentList[0].ArrivalCity;
                     if (lstfareBreaks.Count > 0)
                     {
                         string FareLadderDepArr = lstfareBreaks[0].originDestination[0].originCity + lstfareBreaks[0].originDestination[0].DestinationCity;
-                        if (InPNRDepArr != FareLadderDepArr)
+                        if (InPNRDepArr != FareLadderDepArr && pnrAllsegmentList[0].DepartureAirport + pnrAllsegmentList[0].ArrivalAirport != FareLadderDepArr)
                         {
                             ErrorMsg = "USED";
 
