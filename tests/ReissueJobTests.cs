@@ -442,6 +442,58 @@ namespace MIRETOR.Tests
             Assert.Equal(new[] { "YQ 200", "P2 100", "OB 3000", "K3 590" }, filed.Select(t => t.TaxCode + " " + t.TaxAmt));
         }
 
+        /// <summary>
+        /// Next on the change fee step, the details confirmed: the net ticket data of a base fare
+        /// written with decimals but not changed is kept without asking, and a change fee without
+        /// GST goes on to the ticket modifiers.
+        /// </summary>
+        [Fact]
+        public void ChangeFeeStepKeepsTheNetTicketDataOfAnUnchangedFareAndGoesOnWithoutGst()
+        {
+            FareBuildScreens();
+            ExchangeScreens();
+            Quote();
+            var filed = Get<FareFiled>("mFareFiled");
+            filed.NetTktData = true;
+            filed.BaseFare = "INR5500.00";
+            Get<DataGridView>("grdAddRemoveTaxes").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[0].Value) == "IN").Cells[3].Value = 0;
+            Get<ComboBox>("cmbServiceTax").SelectedItem = "0";
+            Get<DataGridView>("grdTaxFare").Rows[6].Cells[3].Value = null;
+            Screen("*FBTAX", "*FBTAX");
+
+            List<string> boxes = NextConfirmed(DialogResult.Yes);
+            Assert.Equal(new[] { "MIRETOR: Please verify all the details.\nClick on Yes to proceed or No to edit." }, boxes);
+            Assert.True(filed.NetTktData);
+            Assert.Equal("Ticket Modifiers", Get<string>("mTktTypeSelected"));
+        }
+
+        /// <summary>
+        /// A partial reissue of a ticket issued before the Japanese TK tax, carrying a Japanese
+        /// airport tax: once the agent goes on, the remark is written and the taxes are still filed.
+        /// </summary>
+        [Fact]
+        public void JapaneseTaxWithoutTkIsNotedAndTheTaxesAreStillFiled()
+        {
+            Booking("USED", -3, -3);
+            FareBuildScreens();
+            Screen("*FF2", FiledFare("FQ2", D(27, "ddMMM"), "2500.00", "2700", "150K3 TAX 200YQ TAX 100P2 TAX 500JP", "3650", "", "").Where(l => !l.StartsWith(" S1")).ToArray());
+            Quote();
+            Get<PNRTicket>("mPNRTicket").TicketIssueDate = "01-Dec-2018";
+            // Taxes lower than on the ticket are not refunded.
+            foreach (DataGridViewRow row in Get<DataGridView>("grdAddRemoveTaxes").Rows)
+                if (Convert.ToString(row.Cells[3].Value).StartsWith("-"))
+                    row.Cells[3].Value = 0;
+            ClearEntries();
+            object[] taxes = { 0, null };
+            bool filed = false;
+            List<string> boxes = Dialogs.Run(() => filed = (bool)Call("AddRemoveTaxes", taxes), answer: DialogResult.Yes);
+            Assert.True(filed);
+
+            Assert.Equal(new[] { "MIRETOR: TK Tax of Japan does not exist do you want continue?" }, boxes);
+            Assert.Contains("NP.H*TK tax of Japan to be collected for Tickets issued before 7th January", Entries());
+            Assert.Contains(Entries(), e => e.StartsWith("FBUTAX") && e.Contains("JP"));
+        }
+
         [Fact]
         public void CancelsTheSelectedSegments()
         {
