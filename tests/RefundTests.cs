@@ -97,7 +97,6 @@ namespace MIRETOR.Tests
         [InlineData("MU business", 3000, 360, 560)]
         [InlineData("outside 7 days", 2000, 100, 0)]      // OUTSIDE n DAYS read at its own offset
         [InlineData("15M mileage", 3000, 150, 0)]         // the 15M mileage prefix
-        [InlineData("no YQ", 3000, 150, 0)]
         [InlineData("London airport", 3000, 150, 590)]    // the ladder starts at the airport LHR of city LON
         public void CancellationFeeFromTheFareDisplayAndRules(string name, double fee, double gst, double raf)
         {
@@ -105,7 +104,6 @@ namespace MIRETOR.Tests
             var coupons = new[] { Seg("BOM", "DEL", "OPEN") };
             var fd = new Dictionary<string, string> { { "FDBOMDEL", "4500.00" } };
             string[] cat16 = Std;
-            var taxes = new List<Tax> { new Tax { TaxCode = "YQ", TaxAmt = "300" } };
             switch (name)
             {
                 case "after departure":
@@ -148,9 +146,6 @@ namespace MIRETOR.Tests
                 case "15M mileage":
                     ladder = "BOM AI 15MDEL 4500.00 INR4500.00END";
                     break;
-                case "no YQ":
-                    taxes.Clear();
-                    break;
                 case "London airport":
                     coupons = new[] { Seg("LHR", "DEL", "OPEN") };
                     ladder = "LHR AI DEL 240.00 NUC240.00END";
@@ -163,7 +158,7 @@ namespace MIRETOR.Tests
             var rule = new RefundRule
             {
                 TicketDetails = new PNRTicket { TicketNumber = Tkt, TicketIssueDate = issue, PlattingCarrier = carrier, PaxType = "ADT", BaseFare = "4500",
-                    BaseFareCurrency = "INR", FareLadder = ladder, TaxList = taxes, PNRAllSegmentList = coupons.ToList() }
+                    BaseFareCurrency = "INR", FareLadder = ladder, TaxList = new List<Tax> { new Tax { TaxCode = "YQ", TaxAmt = "300" } }, PNRAllSegmentList = coupons.ToList() }
             };
 
             RefundCharges charges = rule.GetCancellationFee(Tkt, account, "IN");

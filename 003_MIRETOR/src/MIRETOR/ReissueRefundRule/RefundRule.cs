@@ -770,8 +770,9 @@ namespace MIRETOR.ReissueRefundRule
                                 fareDspl.FDCommand = fareBreak.GDCommand;
                                 fareDspl.FB = fareBreak.originDestination[0].FareBasis;
                                 fareDisplay.Add(fareDspl);
-                                // A ticket without a YQ line gives 0.
-                                double YQAmt = Convert.ToDouble(TicketDetails.TaxList.Where(x => x.TaxCode == "YQ").Select(x => x.TaxAmt).FirstOrDefault());
+                                // Tax is a struct, so a ticket without a YQ line gives the empty
+                                // Tax here and 0.
+                                double YQAmt = Convert.ToDouble(TicketDetails.TaxList.Where(x => x.TaxCode == "YQ").FirstOrDefault().TaxAmt);
                                 string GDResultCat = GetCATData(CATIndex, 16);
                                 // Category 16 text is read from the matched display line. The
                                 // parser fills fee, currency, method, remark and no-show fields on
