@@ -41,14 +41,19 @@ namespace MIRETOR.Tests
             return ServiceStandIn.Received.Count(c => c.Operation == "GetDetails");
         }
 
-        static long Count(string sql)
+        static object Scalar(string sql)
         {
             using (var conn = new SqliteConnection("Data Source=" + DbFile))
             {
                 conn.Open();
                 using (var cmd = new SqliteCommand(sql, conn))
-                    return Convert.ToInt64(cmd.ExecuteScalar());
+                    return cmd.ExecuteScalar();
             }
+        }
+
+        static long Count(string sql)
+        {
+            return Convert.ToInt64(Scalar(sql));
         }
 
         [Fact]
@@ -73,15 +78,8 @@ namespace MIRETOR.Tests
             Assert.Equal(calls + 1, GetDetailsCalls());
             Assert.Equal(1, Count("SELECT COUNT(*) FROM DBUpdateLog"));
 
-            // A server change a second after the refresh, in the same minute, is newer than it.
-            DateTime refreshed;
-            using (var conn = new SqliteConnection("Data Source=" + DbFile))
-            {
-                conn.Open();
-                using (var cmd = new SqliteCommand("SELECT UpdatedOn FROM DBUpdateLog", conn))
-                    refreshed = Convert.ToDateTime(cmd.ExecuteScalar(), CultureInfo.InvariantCulture);
-            }
-            clsCommon.glbdbUpdateOn = refreshed.AddSeconds(1);
+            // A server change a second after the refresh is newer than it.
+            clsCommon.glbdbUpdateOn = Convert.ToDateTime(Scalar("SELECT UpdatedOn FROM DBUpdateLog"), CultureInfo.InvariantCulture).AddSeconds(1);
             Assert.False(new ServiceRequest().IsDBUpdated());
         }
 

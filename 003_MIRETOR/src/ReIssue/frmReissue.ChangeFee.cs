@@ -37,9 +37,8 @@ namespace ReIssue
                     // grid.
                     mFQCommand.ValidationMet = validateFareRule(mFQCommand);
 
-                    if (mFQCommand.Status == "MAXIMUM NUMBER OF FILED FARES EXCEEDED" && Convert.ToInt16(MIRETOR.clsFP.GetLastFarefiledNo(TE)) >= mFareFileNo)
+                    if (mFQCommand.Status == "MAXIMUM NUMBER OF FILED FARES EXCEEDED" && cancelFareFiled(mFareFileNo))
                     {
-                        cancelFareFiled(mFareFileNo);
                         // Stepping fqi back retries the same fare command once the filed fares
                         // from mFareFileNo onward are cancelled to make room. With none of this
                         // run's fares to cancel, the command is not retried.
@@ -67,7 +66,8 @@ namespace ReIssue
                 MessageBox.Show(ex.Message, constmsg, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
-        private void cancelFareFiled(int SFareFileNo)
+        /// <summary>True when filed fares from SFareFileNo on were there to cancel and FX was sent.</summary>
+        private bool cancelFareFiled(int SFareFileNo)
         {
             try
             {
@@ -84,7 +84,9 @@ namespace ReIssue
                     {
                         MIRETOR.clsCommon.ErrLog(strTempResult);
                     }
+                    return true;
                 }
+                return false;
             }
             catch (Exception)
             {
