@@ -319,6 +319,23 @@ namespace MIRETOR.Tests
             return f;
         }
 
+        /// <summary>A ticket the host gives no details of stops the refund before any refund entry.</summary>
+        [Fact]
+        public void TicketWithoutDetailsSendsNoRefundEntry()
+        {
+            Screens(FormScreens("AI"));
+            Screens(new Dictionary<string, string[]> { { "_TE_" + Tkt, new[] { "TICKET NUMBER NOT FOUND" } } });
+            var f = new frmRefund(Tkt, "7ZZ9", "ADT", "ACME");
+            Click(f, "frmRefund_Load");
+            Get<TextBox>(f, "txtTktPCC").Text = "7ZZ9";
+            Get<TextBox>(f, "txtTktDate").Text = Issue;
+            var boxes = Answer(DialogResult.OK, () => Click(f, "btnContinue_Click"));
+
+            Assert.Equal(new[] { " UNABLE TO RETRIEVE TICKET FROM GD" }, boxes);
+            Assert.DoesNotContain(Entries(), e => e.StartsWith("TRNE"));
+            Assert.True(Get<GroupBox>(f, "grpStart").Enabled);
+        }
+
         [Fact]
         public void ACreditRefundWithPaiseGoesIntoTheRefundAmount()
         {

@@ -433,6 +433,8 @@ namespace MIRETOR.Tests
             Assert.Equal("3000", Convert.ToString(fare.Rows[3].Cells[3].Value));
             Assert.True(Get<RadioButton>("rdoTax").Checked);
 
+            // The ticketed amount of the new P2 tax, cleared, counts as none.
+            rows["P2"].Cells[2].Value = "";
             List<Tax> filed = FileChangeFee("");
             Assert.Equal("540", Convert.ToString(fare.Rows[6].Cells[3].Value));
             string[] entries = Entries();
@@ -920,6 +922,19 @@ namespace MIRETOR.Tests
             Assert.Equal(noShowFeeGst, Convert.ToString(fare.Rows[7].Cells[3].Value));
         }
 
+        /// <summary>The rule of the fare component that carries the no-show fee, no-show only, decides the fees.</summary>
+        [Fact]
+        public void NoShowOnlyRuleOfTheFirstComponentChargesTheNoShowFeeAlone()
+        {
+            Booking("OPEN", -1, 2);
+            Screen("FN*1/16", "FARE RULES DISPLAY", " 16.PENALTIES", "   CHANGES".PadRight(50), "     ANY TIME",
+                "       CHARGE INR 3000 FOR REISSUE/REVALIDATION.", "       FOR NO-SHOW CHARGE INR 1500.",
+                "       NOTE - NO SHOW IS WHEN A PAX FAILS TO CHANGE BOOKING", "       ATLEAST 24 HOURS BEFORE DEPARTURE.");
+            Quote();
+            Assert.Equal(1500, Get<FareFiled>("mFareFiled").noShowAmount);
+            Assert.Equal("0", Get<FareFiled>("mFareFiled").changeFeeAmount);
+        }
+
         /// <summary>A change fee taken as Q surcharge goes into the fare construction beside a no-show filed as its own tax.</summary>
         [Fact]
         public void QSurchargeChangeFeeIsBuiltIntoTheFareBesideTheNoShowTax()
@@ -1165,6 +1180,18 @@ namespace MIRETOR.Tests
             Assert.Empty(boxes);
             Assert.Equal(new[] { "Input Box" }, asked);
             Assert.Null(Get<string>("mPaxNo"));
+        }
+
+        /// <summary>A fare number that is not filed stops the step: it is not kept.</summary>
+        [Fact]
+        public void FareNumberThatIsNotFiledStopsTheStep()
+        {
+            Screen("*FF3", "*FF3", "SPECIFIED FILED FARE DOES NOT EXIST");
+            Open();
+            Get<TextBox>("txtFareNo").Text = "3";
+            List<string> boxes = Dialogs.Run(() => Call("btnTktNext_Click", form, EventArgs.Empty));
+            Assert.Equal(new[] { "MIRETOR: SPECIFIED FILED FARE DOES NOT EXIST" }, boxes);
+            Assert.Null(Get<FareFiled>("mFareFiled").FareFiledNo);
         }
 
         /// <summary>A change fee block that runs to the end of the rule display is read.</summary>

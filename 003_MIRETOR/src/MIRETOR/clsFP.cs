@@ -3103,7 +3103,7 @@ namespace MIRETOR
             List<Tax> lsttax = new List<Tax>();
             Tax objTax = new Tax();
             bool successFlag = true;
-            string rLoc = " ";
+            string rLoc = "";
             try
             {
                 string result = string.Empty;
@@ -3130,8 +3130,8 @@ namespace MIRETOR
                     MessageBox.Show(" UNABLE TO RETRIEVE TICKET FROM GD", clsCommon.GlbStrApp, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return lstPNRTicket;
                 }
-                // The record locator presence is stored on the first ticket at the end. It stays "
-                // " unless an RLOC line is found.
+                // The record locator presence is stored on the first ticket at the end. It stays
+                // empty unless an RLOC line is found.
                 if (result.Contains("RLOC"))
                 {
                     var tempRloc = result.Split(new string[] { "RLOC" }, StringSplitOptions.None);

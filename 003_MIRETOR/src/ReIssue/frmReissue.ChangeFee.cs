@@ -646,12 +646,12 @@ namespace ReIssue
 
                 if (frbuniqueSectors1 != null)
                 {
-                    // fbreak is whichever break was handled last, so its NoShowRule decides the
+                    // The NoShowRule of the break that carries the no-show fee decides the
                     // outcome. HFEE keeps only the higher of the change fee and the no-show fee,
                     // NSHOW charges the no-show fee only, and anything else keeps both.
                     if (dblDepartureDiffHours < frbuniqueSectors1.NoShowHours)
                     {
-                        if (fbreak != null && fbreak.NoShowRule == "HFEE")
+                        if (frbuniqueSectors1.NoShowRule == "HFEE")
                         {
                             if (totalCF > mFareFiled.noShowAmount)
                             {
@@ -669,7 +669,7 @@ namespace ReIssue
                                 lblChangeFee.Text = "Higher fee is charged - No show Fee";
                             }
                         }
-                        else if (fbreak != null && fbreak.NoShowRule == "NSHOW")
+                        else if (frbuniqueSectors1.NoShowRule == "NSHOW")
                         {
                             mFareFiled.noShowAmount = frbuniqueSectors1.NoShowAmount;
                             mFareFiled.changeFeeAmount = "0";

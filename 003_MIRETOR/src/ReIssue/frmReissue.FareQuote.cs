@@ -209,7 +209,7 @@ namespace ReIssue
                             objReIssueTax.OldTaxAmt = strOldTaxAmt;
                             objReIssueTax.Difference = strADC;
                             objReIssueTax.OriginalDiff = strOriginalDiffTax;
-                            if (strhighertax != "" && Convert.ToDouble(strhighertax) > Convert.ToDouble(strOldTaxAmt))
+                            if (strhighertax != "" && Convert.ToDouble(strhighertax) > tempOldTaxAmt)
                             { objReIssueTax.HigherAmt = Convert.ToString(strhighertax); }
                             else
                             { objReIssueTax.HigherAmt = Convert.ToString(strOldTaxAmt); }

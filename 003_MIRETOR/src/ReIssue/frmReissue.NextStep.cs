@@ -591,9 +591,10 @@ namespace ReIssue
                         AddTicketTab(TbChangeFee);
                         RemoveTicketTab(TbTicket);
                     }
+                    else { return; }
                 }
-                // The fare file number is stored for both paths, including when showFareDetails
-                // rejected a specified fare.
+                // The fare file number is stored for both paths once showFareDetails has read the
+                // fare.
                 mFareFiled.FareFiledNo = mLastFareFileNo;
                 fillChangeFeeMode();
                 // This check runs again for both the new-quote and the specified-fare paths, after

@@ -105,6 +105,12 @@ namespace Refund
 
                     }
                 }
+                else
+                {
+                    // Without the ticket's details no refund entry is sent.
+                    MessageBox.Show(" UNABLE TO RETRIEVE TICKET FROM GD", M_CONST_MSG, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                    return;
+                }
                 string lstrAccCode = "";
                 if (txtAccountCode.Text.Trim() != "" && MIRETOR.clsCommon.IsAlphaNumeric(txtAccountCode.Text.Trim()))
                 {
