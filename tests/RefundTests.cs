@@ -220,9 +220,11 @@ namespace MIRETOR.Tests
         static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
         static void Click(frmRefund f, string handler) { Call(f, handler, null, EventArgs.Empty); }
 
-        frmRefund Open(string carrier = "AI")
+        frmRefund Open(string carrier = "AI", Dictionary<string, string[]> screens = null)
         {
             Screens(FormScreens(carrier));
+            if (screens != null)
+                Screens(screens);
             var f = new frmRefund(Tkt, "7ZZ9", "ADT", "ACME");
             Click(f, "frmRefund_Load");
             return f;
@@ -323,10 +325,7 @@ namespace MIRETOR.Tests
         [Fact]
         public void TicketWithoutDetailsSendsNoRefundEntry()
         {
-            Screens(FormScreens("AI"));
-            Screens(new Dictionary<string, string[]> { { "_TE_" + Tkt, new[] { "TICKET NUMBER NOT FOUND" } } });
-            var f = new frmRefund(Tkt, "7ZZ9", "ADT", "ACME");
-            Click(f, "frmRefund_Load");
+            var f = Open(screens: new Dictionary<string, string[]> { { "_TE_" + Tkt, new[] { "TICKET NUMBER NOT FOUND" } } });
             Get<TextBox>(f, "txtTktPCC").Text = "7ZZ9";
             Get<TextBox>(f, "txtTktDate").Text = Issue;
             var boxes = Answer(DialogResult.OK, () => Click(f, "btnContinue_Click"));
